@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Espir_Properties;
+using Espir_Properties.Reports;
+
+namespace ObmeRex
+{
+    /// <summary>
+    /// SetData supplies the columns that Export will write out.
+    /// </summary>
+    public interface IExporter
+    {
+        void Export();
+        void SetData(IEnumerable<IEspirColumn> data);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObmeRex
+{
+    /// <summary>
+    /// Handler signature for progress updates.
+    /// </summary>
+    public delegate void ProgressIndication(ProgressEventArgs myArgs);
+}
