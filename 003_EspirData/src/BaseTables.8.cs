@@ -6,7 +6,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Espir_Properties;
-using Espir_Properties.DatabaseSchema;
 using Espir_Properties.SAPMMDescriptions;
 
 namespace Espir_Data

@@ -351,7 +351,7 @@ namespace Espir_Data
                 // setting is encrypted and must be decrypted before the path can be read.
                 if (IsAccessDataBase && !Settings.Default.constr.Contains("AdminAllazo"))
                 {
-                    dbpath = DOFunctions.DecryptString(Settings.Default.constr, "<ACCESS_DB_ENCRYPTION_KEY>");
+                    dbpath = DOFunctions.DecryptString(Settings.Default.constr, "YOUR_ENCRYPTION_KEY");
                 }
                 else
                 {
@@ -2634,7 +2634,7 @@ namespace Espir_Data
         {
             if (string.IsNullOrEmpty(currentSegmentType))
             {
-                return BoMTitleSegmentTypes.DefinedOnObject;
+                return BoMTitleSegmentTypes.None;
             }
 
             switch (currentSegmentType.ToUpper())
@@ -2642,13 +2642,13 @@ namespace Espir_Data
                 case "OBJECT TYPE":
                     return BoMTitleSegmentTypes.ObjectType;
                 case "MANUF FULL NAME":
-                    return BoMTitleSegmentTypes.ManufacturerFullName;
+                    return BoMTitleSegmentTypes.MfcFullName;
                 case "MANUF ABBREV NAME":
-                    return BoMTitleSegmentTypes.ManufacturerAbbreviatedName;
+                    return BoMTitleSegmentTypes.AbbreviatedName;
                 case "MANUF. EQPT DESCRIPTION":
-                    return BoMTitleSegmentTypes.EquipmentDescription;
+                    return BoMTitleSegmentTypes.Description;
                 case "MANUF MODEL/ TYPE NO.":
-                    return BoMTitleSegmentTypes.ManufacturerModelTypeNumber;
+                    return BoMTitleSegmentTypes.MfcModelNr;
                 default:
                     // determining defaults!
                     switch (segmentNr)
@@ -2656,11 +2656,11 @@ namespace Espir_Data
                         case 1:
                             return BoMTitleSegmentTypes.ObjectType;
                         case 2:
-                            return BoMTitleSegmentTypes.ManufacturerFullName;
+                            return BoMTitleSegmentTypes.MfcFullName;
                         case 3:
-                            return BoMTitleSegmentTypes.ManufacturerModelTypeNumber;
+                            return BoMTitleSegmentTypes.MfcModelNr;
                         case 4:
-                            return BoMTitleSegmentTypes.EquipmentDescription;
+                            return BoMTitleSegmentTypes.Description;
                         default:
                             return BoMTitleSegmentTypes.ObjectType;
                     }

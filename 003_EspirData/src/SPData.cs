@@ -485,19 +485,19 @@ namespace Espir_Data
             var queryParameters = new List<DbParameter>();
             switch (sharingScope)
             {
-                case MergedSharingScope.ProjectLevel:
+                case MergedSharingScope.Project:
                     sqlQry.Append(" AND Project.ProjectCode = @ProjectCode");
                     queryParameters.Add(database.CreateParameter("@SPAREPARTID", sparepartId));
                     queryParameters.Add(database.CreateParameter("@ProjectCode", projectCode));
                     break;
-                case MergedSharingScope.RegionLevel:
+                case MergedSharingScope.Region:
                     sqlQry.Append(" AND Project.RegionCode = @RegionCode");
                     queryParameters.Add(database.CreateParameter("@SPAREPARTID", sparepartId));
                     queryParameters.Add(database.CreateParameter("@RegionCode", regionCode));
                     break;
                 // No project or region filter; projectCode and regionCode are not used at this
                 // level.
-                case MergedSharingScope.UniqueLevel:
+                case MergedSharingScope.Database:
                     queryParameters.Add(database.CreateParameter("@SPAREPARTID", sparepartId)); 
                     break;
             }
@@ -537,17 +537,17 @@ namespace Espir_Data
             var queryParameters = new List<DbParameter>();
             switch (sharingScope)
             {
-                case MergedSharingScope.ProjectLevel:
+                case MergedSharingScope.Project:
                     sqlQry.Append(" AND Project.ProjectCode = @ProjectCode");
                     queryParameters.Add(database.CreateParameter("@AdvArtNo", advisorArticleNo));
                     queryParameters.Add(database.CreateParameter("@ProjectCode", projectCode));
                     break;
-                case MergedSharingScope.RegionLevel:
+                case MergedSharingScope.Region:
                     sqlQry.Append(" AND Project.RegionCode = @RegionCode");
                     queryParameters.Add(database.CreateParameter("@AdvArtNo", advisorArticleNo));
                     queryParameters.Add(database.CreateParameter("@RegionCode", regionCode));
                     break;
-                case MergedSharingScope.UniqueLevel:
+                case MergedSharingScope.Database:
                     queryParameters.Add(database.CreateParameter("@AdvArtNo", advisorArticleNo));
                     break;
             }
@@ -666,15 +666,15 @@ namespace Espir_Data
             var queryParameters = new List<DbParameter>();
             switch (ESPIR_Environment.MergeScope)
             {
-                case MergedSharingScope.ProjectLevel:
+                case MergedSharingScope.Project:
                     Query.Append("AND Project.ProjectCode = @ProjectCode ");
                     queryParameters.Add(database.CreateParameter("@ProjectCode", ESPIR_Environment.ProjectCode));
                     break;
-                case MergedSharingScope.RegionLevel:
+                case MergedSharingScope.Region:
                     Query.Append("AND Project.RegionCode = @RegionCode ");
                     queryParameters.Add(database.CreateParameter("@RegionCode", ESPIR_Environment.RegionCode));
                     break;
-                case MergedSharingScope.UniqueLevel:
+                case MergedSharingScope.Database:
                     break;
             }
 

@@ -1139,7 +1139,7 @@ namespace Espir_Data
 					searchSpareSql.Append("AND Project.RegionCode = @RegionCode ");
 					prm.Add(database.CreateParameter("@RegionCode", ESPIR_Environment.RegionCode));
 					break;
-				case MergedSharingScope.Global:
+				case MergedSharingScope.Database:
 					break;
 			}
 
@@ -1527,10 +1527,10 @@ namespace Espir_Data
 
 			switch (copyToField)
 			{
-				case CopyToFields.SAPNumber:
+				case CopyToFields.SAPMMNr:
 					SaveSparePartAdvArtNosAndSAPMMNr(ds);
 					break;
-				case CopyToFields.EPCNumber:
+				case CopyToFields.EPCNr:
 					SaveSparePartAdvArtNosAndEPCNr(ds);
 					break;
 				default:
@@ -1789,7 +1789,7 @@ namespace Espir_Data
 		#region SaveSparePartAdvArtNosAndSAPMMNr
 		private void SaveSparePartAdvArtNosAndSAPMMNr(DataSet ds)
 		{
-			string sql = GetSelectSqlStatementSparePartAdvArtNosAndCopyToField(CopyToFields.SAPNumber);
+			string sql = GetSelectSqlStatementSparePartAdvArtNosAndCopyToField(CopyToFields.SAPMMNr);
 			database.UpdateDataSet(ds, database.CreateSqlCommand(sql), ds.Tables[0].TableName);
 		}
 
@@ -1797,9 +1797,9 @@ namespace Espir_Data
 		{
 			switch (copyToField)
 			{
-				case CopyToFields.SAPNumber:
+				case CopyToFields.SAPMMNr:
 					return "SELECT SparePart.SparePartID, SparePart.AdvArtNo, SparePart.SAPMMArtNo FROM SparePart";
-				case CopyToFields.EPCNumber:
+				case CopyToFields.EPCNr:
 					return "SELECT SparePart.SparePartID, SparePart.AdvArtNo, SpareSuppl.EPCArtNo FROM " +
 						"SpareSuppl INNER JOIN SparePart ON SpareSuppl.SparePartID = SparePart.SparePartID";
 				default:

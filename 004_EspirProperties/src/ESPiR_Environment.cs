@@ -57,5 +57,30 @@ namespace Espir_Properties
         public static IDatabase Database = null;
 
         public static bool EnableEPCFeatures = false;
+
+        /// <summary>
+        /// Import-file version codes, as ImportSupplier.GetVersion returns them (version * 100 + model).
+        /// </summary>
+        public enum BO_Version
+        {
+            invalid = 0,
+            v301 = 301,
+            v302 = 302,
+            v401 = 401,
+            v402 = 402,
+            v501 = 501,
+            v502 = 502,
+            v601 = 601,
+            v602 = 602,
+            v701 = 701,
+            v702 = 702,
+            v801 = 801,
+            v802 = 802,
+            v803 = 803,
+            v901 = 901,
+            v902 = 902,
+            v1001 = 1001,
+            v1002 = 1002
+        }
     }
 }

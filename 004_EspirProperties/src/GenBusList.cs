@@ -5,57 +5,56 @@ using System.Xml.Serialization;
 namespace Espir_Properties
 {
     [Serializable]
-    public class ProjectList : GenBusListProp
+    public class ProjectList : GenBusListProp<Project>
     {
     }
 
     [Serializable]
-    public class SpirList : GenBusListProp
+    public class SpirList : GenBusListProp<Spir>
     {
     }
 
     [Serializable]
-    public class EquipmentList : GenBusListProp
+    public class EquipmentList : GenBusListProp<Equipment>
     {
     }
 
     [Serializable]
-    public class SpareSupplierList : GenBusListProp
+    public class SpareSupplierList : GenBusListProp<SpareSupplier>
     {
     }
 
     [Serializable]
-    public class SpareAdviceList : GenBusListProp
+    public class SpareAdviceList : GenBusListProp<SpareAdvice>
     {
     }
 
     [Serializable]
-    public class EquipmentUnitsList : GenBusListProp
+    public class EquipmentUnitsList : GenBusListProp<EquipUnit>
     {
     }
 
     [Serializable]
-    public class SPList : GenBusListProp
+    public class SPList : GenBusListProp<SP>
     {
     }
 
     [Serializable]
-    public class SparePartList : GenBusListProp
+    public class SparePartList : GenBusListProp<Sparepart>
     {
     }
 
     [Serializable]
-    public class SpareSpirEquipList : GenBusListProp
+    public class SpareSpirEquipList : GenBusListProp<SpareSpirEquip>
     {
 
     }
 
     /// <summary>
-    /// Base for the typed lists above; it holds untyped objects, so callers must cast the items
-    /// they read.
+    /// Base for the typed lists above.
     /// </summary>
     [Serializable]
-    public abstract class GenBusListProp : List<object>
+    public abstract class GenBusListProp<T> : List<T>
     {
         #region Members
 

@@ -225,9 +225,8 @@ namespace Espir_Properties
         protected override List<Rule> CreateRules()
         {
             List<Rule> retval = base.CreateRules();
-            // The pattern accepts "1" or two or more digits starting with 1-9, so single digits 2
-            // to 9 fail it; the fix action resets the count to 1.
-            retval.Add(new RegexRule("NoPartsEquip", "The number of parts can only contain positive numbers.", @"^1$|^[1-9][0-9]+$",
+            // The pattern accepts whole numbers from 1 up; the fix action resets the count to 1.
+            retval.Add(new RegexRule("NoPartsEquip", "The number of parts can only contain positive numbers.", @"^[1-9][0-9]*$",
                 delegate
                 {
                     NoPartsEquip = 1;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using Espir_Data.Core;
 using Espir_Properties;
 
 namespace Espir_Data.DatabaseUpdates

@@ -8,10 +8,6 @@ namespace Espir_Properties.SAPMMDescriptions
   using System.Data.SqlClient;
   using System.Xml.Serialization;
 
-  using ZendeVia.Espir.Logic;
-  using ZendeVia.Espir.Logic.Cnfg;
-  using ZendeVia.Espir.Logic.Recipe.Properties;
-
     /*
      * This is the data structure for each segment.
      * Each section contains information about a original value, an edited value, a truncated value, and a capitalized value.

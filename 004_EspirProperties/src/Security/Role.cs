@@ -51,6 +51,11 @@ namespace Espir_Properties.Security
         SPIRCoordinator = 7,
 
         /// <summary>
+        /// Defines the 'Read Only' user, whose UserRoles row has no role.
+        /// </summary>
+        Reader = -2,
+
+        /// <summary>
         /// Defines the archive role.
         /// </summary>
         Archive = 2147483647

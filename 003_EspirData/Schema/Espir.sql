@@ -1,0 +1,627 @@
+-- Empty supplier database at version 34 (SQLite file read through the OleDb stand-in).
+-- Declared types follow the Jet types: INTEGER = Long, INTEGER PRIMARY KEY AUTOINCREMENT = AutoNumber,
+-- DOUBLE = Double, DECIMAL(p,s) = Decimal, BIT = Yes/No, DATETIME = Date/Time, TEXT(n) = Text,
+-- TEXT = Memo (a MEMO type would get numeric affinity in SQLite and turn '0123' into 123),
+-- OLEOBJECT = OLE Object. Text compares without case, as in Jet. A Yes/No field never holds Null:
+-- a Null written to it becomes No.
+
+CREATE TABLE Defaults (
+    ArticleMask TEXT(255) COLLATE NOCASE,
+    SupplierCompany INTEGER,
+    FocalPointName TEXT(255) COLLATE NOCASE,
+    Currency TEXT(3) COLLATE NOCASE,
+    UserDefLabel1 TEXT(255) COLLATE NOCASE,
+    UserDefLabel2 TEXT(255) COLLATE NOCASE,
+    UnitOfMeasure TEXT(3) COLLATE NOCASE,
+    dbVersion INTEGER,
+    ProgressControlIndicatorA TEXT(20) COLLATE NOCASE,
+    ProgressControlIndicatorB TEXT(20) COLLATE NOCASE,
+    ProgressControlIndicatorC TEXT(20) COLLATE NOCASE,
+    NrImportedAdvisorSPIR INTEGER,
+    NrImportedSupplierSPIR INTEGER,
+    ObjButton1 TEXT(255) COLLATE NOCASE,
+    ObjButton2 TEXT(255) COLLATE NOCASE,
+    ObjButton3 TEXT(255) COLLATE NOCASE,
+    ObjButton4 TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Defaults_dbVersion (
+    dbVersion DOUBLE
+);
+
+CREATE TABLE Rec_Config_ID (
+    SPIRID DOUBLE,
+    SPIREQUIPID DOUBLE,
+    SparePartID DOUBLE,
+    SUPPLID DOUBLE,
+    PROJECTCODE DOUBLE
+);
+
+CREATE TABLE Region (
+    RegionCode INTEGER PRIMARY KEY AUTOINCREMENT,
+    Regionname TEXT(255) COLLATE NOCASE,
+    AdminName TEXT(255) COLLATE NOCASE,
+    AdminPassword TEXT(255) COLLATE NOCASE,
+    WindowsAuthentication BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    UserID TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Project (
+    PROJECTCODE TEXT(25) COLLATE NOCASE PRIMARY KEY,
+    ProjectName TEXT(255) COLLATE NOCASE,
+    Operating TEXT(255) COLLATE NOCASE,
+    Plant TEXT(255) COLLATE NOCASE,
+    PlantNo TEXT(255) COLLATE NOCASE,
+    PasswordProj TEXT(255) COLLATE NOCASE,
+    Budget DOUBLE,
+    LastOpened DATETIME,
+    LOGO TEXT(255) COLLATE NOCASE,
+    AbbrevName BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    UCaseDescr BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Preview BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AbbHeight INTEGER DEFAULT 4455,
+    ObjHeight INTEGER DEFAULT 4455,
+    Srange TEXT(17) COLLATE NOCASE,
+    Erange TEXT(17) COLLATE NOCASE,
+    Addition TEXT(1) COLLATE NOCASE,
+    RegionCode INTEGER,
+    RangeCounter TEXT(17) COLLATE NOCASE DEFAULT '0',
+    CompanyLogo OLEOBJECT,
+    MergeScopeCode INTEGER NOT NULL DEFAULT 2
+);
+
+CREATE TABLE Roles (
+    RoleCode INTEGER PRIMARY KEY AUTOINCREMENT,
+    RoleDescr TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE UserRoles (
+    UserCode INTEGER PRIMARY KEY AUTOINCREMENT,
+    ProjCode TEXT(25) COLLATE NOCASE,
+    Role TEXT(255) COLLATE NOCASE,
+    UserName TEXT(255) COLLATE NOCASE,
+    UserPassword TEXT(255) COLLATE NOCASE,
+    SequenceNo INTEGER,
+    UserEmail TEXT(255) COLLATE NOCASE,
+    TelephoneNumber TEXT(30) COLLATE NOCASE,
+    WindowsAuthentication BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    UserID TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE LocalAdmins (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    AdminName TEXT(255) COLLATE NOCASE,
+    WindowsAuthentication BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    UserId TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE RegionLocalAdmins (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    RegionCode INTEGER,
+    AdminCode INTEGER,
+    AdminPassword TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Company (
+    COMPANYID INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name TEXT(30) COLLATE NOCASE,
+    ADDRESS1 TEXT(255) COLLATE NOCASE,
+    ADDRESS2 TEXT(255) COLLATE NOCASE,
+    ADDRESS3 TEXT(255) COLLATE NOCASE,
+    Fax TEXT(255) COLLATE NOCASE,
+    FOCALPOINT TEXT(255) COLLATE NOCASE,
+    COUNTRY TEXT(255) COLLATE NOCASE,
+    Phone TEXT(255) COLLATE NOCASE,
+    EMAIL TEXT(255) COLLATE NOCASE,
+    cleanname TEXT(30) COLLATE NOCASE,
+    SupplierCode TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Spir (
+    SPIRID INTEGER PRIMARY KEY,
+    EquipmSuppl INTEGER,
+    FocalPointSuppl TEXT(255) COLLATE NOCASE,
+    SupplRef TEXT(255) COLLATE NOCASE,
+    SPIRDescrip TEXT(255) COLLATE NOCASE,
+    Remarks TEXT COLLATE NOCASE,
+    SparePartAdvisor TEXT(255) COLLATE NOCASE,
+    SubmitDateSuppl DATETIME,
+    SPIRIDSuppl INTEGER,
+    AdvSPIRNo TEXT(255) COLLATE NOCASE,
+    LastRevision TEXT(255) COLLATE NOCASE,
+    Material1 TEXT(255) COLLATE NOCASE,
+    ProjectCode TEXT(25) COLLATE NOCASE,
+    PurchaseOrder TEXT(30) COLLATE NOCASE,
+    SpareItems INTEGER,
+    OrgCurrency TEXT(3) COLLATE NOCASE,
+    ExportProgressControl BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    UserCode INTEGER,
+    SPIRReviewComments TEXT COLLATE NOCASE
+);
+
+CREATE TABLE EquipmentBoMTitleSegmentRules (
+    EquipmentBoMTitleSegmentRuleId INTEGER PRIMARY KEY AUTOINCREMENT,
+    SegmentType INTEGER NOT NULL,
+    IsEditable BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AllCapitals BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    TruncateToLength INTEGER
+);
+
+CREATE TABLE EquipmentBoMTitleConfigurations (
+    EquipmentBoMTitleConfigurationId INTEGER PRIMARY KEY AUTOINCREMENT,
+    RegionCode INTEGER NOT NULL REFERENCES Region (RegionCode) ON UPDATE CASCADE ON DELETE CASCADE,
+    TruncationThreshold INTEGER NOT NULL,
+    Segment1RuleId INTEGER NOT NULL REFERENCES EquipmentBoMTitleSegmentRules (EquipmentBoMTitleSegmentRuleId),
+    Segment2RuleId INTEGER NOT NULL REFERENCES EquipmentBoMTitleSegmentRules (EquipmentBoMTitleSegmentRuleId),
+    Segment3RuleId INTEGER NOT NULL REFERENCES EquipmentBoMTitleSegmentRules (EquipmentBoMTitleSegmentRuleId),
+    Segment4RuleId INTEGER NOT NULL REFERENCES EquipmentBoMTitleSegmentRules (EquipmentBoMTitleSegmentRuleId)
+);
+
+CREATE TABLE EquipmentBoMTitleSegments (
+    EquipmentBoMTitleSegmentId INTEGER PRIMARY KEY AUTOINCREMENT,
+    SegmentRuleId INTEGER NOT NULL REFERENCES EquipmentBoMTitleSegmentRules (EquipmentBoMTitleSegmentRuleId),
+    RawValue TEXT(100) COLLATE NOCASE,
+    EditedValue TEXT(100) COLLATE NOCASE,
+    TruncatedValue TEXT(100) COLLATE NOCASE
+);
+
+CREATE TABLE SpirEquip (
+    SpirEquipID DOUBLE PRIMARY KEY,
+    SpirID INTEGER,
+    EquipmentNo TEXT(255) COLLATE NOCASE,
+    EquipOrderRef TEXT(255) COLLATE NOCASE,
+    NumberUnits TEXT(255) COLLATE NOCASE,
+    EquipType TEXT(72) COLLATE NOCASE,
+    EquipModel TEXT(255) COLLATE NOCASE,
+    UnitNo TEXT(255) COLLATE NOCASE,
+    PenaltyCost TEXT(255) COLLATE NOCASE,
+    PathToDoc TEXT(255) COLLATE NOCASE,
+    ClassifCode TEXT(255) COLLATE NOCASE,
+    TagNumber TEXT(255) COLLATE NOCASE,
+    EquipManuf INTEGER,
+    ParentEquip DOUBLE,
+    CheckField BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    BulkIndicator BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    ObjectType TEXT(10) COLLATE NOCASE,
+    EquipBom TEXT(100) COLLATE NOCASE,
+    EqReviewComments TEXT COLLATE NOCASE,
+    Segment1Id INTEGER REFERENCES EquipmentBoMTitleSegments (EquipmentBoMTitleSegmentId),
+    Segment2Id INTEGER REFERENCES EquipmentBoMTitleSegments (EquipmentBoMTitleSegmentId),
+    Segment3Id INTEGER REFERENCES EquipmentBoMTitleSegments (EquipmentBoMTitleSegmentId),
+    Segment4Id INTEGER REFERENCES EquipmentBoMTitleSegments (EquipmentBoMTitleSegmentId)
+);
+CREATE INDEX IX_SpirEquip_SpirId ON SpirEquip (SpirID);
+CREATE INDEX IX_SpirEquip_ParentEquip ON SpirEquip (ParentEquip);
+
+CREATE TABLE SerialSpirEquip (
+    SerialID INTEGER PRIMARY KEY AUTOINCREMENT,
+    SerialNumber TEXT(30) COLLATE NOCASE,
+    TAGNumber TEXT(30) COLLATE NOCASE,
+    SpirEquipID DOUBLE,
+    OperatorEquipNumber TEXT(40) COLLATE NOCASE,
+    ParentID INTEGER,
+    SerialID_Temp INTEGER
+);
+CREATE INDEX IX_SerialSpirEquip_SpirEquipID ON SerialSpirEquip (SpirEquipID);
+
+CREATE TABLE TypeIndicator (
+    [Index] TEXT(255) COLLATE NOCASE,
+    Description TEXT(255) COLLATE NOCASE,
+    TypeIndicatorID INTEGER PRIMARY KEY AUTOINCREMENT,
+    RegionCode INTEGER
+);
+
+CREATE TABLE SparePart (
+    SparePartID INTEGER PRIMARY KEY,
+    SpareDescr TEXT(255) COLLATE NOCASE,
+    Manufact TEXT(30) COLLATE NOCASE,
+    ManufactOrderNo TEXT(40) COLLATE NOCASE,
+    MinimalStock INTEGER,
+    ActualStock INTEGER,
+    AdvArtNo TEXT(18) COLLATE NOCASE,
+    dimension TEXT(32) COLLATE NOCASE,
+    hazardous TEXT(40) COLLATE NOCASE,
+    ShelfLife TEXT(18) COLLATE NOCASE,
+    UserDef1 TEXT(255) COLLATE NOCASE,
+    userdef2 TEXT(255) COLLATE NOCASE,
+    Measure TEXT(3) COLLATE NOCASE,
+    ManufactOrderNoClean TEXT(40) COLLATE NOCASE,
+    SpareSource TEXT(255) COLLATE NOCASE,
+    Material TEXT(255) COLLATE NOCASE,
+    ManufactClean TEXT(30) COLLATE NOCASE,
+    sparepartmaterial TEXT(40) COLLATE NOCASE,
+    EmergencyStock INTEGER,
+    Merged BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SAPLocationID TEXT(255) COLLATE NOCASE,
+    SAPMMArtNo TEXT(20) COLLATE NOCASE,
+    TypeIndicatorID INTEGER REFERENCES TypeIndicator (TypeIndicatorID)
+);
+CREATE INDEX IX_SparePart_AdvArtNo ON SparePart (AdvArtNo);
+
+CREATE TABLE SpareSuppl (
+    SpareSupplID DOUBLE PRIMARY KEY,
+    SparePartID INTEGER,
+    CompanyID INTEGER,
+    SupplPrice DOUBLE,
+    SupplOrderNumb TEXT(255) COLLATE NOCASE,
+    SupplOrderNumbClean TEXT(255) COLLATE NOCASE,
+    SupplSpareID TEXT(255) COLLATE NOCASE,
+    SupplDelivTime TEXT(255) COLLATE NOCASE,
+    LeadTime INTEGER,
+    LeadTimeType TEXT(255) COLLATE NOCASE,
+    Currency TEXT(3) COLLATE NOCASE,
+    SupplDate DATETIME,
+    SupplSPIRID DOUBLE,
+    CheckField BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCArtNo TEXT(20) COLLATE NOCASE
+);
+CREATE INDEX IX_SpareSuppl_SparePartID_SupplSPIRID ON SpareSuppl (SparePartID, SupplSPIRID);
+CREATE INDEX IX_SpareSuppl_SupplOrderNumb_CompanyID ON SpareSuppl (SupplOrderNumb, CompanyID);
+CREATE INDEX IX_SpareSuppl_SupplOrderNumbClean_CompanyID_SupplSPIRID ON SpareSuppl (SupplOrderNumbClean, CompanyID, SupplSPIRID);
+CREATE INDEX IX_SpareSuppl_SupplSPIRID ON SpareSuppl (SupplSPIRID);
+
+CREATE TABLE SpareSpirEquip (
+    SpareSpirEquipID INTEGER PRIMARY KEY AUTOINCREMENT,
+    SpirEquipId DOUBLE,
+    SparePartID INTEGER,
+    NoPartsEquip INTEGER,
+    PartIndic TEXT(255) COLLATE NOCASE,
+    DrawNo TEXT(80) COLLATE NOCASE,
+    PosNo TEXT(80) COLLATE NOCASE,
+    ConsumsRate TEXT(255) COLLATE NOCASE,
+    CheckField BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    URLTechSpec TEXT(255) COLLATE NOCASE,
+    URLManufDraw TEXT(255) COLLATE NOCASE,
+    URLTechManual TEXT(255) COLLATE NOCASE,
+    SpReviewComments TEXT COLLATE NOCASE
+);
+CREATE INDEX IX_SpareSpirEquip_SparePartID ON SpareSpirEquip (SparePartID);
+CREATE INDEX IX_SpareSpirEquip_SpirEquipId_SparePartID ON SpareSpirEquip (SpirEquipId, SparePartID);
+
+CREATE TABLE SAPMMDescriptionSegmentRules (
+    SAPMMDescriptionSegmentRuleId INTEGER PRIMARY KEY AUTOINCREMENT,
+    SegmentType INTEGER NOT NULL,
+    IsEditable BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AllCapitals BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    TruncateToLength INTEGER
+);
+
+CREATE TABLE SAPMMDescriptionConfigurations (
+    SAPMMDescriptionConfigurationId INTEGER PRIMARY KEY AUTOINCREMENT,
+    RegionCode INTEGER NOT NULL REFERENCES Region (RegionCode) ON UPDATE CASCADE ON DELETE CASCADE,
+    TruncationThreshold INTEGER NOT NULL,
+    Segment1RuleId INTEGER NOT NULL REFERENCES SAPMMDescriptionSegmentRules (SAPMMDescriptionSegmentRuleId),
+    Segment2RuleId INTEGER NOT NULL REFERENCES SAPMMDescriptionSegmentRules (SAPMMDescriptionSegmentRuleId),
+    Segment3RuleId INTEGER NOT NULL REFERENCES SAPMMDescriptionSegmentRules (SAPMMDescriptionSegmentRuleId),
+    Segment4RuleId INTEGER NOT NULL REFERENCES SAPMMDescriptionSegmentRules (SAPMMDescriptionSegmentRuleId)
+);
+
+CREATE TABLE SAPMMDescriptionSegments (
+    SAPMMDescriptionSegmentId INTEGER PRIMARY KEY AUTOINCREMENT,
+    SegmentRuleId INTEGER NOT NULL REFERENCES SAPMMDescriptionSegmentRules (SAPMMDescriptionSegmentRuleId),
+    RawValue TEXT(255) COLLATE NOCASE,
+    EditedValue TEXT(255) COLLATE NOCASE,
+    TruncatedValue TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE SpirSpare (
+    SpirID INTEGER,
+    SparePartID INTEGER,
+    SupplierID DOUBLE,
+    SPIRItemNo INTEGER,
+    SupplCom TEXT(8) COLLATE NOCASE,
+    SupplInit TEXT(8) COLLATE NOCASE,
+    SupplNorm TEXT(8) COLLATE NOCASE,
+    AdvCom TEXT(8) COLLATE NOCASE,
+    AdvInit TEXT(8) COLLATE NOCASE,
+    AdvNorm TEXT(8) COLLATE NOCASE,
+    OrderQnty INTEGER,
+    Status BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    TotalUnits INTEGER,
+    CheckField BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Ordered DATETIME,
+    Dubbele BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    sparepartdescr TEXT(100) COLLATE NOCASE,
+    IsSAPChecked BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SAPItems INTEGER DEFAULT 0,
+    EPCCom TEXT(8) COLLATE NOCASE,
+    EPCInit TEXT(8) COLLATE NOCASE,
+    EPCNorm TEXT(8) COLLATE NOCASE,
+    SpirSpareReviewComments TEXT COLLATE NOCASE,
+    Segment1Id INTEGER REFERENCES SAPMMDescriptionSegments (SAPMMDescriptionSegmentId),
+    Segment2Id INTEGER REFERENCES SAPMMDescriptionSegments (SAPMMDescriptionSegmentId),
+    Segment3Id INTEGER REFERENCES SAPMMDescriptionSegments (SAPMMDescriptionSegmentId),
+    Segment4Id INTEGER REFERENCES SAPMMDescriptionSegments (SAPMMDescriptionSegmentId),
+    MainBulkDescription TEXT(255) COLLATE NOCASE,
+    SMDSyncedOn DATETIME
+);
+CREATE INDEX IX_SpirSpare_SpirID ON SpirSpare (SpirID);
+
+CREATE TABLE HistSpir (
+    HistID INTEGER PRIMARY KEY AUTOINCREMENT,
+    SPIRID INTEGER,
+    dDate DATETIME,
+    Remark TEXT(255) COLLATE NOCASE,
+    OldRevision TEXT(255) COLLATE NOCASE,
+    Hist_Currency TEXT(3) COLLATE NOCASE,
+    Hist_ExchangeRate DOUBLE,
+    Hist_Project TEXT(255) COLLATE NOCASE,
+    Hist_Oper_Company TEXT(255) COLLATE NOCASE,
+    Hist_Plant TEXT(255) COLLATE NOCASE,
+    Hist_Plant_No TEXT(255) COLLATE NOCASE,
+    Price_adjustment DOUBLE DEFAULT 0
+);
+
+CREATE TABLE Progress (
+    LineNumber INTEGER,
+    spirID INTEGER,
+    Progress TEXT(255) COLLATE NOCASE,
+    Usergroup TEXT(255) COLLATE NOCASE,
+    Checkdate DATETIME,
+    PrimaryKey INTEGER PRIMARY KEY AUTOINCREMENT,
+    ReadOnlyLine BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0
+);
+
+-- Column order is used by INSERT INTO Currencie VALUES (...).
+CREATE TABLE Currencie (
+    ISOCODE TEXT(3) COLLATE NOCASE PRIMARY KEY,
+    DESCRIPTION TEXT(255) COLLATE NOCASE,
+    EXCHANGERATE DOUBLE,
+    CURRENCYDATE DATETIME
+);
+
+CREATE TABLE Measure (
+    MEASURECODE TEXT(3) COLLATE NOCASE PRIMARY KEY,
+    DESCRIPTION TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Material (
+    GroupCode TEXT(255) COLLATE NOCASE PRIMARY KEY,
+    Description TEXT(40) COLLATE NOCASE
+);
+
+CREATE TABLE Classif (
+    CLASSIFCODE TEXT(255) COLLATE NOCASE PRIMARY KEY,
+    CLASSIFDESCR TEXT(255) COLLATE NOCASE
+);
+
+-- ObjType and ObjText must stay the first two columns.
+CREATE TABLE ObjectType (
+    ObjType TEXT(10) COLLATE NOCASE,
+    ObjText TEXT(20) COLLATE NOCASE,
+    ObjectTypeIndex INTEGER PRIMARY KEY AUTOINCREMENT
+);
+
+-- SupplCode, AbbrevSupplName and FullName must stay the first three columns.
+CREATE TABLE Abbrevsuppl (
+    SupplCode TEXT(255) COLLATE NOCASE,
+    AbbrevSupplName TEXT(255) COLLATE NOCASE,
+    FullName TEXT(255) COLLATE NOCASE,
+    AbbrevsupplIndex INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE INDEX IX_Abbrevsuppl_SupplCode ON Abbrevsuppl (SupplCode);
+
+CREATE TABLE OrigSpareManuf (
+    CompanyName TEXT(30) COLLATE NOCASE PRIMARY KEY,
+    SupplierCode TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE Person (
+    PERSONSNAME TEXT(255) COLLATE NOCASE PRIMARY KEY,
+    Phone TEXT(255) COLLATE NOCASE,
+    EMAIL TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE ExportSpSets (
+    SET_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name TEXT(255) COLLATE NOCASE,
+    SPIRDescrip BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplRef BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SpareDescr BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Manufact BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    ManufactOrderNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    ManufactCode BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplOrderName BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplOrderNumb BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplOrderCode BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    dimension BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    sparepartmaterial BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    hazardous BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    ShelfLife BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    userdef1 BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    userdef2 BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AdvArtNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    TypeIndicator BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Material BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Currency BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplPrice BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplDelivTime BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SPIRItemNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplCom BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplInit BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SupplNorm BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AdvCom BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AdvInit BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AdvNorm BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    OrderQnty BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    MinimalStock BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EmergencyStock BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    TotUnits BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    Measure BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SAPMMArtNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCArtNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCCom BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCInit BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCNorm BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SpReviewComments BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0
+);
+
+-- Column order is used by INSERT INTO SetGridfrmCodeSpParts VALUES (...).
+CREATE TABLE SetGridfrmCodeSpParts (
+    MaterialGroup BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EqMfrPartNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    NameEqptMfr BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EqptMfrCode BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EqAbbrevName BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    OrgMfrPartNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    NameOriginalMfr BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    OrgMfrCode BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    OrgAbbrevName BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    AdvisorInfo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    PartInd BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    EPCArtNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    SAPMMArtNo BIT NOT NULL ON CONFLICT REPLACE DEFAULT 0,
+    ProjectCode TEXT(25) COLLATE NOCASE
+);
+
+CREATE TABLE SPILColumns (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    PROJECTCODE TEXT(4) COLLATE NOCASE,
+    ComboboxName TEXT COLLATE NOCASE,
+    ColumnName TEXT(255) COLLATE NOCASE
+);
+
+CREATE TABLE MainBulk (
+    MATNR TEXT(18) COLLATE NOCASE PRIMARY KEY,
+    MEINS TEXT(3) COLLATE NOCASE,
+    MAKTX TEXT(40) COLLATE NOCASE,
+    MFRPN TEXT(40) COLLATE NOCASE,
+    MFRNR TEXT(10) COLLATE NOCASE,
+    MATKL TEXT(9) COLLATE NOCASE,
+    MTART TEXT(4) COLLATE NOCASE,
+    Countries INTEGER,
+    CleanMFRPN TEXT(40) COLLATE NOCASE
+);
+
+CREATE TABLE SAPLocations (
+    id_saplocations INTEGER PRIMARY KEY AUTOINCREMENT,
+    MATNR TEXT(18) COLLATE NOCASE,
+    WERKS TEXT(50) COLLATE NOCASE,
+    WAERS TEXT(50) COLLATE NOCASE,
+    VERPR DECIMAL(11,2),
+    PEINH DECIMAL(5,0),
+    PLIFZ DECIMAL(3,0),
+    MINBE DECIMAL(13,3),
+    ProjectCode TEXT(4) COLLATE NOCASE,
+    RegionCode INTEGER
+);
+CREATE INDEX IX_SAPLocations_RegionCode_MATNR ON SAPLocations (RegionCode, MATNR);
+
+CREATE TABLE VersionCheck (
+    FILENAME TEXT(50) COLLATE NOCASE,
+    UPLOADDATE DATETIME,
+    RegionCode INTEGER
+);
+
+CREATE TABLE Temp_Report_2 (
+    PrintID2 INTEGER PRIMARY KEY,
+    UOM TEXT(3) COLLATE NOCASE,
+    Currency TEXT(3) COLLATE NOCASE,
+    UnitPrice DOUBLE,
+    TotalPrice DOUBLE,
+    TotalSparePrice DOUBLE
+);
+
+-- Seed rows of an empty supplier database.
+
+INSERT INTO Defaults_dbVersion (dbVersion) VALUES (34);
+
+INSERT INTO Company (COMPANYID, Name, ADDRESS1, ADDRESS2, ADDRESS3, Fax, FOCALPOINT, COUNTRY, Phone, EMAIL, cleanname, SupplierCode)
+VALUES (1, 'ProjectCompanyName', 'DefaultAddress', '', '', '', 'DefaultFocalPoint', 'DefaultCountry', '1234567890', '', 'PROJECTCOMPANYNAME', '');
+
+INSERT INTO Defaults (ArticleMask, SupplierCompany, FocalPointName, Currency, UserDefLabel1, UserDefLabel2, UnitOfMeasure, dbVersion,
+    ProgressControlIndicatorA, ProgressControlIndicatorB, ProgressControlIndicatorC, NrImportedAdvisorSPIR, NrImportedSupplierSPIR,
+    ObjButton1, ObjButton2, ObjButton3, ObjButton4)
+VALUES ('##################', 1, '', 'USD', 'MFC extra info', 'EPC extra info', 'EA', 34,
+    'Suppliers', 'Specialist', 'Client', 0, 0,
+    'Object type', 'Manuf full name', 'Manuf Model/ Type No.', 'Manuf. Eqpt description');
+
+INSERT INTO Rec_Config_ID (SPIRID, SPIREQUIPID, SparePartID, SUPPLID, PROJECTCODE) VALUES (0, 0, 0, 0, 1);
+
+-- Region 1 ('@@@@') is the central region; its administrator as step 16 and step 28 create it.
+INSERT INTO Region (RegionCode, Regionname, AdminName, AdminPassword, WindowsAuthentication) VALUES (1, '@@@@', 'Central Administrator', '<CENTRAL_ADMIN_PASSWORD>', 0);
+INSERT INTO LocalAdmins (ID, AdminName, WindowsAuthentication) VALUES (1, 'Central Administrator', 0);
+INSERT INTO RegionLocalAdmins (ID, RegionCode, AdminCode, AdminPassword) VALUES (1, 1, 1, '<CENTRAL_ADMIN_PASSWORD>');
+
+-- The supplier project ('###' marks a supplier database), its role and its user (UserCode 1 owns the SPIRs).
+INSERT INTO Project (PROJECTCODE, ProjectName, Operating, RegionCode, RangeCounter, MergeScopeCode) VALUES ('###S', 'OILTOPIA', 'TOPOIL', 1, '0', 2);
+INSERT INTO Roles (RoleCode, RoleDescr) VALUES (-1, 'Supplier');
+INSERT INTO UserRoles (UserCode, ProjCode, Role, UserName, UserPassword, SequenceNo, WindowsAuthentication) VALUES (1, '###S', 'Supplier', 'Supplier', '', 9999, 0);
+
+INSERT INTO TypeIndicator ([Index], Description, TypeIndicatorID) VALUES ('.', '.', 1);
+INSERT INTO Material (GroupCode, Description) VALUES ('.', '.');
+
+INSERT INTO Measure (MEASURECODE, DESCRIPTION) VALUES
+    ('BX', 'BOX'), ('DR', 'DRUM'), ('EA', 'EACH'), ('RO', 'ROLE'), ('TNE', '(METRIC TON)'),
+    ('FT', 'FEET'), ('FT2', 'SQUARE FOOT'), ('FT3', 'CUBIC FOOT'), ('IN', 'INCH'), ('LB', 'US POUND'),
+    ('UGL', 'US GALLON'), ('KIT', 'KIT'), ('BAG', 'BAG');
+
+-- Exchange rates are units per US dollar.
+INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES
+    ('USD', 'US.DOLLAR', 1, '2010-09-01'),
+    ('EUR', 'EURO', 0.7808, '2010-09-01'),
+    ('CDF', 'CONGO DEMOCRATIC FR', 560, '2007-11-01'),
+    ('AOA', 'ANGOLA KWANZA', 90.0175, '2010-09-01'),
+    ('AZM', 'AZERBAIJAN MANAT', 46.065, '2010-09-01'),
+    ('BBD', 'BARBADOS DOLLAR', 2, '2010-09-01'),
+    ('BDT', 'BANGLADESH TAKA', 69.425, '2010-09-01'),
+    ('BMD', 'BERMUDAN DOLLAR', 1, '2010-09-01'),
+    ('BSD', 'BAHAMAN DOLLAR', 1, '2010-09-01'),
+    ('BWP', 'BOTSWANA PULA', 6.8799, '2010-09-01'),
+    ('BZD', 'BELIZE DOLLAR', 1.95, '2010-09-01'),
+    ('COP', 'COLUMBIAN PESO', 1825.95, '2010-09-01'),
+    ('CRC', 'COSTA RICA COLON', 509.2, '2010-09-01'),
+    ('CUP', 'CUBAN PESO', 1, '2010-09-01'),
+    ('CVE', 'CAPE VERDE ESCUDO', 86.95, '2010-09-01'),
+    ('CYP', 'CYPRUS POUND', 0.3978, '2010-09-01'),
+    ('DJF', 'DJIBOUTI FRANC', 175.75, '2010-09-01'),
+    ('ECS', 'ECUADOR SUCRE', 25, '2010-09-01'),
+    ('ETB', 'ETHIOPIAN BIRR', 13.6966, '2010-09-01'),
+    ('FJD', 'FIJI DOLLAR', 1.9535, '2010-09-01'),
+    ('GHC', 'GHANIAN CEDI', 97.25, '2010-09-01'),
+    ('GMD', 'GAMBIAN DALASI', 29.5, '2010-09-01'),
+    ('GTQ', 'GUATEMALAN QUETZAL', 8.0675, '2010-09-01'),
+    ('GYD', 'GUYANESE DOLLAR', 204.95, '2010-09-01'),
+    ('HNL', 'HONDURAN LEMPIRA', 18.895, '2010-09-01'),
+    ('HRK', 'CROATIAN KUNA', 5.7198, '2010-09-01'),
+    ('HTG', 'HAITIAN GOURDE', 39.75, '2010-09-01'),
+    ('JMD', 'JAMAICAN DOLLAR', 85.175, '2010-09-01'),
+    ('KES', 'KENYAN SHILLING', 81, '2010-09-01'),
+    ('KHR', 'CAMBODIAN RIEL', 42.505, '2010-09-01'),
+    ('KZD', 'USD FOR KASHAGAN FROM ZK1', 1, '2010-09-01'),
+    ('KZT', 'KAZAKHSTANI TENGE', 147.205, '2010-09-01'),
+    ('LBP', 'LEBANESE POUND', 15.01, '2010-09-01'),
+    ('LKR', 'SRI LANKAN RUPEE', 112.72, '2010-09-01'),
+    ('MGF', 'MADAGASCAN FRANC', 92.75, '2010-09-01'),
+    ('MMK', 'MYANMAR KYAT', 6.435, '2010-09-01'),
+    ('MRO', 'MAURITANIAN OUGUIYA', 286.5, '2010-09-01'),
+    ('MTL', 'MALTESE LIRA', 2.93, '2010-09-01'),
+    ('MUR', 'MAURITIAN RUPEE', 30.85, '2010-09-01'),
+    ('MWK', 'MALAWI KWACHA', 150.7734, '2010-09-01'),
+    ('MZM', 'MOZAMBIQUE METICAL', 25.86033, '2010-09-01'),
+    ('MZN', 'MOZAMBIQUE METICAL', 36.75, '2010-09-01'),
+    ('NAD', 'NAMIBIAN DOLLAR', 7.3762, '2010-09-01'),
+    ('NIC', 'NICARAGUAN CORDOBA', 19.18, '2010-09-01'),
+    ('PAB', 'PANAMANIAN BALBOA', 1, '2010-09-01'),
+    ('PGK', 'PAPUA NEW GUINEA KINA', 2.7194, '2010-09-01'),
+    ('RUD', 'USD FOR SAKHALIN FROM ZR1', 1, '2010-09-01'),
+    ('RWF', 'RWANDAN FRANC', 587.19, '2010-09-01'),
+    ('SBD', 'SOLOMON ISLANDS DOLLAR', 7.9239, '2010-09-01'),
+    ('SCR', 'SEYCHELLES RUPEE', 12.4738, '2010-09-01'),
+    ('SLL', 'LEONE', 39.71215, '2010-09-01'),
+    ('SRG', 'SURINAM GUILDER', 25.15, '2010-09-01'),
+    ('SVC', 'EL SALVADOR COLON', 8.7475, '2010-09-01'),
+    ('SZL', 'SWAZILAND LILANGENI', 7.3762, '2010-09-01'),
+    ('TOP', 'TONGAN PAANGA', 1.9539, '2010-09-01'),
+    ('TRY', 'TURKISH LIRA', 1.5247, '2010-09-01'),
+    ('TZS', 'TANZANIAN SHILLING', 15.22, '2010-09-01'),
+    ('UGX', 'UGANDAN SHILLING', 22.65, '2010-09-01'),
+    ('VEF', 'VENEZUELAN BOLIVAR FUERTE', 4.2946, '2010-09-01'),
+    ('VUV', 'VANUATU VATU', 101.915, '2010-09-01'),
+    ('WST', 'SAMOAN TALA', 2.5407, '2010-09-01'),
+    ('XAF', 'GABON C.F.A FRANC', 515.5071, '2010-09-01'),
+    ('XCD', 'EAST CARRIBEAN DOLLAR', 2.7, '2010-09-01'),
+    ('XPF', 'CFP FRANC', 93.7168, '2010-09-01'),
+    ('YER', 'YEMENI RYAL', 215.1, '2010-09-01'),
+    ('ZMK', 'ZAMBIAN KWACHA', 49.3, '2010-09-01'),
+    ('ZWD', 'ZIMBABWEAN DOLLAR', 0.06376, '2010-09-01');
