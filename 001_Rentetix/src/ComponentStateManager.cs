@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 
 using ObmeRex;
-using Rentetix.Common.Business;
-using Rentetix.Common.UI;
 
 namespace Rentetix
 {

@@ -380,7 +380,7 @@ namespace Rentetix
                     
                     if (connString.Contains("<access-user>")) //this is when not supplier build
                     {
-                        Rentetix.Properties.Settings.Default.dbconnectionstring = BOFunctions.EncryptString(connString, "<encryption-key>");
+                        Rentetix.Properties.Settings.Default.dbconnectionstring = BOFunctions.EncryptString(connString, "YOUR_ENCRYPTION_KEY");
                     }
                     else //supplier build doesn't have encrypted connectionstring
                     {

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
-using ObmeRex.Entities;
-using ObmeRex.BusinessLogic;
 using Rentetix.Helpers;
 using Rentetix.Components;
-using ObmeRex.Import;
 
 namespace Rentetix
 {

@@ -77,7 +77,7 @@ namespace Rentetix
 
         private void CreateTreeSparePart(Espir_Properties.SPList mySp, ref System.Windows.Forms.TreeNode baseNode)
         {
-            foreach (Espir_Properties.SparePart sp in mySp)
+            foreach (Espir_Properties.SP sp in mySp)
             {
                 System.Windows.Forms.TreeNode newNode = baseNode.Nodes.Add(sp.SpareParts.SpareDescr);
                 newNode.Tag = sp;

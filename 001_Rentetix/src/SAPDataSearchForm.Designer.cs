@@ -5,10 +5,8 @@ using System.Windows.Forms;
 
 using Rentetix;
 using Rentetix.Components;
-using ObmeRex.Material;
 using ObmeRex.Searching;
 using ObmeRex;
-using Rentetix.Utilities;
 
 namespace Rentetix
 {

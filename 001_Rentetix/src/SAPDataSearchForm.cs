@@ -7,9 +7,7 @@ using System.Windows.Forms;
 
 using Rentetix;
 using Rentetix.Components;
-using Rentetix.Utilities;
 using ObmeRex;
-using ObmeRex.Material;
 using ObmeRex.Searching;
 
 namespace Rentetix

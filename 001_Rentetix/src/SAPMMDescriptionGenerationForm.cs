@@ -310,7 +310,7 @@ namespace Rentetix
             Cursor = Cursors.Default;
         }
 
-        private void AddRowToGrid(SparePart sparePart)
+        private void AddRowToGrid(SP sparePart)
         {
             var rowIndex = SAPMMDescriptionGenerationGrid.Rows.Add();
 
@@ -320,7 +320,7 @@ namespace Rentetix
             SetRowBackgroundColor(SAPMMDescriptionGenerationGrid.Rows[rowIndex]);
         }
 
-        private void PopulateSparePartNumberColumn(SparePart sparePart, int rowIndex)
+        private void PopulateSparePartNumberColumn(SP sparePart, int rowIndex)
         {
             var spareItemNr = sparePart.SpareAdvices.SPIRItemNo;
             // The item number is used as a format string, and its first placeholder becomes the
@@ -329,7 +329,7 @@ namespace Rentetix
             SAPMMDescriptionGenerationGrid[SparePartNumberColumn, rowIndex].Value = string.Format(spareItemNr, rowIndex + 1);
         }
 
-        private void PopulateSparePartColumn(SparePart sparePart, int rowIndex)
+        private void PopulateSparePartColumn(SP sparePart, int rowIndex)
         {
             var sapMMDescription = sparePart.SpareAdvices.SAPMMDescription;
 
@@ -1187,11 +1187,11 @@ namespace Rentetix
             /// item numbers, with "10" before "9". A part whose item number is already present is
             /// dropped.
             /// </summary>
-            readonly SortedDictionary<string, SparePart> foundSpareParts = new SortedDictionary<string, SparePart>();
+            readonly SortedDictionary<string, SP> foundSpareParts = new SortedDictionary<string, SP>();
 
-            public List<SparePart> GetSparePartsOfSpir(Spir spir)
+            public List<SP> GetSparePartsOfSpir(Spir spir)
             {
-                var result = new List<SparePart>();
+                var result = new List<SP>();
 
                 GetSpareParts(spir.Equipments, spir);
                 foreach (var item in foundSpareParts)
@@ -1203,7 +1203,7 @@ namespace Rentetix
 
             private void GetSpareParts(EquipmentList equipmentList, Spir selectedSpir)
             {
-                SparePart sparePart;
+                SP sparePart;
 
                 foreach (Equipment equipment in equipmentList)
                 {
@@ -1220,7 +1220,7 @@ namespace Rentetix
                     }
 
                     if (equipment.Spareparts != null)
-                        foreach (SparePart sp in equipment.Spareparts)
+                        foreach (SP sp in equipment.Spareparts)
                         {
                             sparePart = sp;
 

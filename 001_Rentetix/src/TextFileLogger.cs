@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using ObmeRex;
+using Espir_Data;
 
 namespace Rentetix
 {

@@ -1,3 +1,5 @@
+using Espir_Data;
+
 namespace Rentetix
 {
 	/// <summary>

@@ -218,7 +218,7 @@ namespace Rentetix
 
             // Get article numbers of auto-merged spare parts
             List<string> mergedArtNos = sparePartMerger.GetArticleNumbersOfAutoMergedSpareParts();
-            List<Espir_Properties.SparePart> mergedSpareParts = new List<Espir_Properties.SparePart>();
+            List<Espir_Properties.SP> mergedSpareParts = new List<Espir_Properties.SP>();
 
             // Parts are reloaded after merging, so colours are worked out from the merged state.
             foreach (string artNo in mergedArtNos)

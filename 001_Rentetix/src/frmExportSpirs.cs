@@ -5,10 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Espir_Properties;
 using ObmeRex;
-using ESPIR_Infrastructure.Data;
-using ESPIR_Infrastructure;
 using Rentetix;
-using Espir_Wrappers;
 using System.Globalization;
 
 namespace Rentetix

@@ -819,7 +819,7 @@ namespace Rentetix
             dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
             dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             this.grdEquipSerNumbers.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
-            this.grdEquipSerNumbers.ColumnPropertiesRecovery = ((System.Collections.Generic.Dictionary<string, object>)(null));
+            this.grdEquipSerNumbers.ColumnPropertiesRecovery = null;
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -2223,7 +2223,7 @@ namespace Rentetix
             dataGridViewCellStyle4.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             this.grdEntrySim.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle4;
             this.grdEntrySim.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.grdEntrySim.ColumnPropertiesRecovery = ((System.Collections.Generic.Dictionary<string, object>)(null));
+            this.grdEntrySim.ColumnPropertiesRecovery = null;
             dataGridViewCellStyle5.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle5.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle5.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

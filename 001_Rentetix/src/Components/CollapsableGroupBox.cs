@@ -19,7 +19,7 @@ namespace Rentetix.Components
         {
             // Only advisor builds get the toggle image, so Colapse and deColapse need that build,
             // and setScreen must be called before either is used.
-            if (Rentetix_Properties.CurrentBuild.IsAdvisorBuild)
+            if (Espir_Properties.CurrentBuild.IsAdvisorBuild)
             {
                 InitializePictureBox();       
             }

@@ -7,7 +7,7 @@ namespace Rentetix.Components
     /// Combo box that reports itself as the active control when entered and copies the selected
     /// text on Ctrl+C or Ctrl+Insert.
     /// </summary>
-    public class RentetixComboBox : ComboBox, IActiveControl
+    public class EspirComboBox : ComboBox, IActiveControl
     {
         public event ActiveControlChangedHandler ActiveControlChanged;
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Rentetix.Components
 {
-    public class RentetixTextBox : TextBox, IActiveControl
+    public class EspirTextBox : TextBox, IActiveControl
     {
         public event ActiveControlChangedHandler ActiveControlChanged;
 

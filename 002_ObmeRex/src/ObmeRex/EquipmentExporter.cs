@@ -170,7 +170,7 @@ namespace ObmeRex
             switch (roleCode)
             {
                 // For a requester, only column J is locked. K and L stay editable.
-                case (long)EspirRole.Requester: //Only equipment number cannot be changed by requester
+                case (long)Espir_Properties.Security.Role.EPCContractor: //Only equipment number cannot be changed by requester
                     SetColumnChangeable(sheet.get_Range("J2", "J2"), false);
                     SetColumnChangeable(sheet.get_Range("K2", "K2"), true);
                     SetColumnChangeable(sheet.get_Range("L2", "L2"), true);
@@ -178,7 +178,7 @@ namespace ObmeRex
 
                 // For an IT data administrator, J to L are locked, so no column is marked
                 // editable.
-                case (long)EspirRole.ITDataAdministrator:
+                case (long)Espir_Properties.Security.Role.DataUploadSpecialist:
                     SetColumnChangeable(sheet.get_Range("J2", "J2"), false);
                     SetColumnChangeable(sheet.get_Range("K2", "K2"), false);
                     SetColumnChangeable(sheet.get_Range("L2", "L2"), false);

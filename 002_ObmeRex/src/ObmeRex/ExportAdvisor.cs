@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Data;
 using Espir_Data;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Globalization;
 using System.Reflection;
 using Rentetix.Loggers;

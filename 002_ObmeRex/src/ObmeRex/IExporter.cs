@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Espir_Properties;
-using Espir_Properties.Reports;
 
 namespace ObmeRex
 {

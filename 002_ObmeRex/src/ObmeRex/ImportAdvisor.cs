@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Text;
 using Rentetix;
 using Rentetix.Loggers;
-using Rentetix.Loggers.Contracts.Loggers;
 using Espir_Data;
 using ObmeRex;
 using Espir_Properties;
@@ -141,7 +140,7 @@ namespace ObmeRex
                     // Administrators save under the AdvisorUserCode marker rather than their own
                     // code. After the save, that marker is passed to UpdateUserCode together with
                     // the SPIR, and the real user is used for the progress text.
-                    AdvSpir.UserCode = RoleCode == (int)ESPIRRole.Administrator ? AdvisorUserCode : UserCode;
+                    AdvSpir.UserCode = RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator ? AdvisorUserCode : UserCode;
                     currentspir++;
                     if (!SaveSPIRtoDataBase(AdvSpir, skipSPIRWithDuplicatePoNr))
                     {
@@ -151,7 +150,7 @@ namespace ObmeRex
                         sparePartBus.AutoCodeEmptyArticleNumbers(AdvSpir.SpirID, AdvSpir.ProjectCode);
                         string user;
                         string username;
-                        if (RoleCode == (int)ESPIRRole.Administrator && AdvSpir.UserCode == AdvisorUserCode)
+                        if (RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator && AdvSpir.UserCode == AdvisorUserCode)
                         {
                             baseTableBus.UpdateUserCode(AdvisorUserCode, AdvSpir.SpirID, AdvSpir.ProjectCode, true);
                             user = baseTableBus.getUserDescr(AdvSpir.ProjectCode, UserCode, AdvSpir.SpirID, false);
@@ -216,7 +215,7 @@ namespace ObmeRex
 
             if (!( LastImpRow[0].ToString() == string.Empty && BOFunctions.arrayToString(LastImpRow.ItemArray) == string.Empty) )
             {
-                AdvSpir.UserCode = RoleCode == (int)ESPIRRole.Administrator ? AdvisorUserCode : UserCode;
+                AdvSpir.UserCode = RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator ? AdvisorUserCode : UserCode;
                 currentspir++;
                 // Only the last SPIR's result reaches Error. Failures of earlier SPIRs appear only
                 // in the log.
@@ -227,7 +226,7 @@ namespace ObmeRex
                     sparePartBus.AutoCodeEmptyArticleNumbers(AdvSpir.SpirID, AdvSpir.ProjectCode);
                     string user;
                     string username;
-                    if (RoleCode == (int)ESPIRRole.Administrator && AdvSpir.UserCode == AdvisorUserCode)
+                    if (RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator && AdvSpir.UserCode == AdvisorUserCode)
                     {
                         baseTableBus.UpdateUserCode(AdvisorUserCode, AdvSpir.SpirID, AdvSpir.ProjectCode, true);
                         user = baseTableBus.getUserDescr(AdvSpir.ProjectCode, UserCode, AdvSpir.SpirID, false);
@@ -310,7 +309,7 @@ namespace ObmeRex
             // The update matches parts by advisor article number. If the project already holds
             // unmerged duplicates, one number could point to several parts, so the file is refused
             // before any row is read.
-            ArrayList ArrArticleNR = sparePartBus.GetDuplicateAdvArtNoList_Full(Project_Code);
+            SparePartList ArrArticleNR = sparePartBus.GetDuplicateAdvArtNoList_Full(Project_Code);
             if (ArrArticleNR.Count != 0)
             {
                 strValue = "Duplicate article numbers that are not merged are found in the database!" + Environment.NewLine + "Please go to the advice screen to change or merge these article numbers.";
@@ -936,66 +935,66 @@ namespace ObmeRex
             int tijdelijkversion = ImportSupplier.GetVersion(strApplicationName, strApplicationSpecification, strVersion, strBuild);
             switch (tijdelijkversion)
             {
-                case (int)Espir_Environment.BO_Version.invalid:
+                case (int)ESPIR_Environment.BO_Version.invalid:
                     message = "The selected import file is not valid E-SPIR file.";
                     break;
-                case (int)Espir_Environment.BO_Version.v301:
+                case (int)ESPIR_Environment.BO_Version.v301:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v302:
+                case (int)ESPIR_Environment.BO_Version.v302:
                     message = "The selected import file is version 3 or older E-SPIR Advisor SPIR." +
                         " You will not be able to import this file." + Environment.NewLine + "Please advice the supplier concerned to upgrade" +
                         " to the newer version of the E-SPIR Supplier program.";
                     break;
-                case (int)Espir_Environment.BO_Version.v401:
+                case (int)ESPIR_Environment.BO_Version.v401:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v402:
+                case (int)ESPIR_Environment.BO_Version.v402:
                     message = "The selected import file is version 4 or older E-SPIR Advisor SPIR." +
                         " You will not be able to import this file." + Environment.NewLine + "Please advice the supplier concerned to upgrade" +
                         " to the newer version of the E-SPIR Supplier program.";
                     break;
-                case (int)Espir_Environment.BO_Version.v501:
+                case (int)ESPIR_Environment.BO_Version.v501:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v502:
+                case (int)ESPIR_Environment.BO_Version.v502:
                     message = "The selected import file is version 5 or older E-SPIR Advisor SPIR." +
                         " You will not be able to import this file." + Environment.NewLine + "Please advice the supplier concerned to upgrade" +
                         " to the newer version of the E-SPIR Supplier program.";
                     break;
-                case (int)Espir_Environment.BO_Version.v601:
+                case (int)ESPIR_Environment.BO_Version.v601:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v602:
+                case (int)ESPIR_Environment.BO_Version.v602:
                     message = "The selected import file is version 6 or older E-SPIR Advisor SPIR." +
                         " You will not be able to import this file." + Environment.NewLine + "Please advice the supplier concerned to upgrade" +
                         " to the newer version of the E-SPIR Supplier program.";
                     break;
-                case (int)Espir_Environment.BO_Version.v701:
+                case (int)ESPIR_Environment.BO_Version.v701:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v702:
+                case (int)ESPIR_Environment.BO_Version.v702:
                     error = true;
                     break;
-                case (int)Espir_Environment.BO_Version.v801:
+                case (int)ESPIR_Environment.BO_Version.v801:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v802:
+                case (int)ESPIR_Environment.BO_Version.v802:
                     error = true;
                     break;
-                case (int)Espir_Environment.BO_Version.v803:
+                case (int)ESPIR_Environment.BO_Version.v803:
                     error = true;
                     break;
-                case (int)Espir_Environment.BO_Version.v901:
+                case (int)ESPIR_Environment.BO_Version.v901:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v902:
+                case (int)ESPIR_Environment.BO_Version.v902:
                     error = true;
                     break;
-                case (int)Espir_Environment.BO_Version.v1001:
+                case (int)ESPIR_Environment.BO_Version.v1001:
                     message = "The selected import file is not an exported E-SPIR Advisor SPIR.";
                     break;
-                case (int)Espir_Environment.BO_Version.v1002:
+                case (int)ESPIR_Environment.BO_Version.v1002:
                     message = "The selected import file is of a higher version then your application is. " + Environment.NewLine + 
                     "You will have to upgrade to a new version before being able to import this file.";
                     break;
@@ -1936,7 +1935,7 @@ namespace ObmeRex
 
 
             //check if there are duplicate article numbers that are not merged
-            ArrayList ArrArticleNR = sparePartBus.GetDuplicateAdvArtNoList_Full(Project_Code);
+            SparePartList ArrArticleNR = sparePartBus.GetDuplicateAdvArtNoList_Full(Project_Code);
             if (ArrArticleNR.Count != 0)
             {
                 this.message = "Duplicate article numbers that are not merged are found in the database!" + Environment.NewLine + 
@@ -2290,7 +2289,7 @@ namespace ObmeRex
                 // By default, administrators import under the AdvisorUserCode marker. With
                 // assignSpirToOriginatingUserRole set, the first user holding the SPIR's original
                 // role and sequence in this project is used instead, when one exists.
-                long loggedInUser = RoleCode == (int)ESPIRRole.Administrator ? AdvisorUserCode : UserCode;
+                long loggedInUser = RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator ? AdvisorUserCode : UserCode;
                 if (assignSpirToOriginatingUserRole)
                 {
                     dt = GetMatchedUserRole(imported_spir.SpirUserRole, Project_Code);
@@ -2322,7 +2321,7 @@ namespace ObmeRex
                     
                     string user;
                     string username;
-                    if (RoleCode == (int)ESPIRRole.Administrator && loggedInUser == AdvisorUserCode)
+                    if (RoleCode == (int)Espir_Properties.Security.Role.SPIRCoordinator && loggedInUser == AdvisorUserCode)
                     {
                         baseTableBus.UpdateUserCode(AdvisorUserCode, imported_spir.SpirID, imported_spir.ProjectCode, true);
                         user = baseTableBus.getUserDescr(imported_spir.ProjectCode, UserCode, imported_spir.SpirID, false);

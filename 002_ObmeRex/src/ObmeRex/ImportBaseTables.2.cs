@@ -18,15 +18,9 @@ namespace ObmeRex
 
     #endregion Using statements
 
-    public class ImportBaseTables : BaseBus
+    public partial class ImportBaseTables : BaseBus
     {
         #region Fields
-
-        public bool Cancel;
-        private static BaseTablesBus baseTableBus;
-        private static EquipmentBus equipmentBus;
-        private static SpirBus spirBus;
-        private static SpirData spirData;
 
         #endregion Fields
 

@@ -327,7 +327,7 @@ namespace ObmeRex
 					chartRange = sheet.get_Range("E2", "F2");
 					SetCanBeChangedAndBoldAndLime(chartRange, "@");
 					break;
-				case Espir_Properties.Security.Role.Administrator:
+				case Espir_Properties.Security.Role.SPIRCoordinator:
 					chartRange = sheet.get_Range("E2", "G2");
 					SetDoNotChangeAndBoldAndRed(chartRange, "@");
 					break;

@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using Rentetix.Loggers;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Collections;
 using Microsoft.VisualBasic.FileIO;
 namespace ObmeRex

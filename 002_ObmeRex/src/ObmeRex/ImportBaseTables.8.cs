@@ -10,13 +10,8 @@ namespace ObmeRex
     /// Imports spare-part and currency spreadsheets. The business objects below are static, so
     /// every instance shares them, and they must be assigned before any import runs.
     /// </summary>
-    public class ImportBaseTables : BaseBus
+    public partial class ImportBaseTables : BaseBus
     {
-        static SPBus spBus;
-        static SpirBus spirBus;
-        static SparePartBus sparepartBus;
-        static SpareAdviceBus spareAdviceBus;
-
         /// <summary>
         /// Reads the advisor sheet into a table of strings, one entry per data row, and returns
         /// null once the user has been told the header is wrong. The grid from

@@ -3,16 +3,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices; 
 using Microsoft.Office.Interop.Excel;
-using Rentetix_Data; 
 
 namespace ObmeRex
 {
-    public class ImportBaseTables:BaseBus
+    public partial class ImportBaseTables:BaseBus
     {
-        static BaseTablesBus baseTableBus;
-        static BaseTables baseTables;
-        private bool mHasErrors;
-
 
         public void importCurrencyExchangerates( string path)
         {

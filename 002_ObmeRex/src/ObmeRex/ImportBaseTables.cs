@@ -8,12 +8,8 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Rentetix.Loggers;
-using Espir_BI;
-using Espir_BO;
 using Espir_Data;
 using Espir_Properties;
-using Utilities;
-using CYCommon;
 using System.Linq;
 
 #endregion

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic;
 
 #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Espir_Data;
-using Excel = Microsoft.Office.Interop.Excel;
 using Espir_Properties;
 using System.Windows.Forms;
 using System.Data;

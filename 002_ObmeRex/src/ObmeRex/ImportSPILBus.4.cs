@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Espir_Properties.Language;
 using Espir_Data;
 using Espir_Properties;
-using Espir_Properties.Excel;
 using System.Data;
-using Espir_Data.Helpers;
 
 
 namespace ObmeRex
@@ -480,7 +477,7 @@ namespace ObmeRex
                                             else
                                             {
                                                 string aMsg = "Spare part is saved but original manufacturer name and original manufacturer part number are cleared because one of them is missing.";
-                                                this.writeToLog(this.mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Warning1102", aMsg);
+                                                this.writeToLog(mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Warning1102", aMsg);
                                                 this.generalInfoLogSummary.NumberOfWarnings++;
                                                 SPIRSummaryLog.NumberOfWarnings++;
                                                 SpilSpare.SpareParts.Manufact = string.Empty;
@@ -503,7 +500,7 @@ namespace ObmeRex
                                                 {
                                                     isErrorFoundSkipLoading = true;
                                                     string aMsg = "There is a duplicate Leading spare part '" + tStrAux + "' in the Spir. Different spares with the same manufacturer name and part number must have been mixed up. Please provide your SPIL file to application support for investigation.";
-                                                    this.writeToLog(this.mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1080", aMsg);
+                                                    this.writeToLog(mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1080", aMsg);
                                                     this.generalInfoLogSummary.NumberOfErrors++;
                                                     SPIRSummaryLog.NumberOfErrors++;
                                                 }
@@ -518,7 +515,7 @@ namespace ObmeRex
                                                     {
                                                         isErrorFoundSkipLoading = true;
                                                         string aMsg = "There is a duplicate Leading spare part '" + tStrAux + "' in the SPIL. Different spares with the same manufacturer name and part number must have been mixed up. Please provide your SPIL file to application support for investigation.";
-                                                        this.writeToLog(this.mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1081", aMsg);
+                                                        this.writeToLog(mSParePartLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1081", aMsg);
                                                         this.generalInfoLogSummary.NumberOfErrors++;
                                                         SPIRSummaryLog.NumberOfErrors++;
                                                     }
@@ -549,7 +546,7 @@ namespace ObmeRex
                             if (SpilEquip.Count > 0 && !IdenticalEquipmentHasIdenticalSpares(currentEquipment, SpilEquip[SpilEquip.Count - 1]))
                             {
                                 string aMsg = "Different instances (with different equipment unit count) of the same equipment model - type '" + currentEquipment.EquipModel + " - " + currentEquipment.EquipType + "' have a different spares configuration. That is not allowed. All equipment with the same model type names shall have the same spares.";
-                                this.writeToLog(this.mEquipmentLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1048", aMsg);
+                                this.writeToLog(mEquipmentLogValue, this.SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, rowCounterCurrentBlock, "Error1048", aMsg);
                                 this.generalInfoLogSummary.NumberOfErrors++;
                                 SPIRSummaryLog.NumberOfErrors++;
                                 isErrorFoundSkipLoading = true;

@@ -6,8 +6,6 @@ using Espir_Properties;
 using Espir_Data;
 using System.Windows.Forms;
 using System.Data;
-using Xls = Microsoft.Office.Interop.Excel;
-using Interop = Microsoft.Office.Interop.Excel;
 
 
 #endregion

@@ -7,9 +7,7 @@ using System.Linq;
 using System.Collections.Concurrent;
 
 using Espir_Properties;
-using Espir_Properties.Interfaces;
 using Espir_Data;
-using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Data;

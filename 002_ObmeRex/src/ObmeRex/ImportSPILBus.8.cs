@@ -10,7 +10,6 @@ using Espir_Data;
 using System.IO; // for File
 
 using System.Reflection;
-using Excel = Microsoft.Office.Interop.Excel; // for Excel
 
 namespace ObmeRex
 {
@@ -137,7 +136,7 @@ namespace ObmeRex
             string objectDescription, // eg 'AREA (15013452-248-01)'. Should only be substituted with the equipment model number when the equipment type is missing
             bool cutoff,
             ref LogSummary pSpirLogSum,
-            System.Text.RegularExpressions.Regex regularExpression)
+            System.Text.RegularExpressions.Regex regularExpression = null)
         {
             string Message;
             string ret = stringToCheck;
@@ -579,7 +578,7 @@ namespace ObmeRex
                         // ID.
                         spare.SpareSupplier.SupplSPIRID = 0;
                         spare.SpareSupplier.SupplDate = DateTime.Now.Date;
-                        spareSupplierBus.SaveSpareSupplier(spare.SpareSupplier);
+                        spareSupplierBus.SaveSpareSupplier(spare.SpareSupplier, false);
                         spare.SpareSupplier.IsNew = false;
 
                         DataTable dt = baseTables.OrigSpareManuf.Copy();
@@ -617,7 +616,7 @@ namespace ObmeRex
                     if (spare.SpareAdvices.IsNew)
                     {
                         spare.SpareSupplier.IsNew = true;
-                        spare.SpareSupplier.SpareSupplID = spareSupplierBus.SaveSpareSupplier(spare.SpareSupplier).SpareSupplID;
+                        spare.SpareSupplier.SpareSupplID = spareSupplierBus.SaveSpareSupplier(spare.SpareSupplier, false).SpareSupplID;
                         spare.SpareAdvices.SupplierID = spare.SpareSupplier.SpareSupplID;
                         spare.SpareSupplier.IsNew = false;
 
@@ -651,7 +650,7 @@ namespace ObmeRex
                 equipment.SubEquipment.Sort(new Equipment_SortByModelType());
                 // First put the relevant ParentID fields back in, which always refer to serial ids. Order by ascending serial id so I can schlock the order of whatever has been imported!! 
                 // Because back in Import ID we don't have access to the database spir id yet we sure as hell didn't post the serial id yet.
-                EquipmentUnitsList eul = equipUnitBus.GetFullEquipUnit(equipment.SpirEquipID); 
+                EquipmentUnitsList eul = equipUnitBus.GetFullEquipUnit(equipment.SpirEquipID, true); 
                 foreach (Equipment sub in equipment.SubEquipment)
                 {
                     sub.SpirID = equipment.SpirID;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Espir_Data;
 using Espir_Properties;
 using Microsoft.VisualBasic;
-using Application = Microsoft.Office.Interop.Excel.Application;
 using Font = System.Drawing.Font;
 
 namespace ObmeRex

@@ -27,7 +27,7 @@ namespace ObmeRex
         /// Carries two progress levels (Status1 of Statusmax1, Status2 of Statusmax2) plus texts;
         /// Marque marks a progress display without a known end.
         /// </summary>
-        public ProgressEventArgs(string processtitle, string descrip1, string descrip2, int status1, int statusmax1, int status2, int statusmax2, bool marque)
+        public ProgressEventArgs(string processtitle, string descrip1, string descrip2, int status1, int statusmax1, int status2 = 0, int statusmax2 = 0, bool marque = false)
         {
             Processtitle = processtitle;
             Descrip1 = descrip1;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ObmeRex.DataLoaders;
 using Espir_Properties;
 
 namespace ObmeRex

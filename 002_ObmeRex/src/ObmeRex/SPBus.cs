@@ -271,8 +271,8 @@ namespace ObmeRex
         {
             bool blnPartNotMergedMessage = false;
 
-            DataTable dtMergedParts = spData.GetAdviceInformationNewMergedPartsScopeSpecific(NewArtNo, MergedSharingScope.InventoryLevel, string.Empty, 0);
-            DataTable dtMergedOldParts = spData.GetAdviceInformationNewMergedPartsScopeSpecific(OldArtNo, MergedSharingScope.InventoryLevel, string.Empty, 0);
+            DataTable dtMergedParts = spData.GetAdviceInformationNewMergedPartsScopeSpecific(NewArtNo, MergedSharingScope.Database, string.Empty, 0);
+            DataTable dtMergedOldParts = spData.GetAdviceInformationNewMergedPartsScopeSpecific(OldArtNo, MergedSharingScope.Database, string.Empty, 0);
 
             string strMessage = "The chosen article number '" + NewArtNo + "' already exists in the database, for the following spare parts:" + Environment.NewLine;
 
@@ -833,7 +833,7 @@ namespace ObmeRex
 
             // The merge group is read using the old number, because the new number is not saved
             // yet.
-            DataTable dtMergedParts = GetAdviceInformationScopeSpecific(SparepartID, oldAdvArtNo, MergedSharingScope.InventoryLevel, string.Empty, 0);
+            DataTable dtMergedParts = GetAdviceInformationScopeSpecific(SparepartID, oldAdvArtNo, MergedSharingScope.Database, string.Empty, 0);
             DataTable dtCheckArticleNumb = CheckArticleNumb(newAdvArtNo);
 
             if (IsSparePartAlreadyMerged(dtMergedParts))

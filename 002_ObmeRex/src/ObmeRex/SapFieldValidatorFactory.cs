@@ -19,7 +19,7 @@ namespace ObmeRex
                     // it.
                     return new LocationSapFieldValidator(numberDecimalSeparator);
 
-                case SapImportType.MainBulk:
+                case SapImportType.Mainbulk:
                     return new MainbulkSapFieldValidator();
 
                 default:

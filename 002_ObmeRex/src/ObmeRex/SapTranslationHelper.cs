@@ -3,12 +3,6 @@ using Espir_Properties;
 
 namespace ObmeRex
 {
-    public interface IExporter
-    {
-        void SetData(IEnumerable<IEspirColumn> data);
-        void Export();
-    }
-
     /// <summary>
     /// Exporter that accepts data and exports nothing, for callers that require an IExporter but
     /// have no export step.

@@ -585,7 +585,7 @@ namespace ObmeRex
             return spareparts[0] as Sparepart;
         }
 
-        private bool ListHasRecords(GenBusListProp list)
+        private bool ListHasRecords<T>(GenBusListProp<T> list)
         {
             if (list == null || list.Count == 0)
             {

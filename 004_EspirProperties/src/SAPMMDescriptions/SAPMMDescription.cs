@@ -561,7 +561,7 @@ namespace Espir_Properties.SAPMMDescriptions {
             descriptionDataCommand.Append("DELETE FROM SAPMMDescriptionSegments");
             // Uses the ids from loading; unset ids are 0, so they match no segment unless a
             // segment row has id 0.
-            descriptionDataCommand.Append(" WHERE SegmentId IN (@Segment1Id, @Segment2Id, @Segment3Id, @Segment4Id)");
+            descriptionDataCommand.Append(" WHERE SAPMMDescriptionSegmentId IN (@Segment1Id, @Segment2Id, @Segment3Id, @Segment4Id)");
 
             List<DbParameter> dbParameters = new List<DbParameter>();
             dbParameters.Add(database.CreateParameter("@Segment1Id", segment1Id));

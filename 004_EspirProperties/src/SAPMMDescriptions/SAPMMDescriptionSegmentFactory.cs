@@ -25,9 +25,9 @@ namespace Espir_Properties.SAPMMDescriptions
             // picked from the rule's segment type.
             var sql = new StringBuilder();
 
-            sql.Append("SELECT SegmentId, SegmentRuleId, RawValue, EditedValue, TruncatedValue, SAPMMDescriptionSegmentRules.SegmentType AS [SegmentType] ");
+            sql.Append("SELECT SAPMMDescriptionSegmentId, SegmentRuleId, RawValue, EditedValue, TruncatedValue, SAPMMDescriptionSegmentRules.SegmentType AS [SegmentType] ");
             sql.Append("FROM SAPMMDescriptionSegments ");
-            sql.Append("INNER JOIN SAPMMDescriptionSegmentRules ON SAPMMDescriptionSegments.SegmentRuleId = SAPMMDescriptionSegmentRules.SegmentRuleId ");
+            sql.Append("INNER JOIN SAPMMDescriptionSegmentRules ON SAPMMDescriptionSegments.SegmentRuleId = SAPMMDescriptionSegmentRules.SAPMMDescriptionSegmentRuleId ");
             sql.Append("WHERE SAPMMDescriptionSegmentId = @SegmentID");
 
             var parameter = database.CreateParameter("@SegmentID", segmentId);

@@ -11,7 +11,8 @@ namespace ObmeRex.Searching
         {
             None,
             BasicMerge,
-            CombineTwoSets
+            CombineTwoSets,
+            DropEmpty
         }
 
         public static ISAPDataResultMerger Create(SAPDataResultMergerTypes type, params ISAPDataFinder[] finders)
@@ -40,6 +41,8 @@ namespace ObmeRex.Searching
                     return new SAPDataResultBasicMergeMerger(finders[0].Results, finders[1].Results);
                 case SAPDataResultMergerTypes.CombineTwoSets:
                     return new SAPDataResultCombineTwoSetsMerger(finders[0].Results, finders[1].Results);
+                case SAPDataResultMergerTypes.DropEmpty:
+                    return new SAPDataResultDropEmptyMerger(finders[0].Results, finders[1].Results);
                 default:
                     return new SAPDataResultNullMerger();
             }
