@@ -193,7 +193,10 @@ namespace Microsoft.Office.Interop.Excel
             {
                 books.Clear();
             }
-            books.Remove(book);
+            else
+            {
+                books.Remove(book);
+            }
         }
 
         private Workbook Adopt(Workbook book)

@@ -589,7 +589,7 @@ namespace Microsoft.Office.Interop.Excel
 
         /// <summary>
         /// Stores a value as Excel stores it. Text goes in as if typed, unless the cell's number
-        /// format is "@": a leading '=' makes a formula, a number in the current culture (no group
+        /// format is "@": a leading '=' makes a formula (#NAME? where NPOI cannot read it), a number in the current culture (no group
         /// separators) a number, TRUE or FALSE (any case) a boolean, a date in the culture's short
         /// date pattern a date serial with that date format; anything else stays text.
         /// </summary>
@@ -625,7 +625,15 @@ namespace Microsoft.Office.Interop.Excel
             }
             else if (text.Length > 1 && text[0] == '=')
             {
-                cell.SetCellFormula(text.Substring(1));
+                try
+                {
+                    cell.SetCellFormula(text.Substring(1));
+                }
+                catch (NPOI.SS.Formula.FormulaParseException)
+                {
+                    // NPOI rejects formulas that name nothing it knows; Excel keeps them and shows #NAME?.
+                    cell.SetCellErrorValue(FormulaError.NAME.Code);
+                }
             }
             else if (double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out number) && !double.IsInfinity(number) && !double.IsNaN(number))
             {

@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -134,25 +135,55 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// A cell style like the given one (the default style when null) with one change made; each
+        /// A cell style like the given one (a new cell's style when null) with one change made; each
         /// style and change is made once, since .xls files hold only about 4000 styles.
         /// </summary>
         internal ICellStyle Restyle(ICellStyle from, string change, Action<ICellStyle> apply)
         {
             if (from == null)
             {
-                from = Book.GetCellStyleAt(0);
+                // The style a new cell has: XF 15 in .xls files, 0 in .xlsx.
+                from = Book.GetCellStyleAt((short)(Book is HSSFWorkbook ? 15 : 0));
             }
             ICellStyle style;
             string key = from.Index + "|" + change;
             if (!styles.TryGetValue(key, out style))
             {
                 style = Book.CreateCellStyle();
-                style.CloneStyleFrom(from);
+                if (Book is HSSFWorkbook)
+                {
+                    style.CloneStyleFrom(from);
+                }
+                else
+                {
+                    CopyStyle((XSSFCellStyle)from, (XSSFCellStyle)style);
+                }
                 apply(style);
                 styles[key] = style;
             }
             return style;
+        }
+
+        /// <summary>
+        /// Copies what this stand-in sets on a style: NPOI 2.4.1's XSSF CloneStyleFrom leaves the
+        /// stored copy blank. The .xlsx workbooks formatted here are the blank ones Add makes, so
+        /// their styles hold nothing else.
+        /// </summary>
+        private void CopyStyle(XSSFCellStyle from, XSSFCellStyle style)
+        {
+            style.SetFont(from.GetFont());
+            style.DataFormat = from.DataFormat;
+            style.Alignment = from.Alignment;
+            style.VerticalAlignment = from.VerticalAlignment;
+            style.BorderTop = from.BorderTop;
+            style.BorderBottom = from.BorderBottom;
+            style.BorderLeft = from.BorderLeft;
+            style.BorderRight = from.BorderRight;
+            style.FillPattern = from.FillPattern;
+            if (from.FillForegroundXSSFColor != null)
+            {
+                style.SetFillForegroundColor(from.FillForegroundXSSFColor);
+            }
         }
 
         /// <summary>
