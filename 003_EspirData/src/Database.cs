@@ -1536,10 +1536,10 @@ namespace Espir_Data
             }
 
             // Create temp db file and set file properties.
-            object comp = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+            object comp = Microsoft.VisualBasic.Interaction.CreateObject("JRO.JetEngine");
             object[] oParams = new object[] { connect, connect2 };
             // JRO is called through late binding, so no interop assembly is needed. The COM object
-            // must be registered on the machine, or GetTypeFromProgID returns null.
+            // must be registered on the machine, or CreateObject fails.
             comp.GetType().InvokeMember(
                                                 "CompactDatabase",
                                                 System.Reflection.BindingFlags.InvokeMethod,
@@ -1548,7 +1548,10 @@ namespace Espir_Data
                                                 oParams);
             // The COM object is released before the file is deleted below, so that it no longer
             // holds either file.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(comp);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(comp))
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(comp);
+            }
             comp = null;
 
             // Delete the old file and rename the new one.

@@ -49,6 +49,28 @@ namespace System.Data.OleDb
 
         private static readonly string[] ArithmeticOperators = { "+", "-", "*", "/", "%", "||" };
 
+        // Jet DDL type names and the declared SQLite types they become: COUNTER is an AutoNumber,
+        // TEXT and DECIMAL keep their size, a Memo is TEXT.
+        private static readonly Dictionary<string, string> JetTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "COUNTER", "COUNTER" }, { "AUTOINCREMENT", "COUNTER" }, { "IDENTITY", "COUNTER" },
+            { "LONG", "INTEGER" }, { "INT", "INTEGER" }, { "INTEGER", "INTEGER" }, { "INTEGER4", "INTEGER" },
+            { "SHORT", "SMALLINT" }, { "SMALLINT", "SMALLINT" }, { "INTEGER2", "SMALLINT" },
+            { "BYTE", "BYTE" }, { "TINYINT", "BYTE" }, { "INTEGER1", "BYTE" },
+            { "TEXT", "TEXT" }, { "STRING", "TEXT" }, { "VARCHAR", "TEXT" }, { "NVARCHAR", "TEXT" }, { "CHAR", "TEXT" },
+            { "NCHAR", "TEXT" }, { "CHARACTER", "TEXT" }, { "ALPHANUMERIC", "TEXT" },
+            { "MEMO", "TEXT" }, { "LONGTEXT", "TEXT" }, { "LONGCHAR", "TEXT" }, { "NOTE", "TEXT" }, { "NTEXT", "TEXT" },
+            { "BIT", "BIT" }, { "YESNO", "BIT" }, { "LOGICAL", "BIT" }, { "BOOLEAN", "BIT" },
+            { "DATE", "DATETIME" }, { "DATETIME", "DATETIME" }, { "TIME", "DATETIME" }, { "TIMESTAMP", "DATETIME" },
+            { "CURRENCY", "CURRENCY" }, { "MONEY", "CURRENCY" }, { "DECIMAL", "DECIMAL" }, { "NUMERIC", "DECIMAL" },
+            { "DOUBLE", "DOUBLE" }, { "FLOAT", "DOUBLE" }, { "FLOAT8", "DOUBLE" }, { "NUMBER", "DOUBLE" },
+            { "SINGLE", "DOUBLE" }, { "REAL", "DOUBLE" }, { "FLOAT4", "DOUBLE" },
+            { "OLEOBJECT", "OLEOBJECT" }, { "LONGBINARY", "OLEOBJECT" }, { "GENERAL", "OLEOBJECT" }, { "IMAGE", "OLEOBJECT" },
+            { "BINARY", "OLEOBJECT" }, { "VARBINARY", "OLEOBJECT" }
+        };
+
+        private static readonly object Registration = new object();
+
         private static bool registered;
 
         /// <summary>
@@ -56,7 +78,7 @@ namespace System.Data.OleDb
         /// </summary>
         internal static void RegisterFunctions()
         {
-            lock (ArithmeticOperators)
+            lock (Registration)
             {
                 if (registered)
                 {
@@ -611,95 +633,24 @@ namespace System.Data.OleDb
                 tail.RemoveRange(notNull, Math.Min(2, tail.Count - notNull));
             }
             string type;
-            bool text = false;
-            switch (d[1].Text.ToUpperInvariant())
+            if (!JetTypes.TryGetValue(d[1].Text, out type))
             {
-                case "COUNTER":
-                case "AUTOINCREMENT":
-                case "IDENTITY":
-                    int key = tail.FindIndex(k => Is(k, "PRIMARY"));
-                    type = key < 0 ? "INTEGER" : "INTEGER PRIMARY KEY AUTOINCREMENT";
-                    if (key >= 0)
-                    {
-                        tail.RemoveRange(key, Math.Min(2, tail.Count - key));
-                    }
-                    break;
-                case "LONG":
-                case "INT":
-                case "INTEGER":
-                case "INTEGER4":
-                    type = "INTEGER";
-                    break;
-                case "SHORT":
-                case "SMALLINT":
-                case "INTEGER2":
-                    type = "SMALLINT";
-                    break;
-                case "BYTE":
-                case "TINYINT":
-                case "INTEGER1":
-                    type = "BYTE";
-                    break;
-                case "TEXT":
-                case "STRING":
-                case "VARCHAR":
-                case "NVARCHAR":
-                case "CHAR":
-                case "NCHAR":
-                case "CHARACTER":
-                case "ALPHANUMERIC":
-                    type = "TEXT" + size;
-                    text = true;
-                    break;
-                case "MEMO":
-                case "LONGTEXT":
-                case "LONGCHAR":
-                case "NOTE":
-                case "NTEXT":
-                    type = "TEXT";
-                    text = true;
-                    break;
-                case "BIT":
-                case "YESNO":
-                case "LOGICAL":
-                case "BOOLEAN":
-                    type = "BIT";
-                    break;
-                case "DATE":
-                case "DATETIME":
-                case "TIME":
-                case "TIMESTAMP":
-                    type = "DATETIME";
-                    break;
-                case "CURRENCY":
-                case "MONEY":
-                    type = "CURRENCY";
-                    break;
-                case "DECIMAL":
-                case "NUMERIC":
-                    type = "DECIMAL" + size;
-                    break;
-                case "DOUBLE":
-                case "FLOAT":
-                case "FLOAT8":
-                case "NUMBER":
-                case "SINGLE":
-                case "REAL":
-                case "FLOAT4":
-                    type = "DOUBLE";
-                    break;
-                case "OLEOBJECT":
-                case "LONGBINARY":
-                case "GENERAL":
-                case "IMAGE":
-                case "BINARY":
-                case "VARBINARY":
-                    type = "OLEOBJECT";
-                    break;
-                default:
-                    type = d[1].Text + size;
-                    break;
+                type = d[1].Text + size;
             }
+            else if (type == "COUNTER")
+            {
+                int key = tail.FindIndex(k => Is(k, "PRIMARY"));
+                type = key < 0 ? "INTEGER" : "INTEGER PRIMARY KEY AUTOINCREMENT";
+                if (key >= 0)
+                {
+                    tail.RemoveRange(key, Math.Min(2, tail.Count - key));
+                }
+            }
+            else if (type == "TEXT" || type == "DECIMAL")
+            {
+                type += size;
+            }
+            bool text = type.StartsWith("TEXT");
             if (text && !tail.Any(k => Is(k, "COLLATE")))
             {
                 tail.Add(new Tok('w', "COLLATE"));

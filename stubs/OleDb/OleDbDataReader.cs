@@ -181,7 +181,7 @@ namespace System.Data.OleDb
         /// </summary>
         public override object GetValue(int ordinal)
         {
-            return sqlite == null ? reader.GetValue(ordinal) : Convert(Raw(ordinal), GetFieldType(ordinal));
+            return sqlite == null ? reader.GetValue(ordinal) : ToFieldType(Raw(ordinal), GetFieldType(ordinal));
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace System.Data.OleDb
             }
         }
 
-        private static object Convert(object value, Type type)
+        private static object ToFieldType(object value, Type type)
         {
             CultureInfo invariant = CultureInfo.InvariantCulture;
             if (value is DBNull || type == value.GetType())
@@ -421,7 +421,7 @@ namespace System.Data.OleDb
             {
                 if (type == typeof(DateTime))
                 {
-                    return text != null ? DateTime.Parse(text, invariant) : value is DateTime ? value : DateTime.FromOADate(System.Convert.ToDouble(value, invariant));
+                    return text != null ? DateTime.Parse(text, invariant) : value is DateTime ? value : DateTime.FromOADate(Convert.ToDouble(value, invariant));
                 }
                 if (type == typeof(byte[]))
                 {
@@ -429,7 +429,7 @@ namespace System.Data.OleDb
                 }
                 if (type == typeof(string))
                 {
-                    return value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", invariant) : System.Convert.ToString(value, invariant);
+                    return value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", invariant) : Convert.ToString(value, invariant);
                 }
                 if (text != null)
                 {
@@ -440,7 +440,7 @@ namespace System.Data.OleDb
                     }
                     value = type == typeof(decimal) ? (object)decimal.Parse(text, NumberStyles.Float, invariant) : double.Parse(text, NumberStyles.Float, invariant);
                 }
-                return type == typeof(bool) ? System.Convert.ToDouble(value, invariant) != 0 : System.Convert.ChangeType(value, type, invariant);
+                return type == typeof(bool) ? Convert.ToDouble(value, invariant) != 0 : Convert.ChangeType(value, type, invariant);
             }
             catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
             {
@@ -452,7 +452,7 @@ namespace System.Data.OleDb
         private T Get<T>(int ordinal)
         {
             object value = GetValue(ordinal);
-            return value is T ? (T)value : (T)System.Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+            return value is T ? (T)value : (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
 
         private static long Copy<T>(T[] data, long dataOffset, T[] buffer, int bufferOffset, int length)

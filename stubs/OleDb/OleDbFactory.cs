@@ -25,7 +25,8 @@ namespace System.Data.OleDb
         /// <summary>
         /// Runs when the assembly loads. DbProviderFactories lists its built-in providers first and
         /// drops a configured entry with the same invariant name, so the System.Data.OleDb entry of
-        /// the configuration file is put in place of the built-in one.
+        /// the configuration file is put in place of the built-in one. Mono does not hold back other
+        /// threads meanwhile, so the first use of the assembly must not race a GetFactory call.
         /// </summary>
         [ModuleInitializer]
         internal static void UseConfiguredEntry()
