@@ -16,7 +16,12 @@ internal class CYMessageBox : Form
     public enum CYButtons
     {
         OK = 1,
-        YesNo = 5
+        OKCancel = 2,
+        OKOKtoallCancel = 3,
+        YesNo = 5,
+        YesNoYestoAllCancel = 7,
+        YesNoYestoAllNoToAllCancel = 8,
+        EditUnMergeCancel = 10
     }
 
     /// <summary>
@@ -34,11 +39,21 @@ internal class CYMessageBox : Form
 
     /// <summary>
     /// Shows the message and returns the text of the button pressed. Closing the dialog otherwise
-    /// (Escape) counts as the last button: "Ok" or "No".
+    /// (Escape) counts as the last button: "Ok", "No" or "Cancel".
     /// </summary>
     public static string Show(string text, string caption, CYButtons buttons, CYIcon icon)
     {
-        string[] ids = buttons == CYButtons.YesNo ? new[] { "Yes", "No" } : new[] { "Ok" };
+        string[] ids;
+        switch (buttons)
+        {
+            case CYButtons.OKCancel: ids = new[] { "Ok", "Cancel" }; break;
+            case CYButtons.OKOKtoallCancel: ids = new[] { "Ok", "OKToAll", "Cancel" }; break;
+            case CYButtons.YesNo: ids = new[] { "Yes", "No" }; break;
+            case CYButtons.YesNoYestoAllCancel: ids = new[] { "Yes", "YesToAll", "No", "Cancel" }; break;
+            case CYButtons.YesNoYestoAllNoToAllCancel: ids = new[] { "Yes", "YesToAll", "No", "NoToAll", "Cancel" }; break;
+            case CYButtons.EditUnMergeCancel: ids = new[] { "Edit", "Unmerge", "Cancel" }; break;
+            default: ids = new[] { "Ok" }; break;
+        }
 
         using (CYMessageBox box = new CYMessageBox())
         {
@@ -73,7 +88,7 @@ internal class CYMessageBox : Form
             for (int i = ids.Length - 1; i >= 0; i--)
             {
                 Button button = new Button();
-                button.Text = ids[i] == "Ok" ? "OK" : ids[i];
+                button.Text = (ids[i] == "Ok" ? "OK" : ids[i]).Replace("ToAll", " to all");
                 button.Tag = ids[i];
                 button.Size = new Size(80, 25);
                 button.Click += box.Button_Click;

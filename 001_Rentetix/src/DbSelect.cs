@@ -252,7 +252,6 @@ namespace Rentetix
             Cursor.Current = Cursors.WaitCursor;
 
             string connString;
-            BaseTablesBus BaseTableObj = new BaseTablesBus();
 
             // OK is set up front. Every failure path below overwrites it with Abort.
             this.DialogResult = DialogResult.OK;
@@ -410,7 +409,7 @@ namespace Rentetix
 
                 // Runs only after the connection has been switched, so cached base tables from the
                 // previous database are cleared.
-                BaseTableObj.CleanAllBaseTables();
+                new BaseTablesBus().CleanAllBaseTables();
 
 
                 Cursor.Current = Cursors.Default;

@@ -163,10 +163,10 @@ namespace Espir_Data {
             } else {
                 SQLstr.Append("INSERT INTO HISTSPIR ");
                 SQLstr.Append("(dDate, Remark, OldRevision, Hist_Currency, Hist_ExchangeRate, Hist_Project, ");
-                SQLstr.Append("Hist_Oper_Company, Hist_Plant, Price_adjustment, SPIRID, Hist_Plant_No)");
+                SQLstr.Append("Hist_Oper_Company, Hist_Plant, Price_adjustment, Hist_Plant_No, SPIRID)");
                 SQLstr.Append(" VALUES ");
                 SQLstr.Append("(@dDate, @Remark, @OldRevision, @Hist_Currency, @Hist_ExchangeRate, @Hist_Project, ");
-                SQLstr.Append("@Hist_Oper_Company, @Hist_Plant, @Price_adjustment, @SPIRID, @Hist_Plant_No)");
+                SQLstr.Append("@Hist_Oper_Company, @Hist_Plant, @Price_adjustment, @Hist_Plant_No, @SPIRID)");
             }
 
             DbParameter[] prmList = new DbParameter[] {
@@ -179,8 +179,8 @@ namespace Espir_Data {
                 database.CreateParameter("@Hist_Oper_Company", histOperatingCompany),                                     
                 database.CreateParameter("@Hist_Plant", histPlant),                                     
                 database.CreateParameter("@Price_adjustment", priceAdjustment),                                     
-                database.CreateParameter("@SPIRID", spirId),                                     
-                database.CreateParameter("@Hist_Plant_No", histPlantNo) 
+                database.CreateParameter("@Hist_Plant_No", histPlantNo),
+                database.CreateParameter("@SPIRID", spirId)
             };
             database.ExecuteNonQuery(database.CreateSqlCommand(SQLstr.ToString(), prmList));
             m_HistSpir = null;// Force reset

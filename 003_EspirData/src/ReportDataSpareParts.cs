@@ -32,9 +32,10 @@ namespace Espir_Data
         {
             ReportDataSetSpareParts result = new ReportDataSetSpareParts();
 
-            string sql = "SELECT Spir.PurchaseOrder, Spir.SPIRDescrip, Spir.SupplRef, Spir.FocalPointSuppl, Spir.SubmitDateSuppl, Spir.AdvSPIRNo, " +
-                         "Spir.LastRevision, Spir.Remarks, Spir.OrgCurrency AS eur, Company.Name AS supplname " +
-                         "FROM Spir LEFT JOIN Company ON Spir.EquipmSuppl = Company.COMPANYID WHERE Spir.SPIRID = @SPIRID";
+            string sql = "SELECT Project.PROJECTNAME, Spir.PurchaseOrder, Spir.SPIRDescrip, Company.Name, Spir.SupplRef, Spir.SubmitDateSuppl, " +
+                         "Spir.AdvSPIRNo, Spir.LastRevision, Spir.OrgCurrency AS eur " +
+                         "FROM (Spir LEFT JOIN Company ON Spir.EquipmSuppl = Company.COMPANYID) LEFT JOIN Project ON Spir.ProjectCode = Project.PROJECTCODE " +
+                         "WHERE Spir.SPIRID = @SPIRID";
             using (DbDataReader reader = database.ExecuteReader(database.CreateSqlCommand(sql, database.CreateParameter("@SPIRID", spirID))))
             {
                 if (reader.Read())

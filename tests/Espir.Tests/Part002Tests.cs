@@ -76,18 +76,26 @@ namespace Espir.Tests
 
         public Part002DatabaseTests()
         {
+            database = OpenEmptyDatabase(folder);
+            equipmentBus = new EquipmentBus();
+        }
+
+        /// <summary>
+        /// Copies the empty supplier database into the folder and opens it through the Settings.
+        /// </summary>
+        internal static IDatabase OpenEmptyDatabase(string folder)
+        {
             Directory.CreateDirectory(folder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), Path.Combine(folder, "Espir.mdb"));
             string connection = "Provider=" + DatabaseBus.GetInstalledAccessOLEDBProvider() + ";Data Source= " + folder + @"\Espir.mdb;";
             Settings.Default.provstr = "System.Data.OleDb";
             Settings.Default.constr = BOFunctions.EncryptString(connection, "YOUR_ENCRYPTION_KEY");
             DatabaseBus.RefreshDatabase();
-            database = DatabaseBus.GetDatabase();
             // As DbSelect does after a database is selected.
             new BaseTablesBus().CleanAllBaseTables();
             ESPIR_Environment.ProjectCode = ESPIR_Environment.SupplierDefaultProjectCode;
             ESPIR_Environment.RegionCode = 1;
-            equipmentBus = new EquipmentBus();
+            return DatabaseBus.GetDatabase();
         }
 
         public void Dispose()
@@ -302,6 +310,30 @@ namespace Espir.Tests
             imported.SpareSupplier.CompanyID = company;
 
             Assert.Equal(partNumber == "ab 12", new SPBus().SparePartNoCombiCheck(imported).Rows.Count > 0);
+        }
+
+        /// <summary>
+        /// The project's users exported to XML, with one user added, are imported into the project:
+        /// the new user is saved, and the seeded supplier user, who has no password, is logged as
+        /// invalid and left as it is.
+        /// </summary>
+        [Fact]
+        public void UserRolesAreExportedAndImportedThroughXml()
+        {
+            var bus = new BaseTablesBus();
+            var importBaseTables = new ImportBaseTables();
+            var messages = new List<string>();
+            importBaseTables.OnDecisionRequired += args => messages.Add(args.Text);
+            List<UserRole> userRoles = bus.GetUserRoles("###S");
+            userRoles.Add(new UserRole { UserName = "Jan", RoleDescription = "Supplier", SequenceNo = 2, WindowsAuthentication = false, Password = "secret" });
+            string path = Path.Combine(folder, "users.xml");
+
+            importBaseTables.SaveUserRolesToXml(userRoles, path);
+            importBaseTables.ImportUserRolesFromXml(path, "###S");
+
+            Assert.Equal(new[] { "Jan", "Supplier" }, bus.GetUserRoles("###S").OrderBy(u => u.SequenceNo).Select(u => u.UserName));
+            Assert.StartsWith("There is invalid user info", Assert.Single(messages));
+            Assert.Contains("Username: Supplier", File.ReadAllText(importBaseTables.ActiveLogFilePath));
         }
     }
 }

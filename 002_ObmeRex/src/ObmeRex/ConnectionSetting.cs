@@ -8,12 +8,15 @@ namespace ObmeRex
     public static class ConnectionSetting
     {
         /// <summary>
-        /// Sets the connection string and the provider ("System.Data.OleDb" or
-        /// "System.Data.SqlClient") of the database.
+        /// Stores the connection string (for Access as DbSelect stores it, encrypted) and the
+        /// provider ("System.Data.OleDb" or "System.Data.SqlClient") in the data layer's settings,
+        /// and opens the database from them.
         /// </summary>
         public static void setConstr(string connectionString, string provider)
         {
-            Database.InitializeDatabase(connectionString, provider);
+            Espir_Data.Properties.Settings.Default.constr = connectionString;
+            Espir_Data.Properties.Settings.Default.provstr = provider;
+            Database.RefreshDatabase();
         }
     }
 }

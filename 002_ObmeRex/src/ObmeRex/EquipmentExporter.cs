@@ -162,7 +162,7 @@ namespace ObmeRex
             excelApp.UserControl = true;
 
             // Only the workbook reference is released. Excel stays open under the user's control.
-            Marshal.ReleaseComObject(workbook);
+            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
         }
 
         private void SetColumnsChangeableForCurrentRole(Worksheet sheet)

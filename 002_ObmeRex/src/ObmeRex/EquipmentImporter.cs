@@ -340,12 +340,12 @@ namespace ObmeRex
                 if (xlWorkbook != null)
                 {
                     xlWorkbook.Close(false, path, null);
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlWorkbook);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(xlWorkbook)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlWorkbook);
                 }
                 if (xlApp != null)
                 {
                     xlApp.Quit();
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(xlApp)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
                 }
                 Thread.CurrentThread.CurrentCulture = currentCulture;
             }

@@ -537,12 +537,10 @@ namespace ObmeRex
             {
                 //Do not change the switch-cases, 'reportCategory' contains an enum value.
                 case "Expenditures_Overview":
-                    // The ".\\" after the current directory is kept; Windows resolves the extra
-                    // "." segment as the current folder.
-                    sTemplateFile = Directory.GetCurrentDirectory() + ".\\" + "Expenditures_Overview" + ".xlt";
+                    sTemplateFile = Directory.GetCurrentDirectory() + "\\" + "Expenditures_Overview" + ".xlt";
                     break;
                 case "Total_Expenditures_Overview":
-                    sTemplateFile = Directory.GetCurrentDirectory() + ".\\" + "Total_Expenditures_Overview" + ".xlt";
+                    sTemplateFile = Directory.GetCurrentDirectory() + "\\" + "Total_Expenditures_Overview" + ".xlt";
                     break;
                 default:
                     this.Decision = new DecisionEventArgs("E_SPIR next", "The File could not be found", DecisionEventArgs.CYButtons.OK);
@@ -554,10 +552,10 @@ namespace ObmeRex
                 switch (reportCategory)
                 {
                     case "Expenditures_Overview":
-                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + ".\\" + "Expenditures_Overview" + ".xlt");
+                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + "\\" + "Expenditures_Overview" + ".xlt");
                         break;
                     case "Total_Expenditures_Overview":
-                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + ".\\" + "Total_Expenditures_Overview" + ".xlt");
+                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + "\\" + "Total_Expenditures_Overview" + ".xlt");
                         break;
                 }             
                 Worksheet oSheet = (Worksheet)oXL.ActiveSheet;
@@ -720,7 +718,7 @@ namespace ObmeRex
             Application oXL = new Application();
             Workbook oWB = null;
             string templateFilename = string.Empty;
-            templateFilename = Directory.GetCurrentDirectory() + ".\\" + "Progress_Report_all_SPIRS" + ".xlt";
+            templateFilename = Directory.GetCurrentDirectory() + "\\" + "Progress_Report_all_SPIRS" + ".xlt";
             if (!File.Exists(templateFilename))
             {
                 this.Decision = new DecisionEventArgs("E-SPIR next", "Progress_Report_all_SPIRS.xlt could not be found.", DecisionEventArgs.CYButtons.OK);
@@ -924,7 +922,7 @@ namespace ObmeRex
         private Workbook openTemplate(string template)
         {
             oXL.Visible = false;
-            string templateFilename = Directory.GetCurrentDirectory() + ".\\" + template;
+            string templateFilename = Directory.GetCurrentDirectory() + "\\" + template;
             if (!File.Exists(templateFilename))
             {
                 throw new Exception("Could not find template, processing of Excel report cancelled");
@@ -1116,7 +1114,7 @@ namespace ObmeRex
 
                 try
                 {
-                    oWB.SaveAs(Directory.GetCurrentDirectory() + ".\\" + replaceIllegalFileChars(fileName), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Missing.Value);
+                    oWB.SaveAs(Directory.GetCurrentDirectory() + "\\" + replaceIllegalFileChars(fileName), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Missing.Value);
                 }
                 catch
                 {
@@ -1235,13 +1233,13 @@ namespace ObmeRex
             switch (filename.Substring(0, 5))
             {
                 case "REQUI":
-                    templateFilename = Directory.GetCurrentDirectory() + ".\\" + "Order_Requisition" + ".xlt";
+                    templateFilename = Directory.GetCurrentDirectory() + "\\" + "Order_Requisition" + ".xlt";
                     break;
                 case "STOCK":
-                    templateFilename = Directory.GetCurrentDirectory() + ".\\" + "Stock_Proposal" + ".xlt";
+                    templateFilename = Directory.GetCurrentDirectory() + "\\" + "Stock_Proposal" + ".xlt";
                     break;
                 case "GENER":
-                    templateFilename = Directory.GetCurrentDirectory() + ".\\" + "Generic_Requisition" + ".xlt";
+                    templateFilename = Directory.GetCurrentDirectory() + "\\" + "Generic_Requisition" + ".xlt";
                     break;
             }
             if (File.Exists(templateFilename))
@@ -1249,13 +1247,13 @@ namespace ObmeRex
                 switch (filename.Substring(0, 5))
                 {
                     case "REQUI":
-                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + ".\\" + "Order_Requisition" + ".xlt");
+                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + "\\" + "Order_Requisition" + ".xlt");
                         break;
                     case "STOCK":
-                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + ".\\" + "Stock_Proposal" + ".xlt");
+                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + "\\" + "Stock_Proposal" + ".xlt");
                         break;
                     case "GENER":
-                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + ".\\" + "Generic_Requisition" + ".xlt");
+                        oWB = oXL.Workbooks.Add(Directory.GetCurrentDirectory() + "\\" + "Generic_Requisition" + ".xlt");
                         break;
                 }
                 Worksheet oSheet = (Worksheet)oXL.ActiveSheet;

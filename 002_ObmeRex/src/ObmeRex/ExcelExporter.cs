@@ -44,7 +44,7 @@ namespace ObmeRex
             // here.
             excelApplication.Visible = true;
             excelApplication.UserControl = true;
-            Marshal.ReleaseComObject(workbook);
+            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
         }
 
         private static void SetExcelLocaleSettingsToEnglish()

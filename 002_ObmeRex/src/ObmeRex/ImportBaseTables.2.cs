@@ -669,7 +669,7 @@ namespace ObmeRex
                 // Excel is quit and released in finally so no hidden Excel process stays alive
                 // after an exception while reading rows.
                 excelObj.Quit();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(excelObj);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(excelObj)) System.Runtime.InteropServices.Marshal.ReleaseComObject(excelObj);
                 GC.Collect();
             }
             return spirListImportDatatable;

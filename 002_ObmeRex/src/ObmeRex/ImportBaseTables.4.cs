@@ -288,7 +288,7 @@ namespace ObmeRex
 			objExcel.Visible = true;
 			objExcel.UserControl = true;
 
-      System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
+      if (System.Runtime.InteropServices.Marshal.IsComObject(workbook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
 			
 			DecisionEventArgs z;
 			if (mHasErrors)

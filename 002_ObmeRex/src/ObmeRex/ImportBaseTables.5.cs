@@ -636,7 +636,7 @@ namespace ObmeRex
 
             // Only the workbook reference is released here. The application object is left running
             // for the user.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(excelWorkbook);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(excelWorkbook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(excelWorkbook);
 
             ActiveLog.LogMessage("Finished Export Spare Part Information");
 

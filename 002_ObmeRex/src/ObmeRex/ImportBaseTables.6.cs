@@ -459,7 +459,7 @@ namespace ObmeRex
 			{
 				// Only the workbook's COM reference is released. The visible Excel instance stays
 				// open for the user.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(workbook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
 			}
 			
 		}

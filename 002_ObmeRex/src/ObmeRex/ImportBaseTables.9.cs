@@ -477,7 +477,7 @@ namespace ObmeRex
                 
                 //"Release" the workbook
                 excelworkbook.Close(false, thisFileName, null);
-                Marshal.ReleaseComObject(excelworkbook);
+                if (Marshal.IsComObject(excelworkbook)) Marshal.ReleaseComObject(excelworkbook);
 
                //Release" the server
                 excel.Quit();

@@ -676,7 +676,7 @@ namespace ObmeRex
 
                 // close connection from excel
                 theWorkbook.Close(false, FileName, null);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(theWorkbook);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(theWorkbook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(theWorkbook);
                 ExcelObject.Quit();
                 return ExcelTable;
             }

@@ -511,10 +511,10 @@ namespace ObmeRex
                     // The workbook closes without saving, and the COM objects are released so the
                     // Excel process can end.
                     workBook.Close(false, path, null);
-                    Marshal.FinalReleaseComObject(workBook);
+                    if (Marshal.IsComObject(workBook)) Marshal.FinalReleaseComObject(workBook);
                 }
                 excel.Quit();
-                Marshal.FinalReleaseComObject(excel);
+                if (Marshal.IsComObject(excel)) Marshal.FinalReleaseComObject(excel);
             }
             return csvPath;
         }

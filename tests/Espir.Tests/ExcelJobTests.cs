@@ -1,0 +1,265 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Espir_Properties;
+using Espir_Properties.Objects;
+using Espir_Properties.Security;
+using Microsoft.Office.Interop.Excel;
+using ObmeRex;
+using Xunit;
+
+namespace Espir.Tests
+{
+    /// <summary>
+    /// The jobs of part 002 that read or write workbooks, over a fresh copy of the empty supplier
+    /// database; the workbooks they read are written here through the Excel stand-in.
+    /// </summary>
+    [Collection("Database")]
+    public class ExcelJobTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Guid.NewGuid().ToString("N"));
+        private readonly IDatabase database;
+        private readonly List<string> messages = new List<string>();
+        private readonly List<string> savedFiles = new List<string>();
+
+        public ExcelJobTests()
+        {
+            database = Part002DatabaseTests.OpenEmptyDatabase(folder);
+        }
+
+        public void Dispose()
+        {
+            DatabaseBus.CloseConnection();
+            Directory.Delete(folder, true);
+            savedFiles.ForEach(File.Delete);
+        }
+
+        /// <summary>
+        /// Answers every question with Yes or OK and unticks its check box (the SPIL import's "test
+        /// only"), and keeps the texts shown.
+        /// </summary>
+        private T Listen<T>(T job) where T : IProgressReporter, IDecisionRaiser
+        {
+            job.OnProgressIndication += args => { };
+            job.OnDecisionRequired += args => { messages.Add(args.Text); args.Answer = args.Buttons.ToString().StartsWith("Yes") ? "Yes" : "OK"; args.CheckBoxValue = false; };
+            return job;
+        }
+
+        /// <summary>
+        /// Writes the cells (row by row from A1) to a new workbook in the test folder.
+        /// </summary>
+        private string WriteWorkbook(string name, object[,] cells)
+        {
+            Workbook book = new Application().Workbooks.Add();
+            ((Worksheet)book.ActiveSheet).get_Range("A1").get_Resize(cells.GetLength(0), cells.GetLength(1)).Value2 = cells;
+            string path = Path.Combine(folder, name);
+            book.SaveAs(path, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive,
+                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            return path;
+        }
+
+        private object Scalar(string sql)
+        {
+            return database.ExecuteScalar(database.CreateSqlCommand(sql));
+        }
+
+        /// <summary>
+        /// Material groups, object types and manufacturers are read from row 5 under the headers of
+        /// row 2; a row whose description is too long is reported as corrupt and left out.
+        /// </summary>
+        [Theory]
+        [InlineData("prod/serv code", "", "SELECT Description FROM Material WHERE GroupCode = 'K1'")]
+        [InlineData("object type", "object type description", "SELECT ObjText FROM ObjectType WHERE ObjType = 'K1'")]
+        [InlineData("mfr code", "manufacturer name", "SELECT FullName FROM AbbrevSuppl WHERE SupplCode = 'K1'")]
+        public void BaseTableListsAreImported(string header1, string header2, string query)
+        {
+            string path = WriteWorkbook("list.xlsx", new object[,]
+            {
+                { null, null, null }, { header1, header2, "abbrev. mfr name" }, { null, null, null }, { null, null, null },
+                { "K1", "Centrifugal pump", "Pump" }, { "K2", "A description far longer than thirty characters", "Long" }
+            });
+            var import = Listen(new ImportBaseTables());
+
+            string log = header1 == "prod/serv code" ? import.importMaterialTable(path)
+                : header1 == "object type" ? import.ImportObjectType(path) : import.ImportAbbrevSupp(path);
+
+            Assert.Equal("Centrifugal pump", Scalar(query));
+            Assert.Null(Scalar(query.Replace("K1", "K2")));
+            Assert.Contains(messages, m => m.StartsWith("Row 6 in import file is corrupt"));
+            Assert.True(File.Exists(log));
+        }
+
+        /// <summary>
+        /// Imports a supplier SPIL workbook: one SPIR with one pump and one spare part. Its headers
+        /// are mapped to the importer's fields in the SPIL configuration, as the user maps them in
+        /// Tables > SPIL Configuration; the company and project name are set there too.
+        /// </summary>
+        private void ImportSpil()
+        {
+            var fields = new Dictionary<string, string>
+            {
+                { "cmbPurchOrder", "PO-1001" }, { "cmbSpirDescr", "Pump station" }, { "cmbSupplRef", "R1" }, { "cmbCommCond", "FOB" },
+                { "cmbSPIREquipSup", "Acme Pumps" }, { "cmbSPIRAddress", "Main Street 1" }, { "cmbSPIRCountry", "NL" },
+                { "cmbSPIRTelephoneNumber", "+31 10 1234567" }, { "cmbSPIRContact", "J. Smith" }, { "cmbSPIREmail", "sales@acme.com" },
+                { "cmbEquipName", "Acme Pumps" }, { "cmbManufModelType", "P-101" }, { "cmbEquipDescr", "Centrifugal pump" }, { "cmbUnits", "1" },
+                { "cmbEquipAddress", "Main Street 1" }, { "cmbEquipCountry", "NL" }, { "cmbEquipTelephoneNumber", "+31 10 1234567" },
+                { "cmbEquipContact", "J. Smith" }, { "cmbEquipEmail", "sales@acme.com" },
+                { "cmbEqPartNo", "S-1" }, { "cmbSPName", "Acme Pumps" }, { "cmbPartDescr", "Mechanical seal" }, { "cmbUoM", "EA" },
+                { "cmbPrice", "12.5" }, { "cmbCurrency", "USD" }, { "cmbDelivTime", "3" }, { "cmbDelivType", "Weeks" }, { "cmbDrawNo", "D-1" },
+                { "cmbPosNo", "1" }, { "cmbParts", "2" }, { "cmbSPAddress", "Main Street 1" }, { "cmbSPCountry", "NL" },
+                { "cmbSPTelephoneNumber", "+31 10 1234567" }, { "cmbSPContactPerson", "J. Smith" }, { "cmbSPEmail", "sales@acme.com" },
+                { "cmbOrgPartNo", "AB-12" }, { "cmbOrgManufName", "Seals Inc" }
+            };
+            var cells = new object[2, fields.Count];
+            int column = 0;
+            foreach (KeyValuePair<string, string> field in fields)
+            {
+                cells[0, column] = field.Key;
+                cells[1, column++] = field.Value;
+            }
+            string path = WriteWorkbook("spil.xlsx", cells);
+            var bus = new BaseTablesBus();
+            DataSet configuration = bus.getSPILColumns("###S");
+            foreach (string[] row in fields.Keys.Select(k => new[] { k, k }).Concat(new[] { new[] { "TOPOIL", "txtCompany" }, new[] { "OILTOPIA", "txtProjectName" } }))
+            {
+                configuration.Tables[0].Rows.Add(null, "###S", row[0], row[1]);
+            }
+            bus.SaveSPILColumns(configuration);
+
+            Listen(new ImportSPILBus()).ImportSPIL(path, "###S");
+        }
+
+        /// <summary>
+        /// Runs a job and returns the one workbook it saved to the folder (removed again when the
+        /// test ends): reports go to Documents\E-SPIRreports, workbooks handed to the user to
+        /// Documents.
+        /// </summary>
+        private string Saved(string subfolder, Action job)
+        {
+            string saved = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), subfolder);
+            string[] before = Directory.Exists(saved) ? Directory.GetFiles(saved) : new string[0];
+            job();
+            string file = Assert.Single(Directory.GetFiles(saved).Except(before));
+            savedFiles.Add(file);
+            return file;
+        }
+
+        private Worksheet Report(Action export)
+        {
+            return (Worksheet)new Application().Workbooks.Open(Saved("E-SPIRreports", export)).ActiveSheet;
+        }
+
+        private static object Cell(Worksheet sheet, string name, int rowOffset = 0)
+        {
+            return sheet.get_Range(name, name).get_Offset(rowOffset).get_Resize(1, 1).Value2;
+        }
+
+        /// <summary>
+        /// The SPIL workbook becomes a SPIR with its equipment, units and spare part, and the SPIR
+        /// form written from SupDraw.xlt shows them.
+        /// </summary>
+        [Fact]
+        public void SpilWorkbookIsImportedAndItsSpirFormExported()
+        {
+            ImportSpil();
+
+            var spirBus = new SpirBus();
+            Spir spir = spirBus.FillCompleteSpir(spirBus.getFullSpir((int)Scalar("SELECT SPIRID FROM Spir")));
+            Assert.Equal(new[] { "PO-1001", "Pump station" }, new[] { spir.PurchaseOrder, spir.SpirDescrip });
+            Equipment pump = Assert.Single(spir.Equipments);
+            Assert.Equal(new[] { "Centrifugal pump", "P-101" }, new[] { pump.EquipModel, pump.EquipType });
+            Assert.Single(pump.EquipmentUnits);
+            SP seal = Assert.Single(pump.Spareparts);
+            Assert.Equal(new object[] { "Mechanical seal", 12.5 }, new object[] { seal.SpareParts.SpareDescr, seal.SpareSupplier.SupplPrice });
+            Assert.Equal(2, seal.SpareSpirEquips.NoPartsEquip);
+
+            // The SPIL import leaves the SPIR's currency empty, which the form's prices are converted
+            // to; the user sets it in the overview.
+            spir.OrgCurrency = "USD";
+            spirBus.SaveSpir(spir);
+            Worksheet form = Report(() => Listen(new ExcelConnector()).toExcel(new ReportBus().getSparePartsReport(spir.SpirID, 1, true), true, "###S", string.Empty, string.Empty, 0, false));
+
+            Assert.Equal(new object[] { "OILTOPIA", "PO-1001", "Acme Pumps", "USD" }, new[] { Cell(form, "PROJECTNAME"), Cell(form, "PurchaseOrder"), Cell(form, "Name"), Cell(form, "eur") });
+            Assert.Equal(new object[] { "Centrifugal pump", "P-101", 1.0 }, new[] { Cell(form, "_des1"), Cell(form, "_mod1"), Cell(form, "_no1") });
+            Assert.Equal(new object[] { 2.0, "Mechanical seal", 12.5, "D-1/1", "Seals Inc" }, new[] { Cell(form, "_nr1", 1), Cell(form, "des", 1), Cell(form, "eur", 1), Cell(form, "pos", 2), Cell(form, "_man2", 2) });
+        }
+
+        /// <summary>
+        /// The order requisition and the stock proposal list the spare part that has an order
+        /// quantity, and mark it ordered.
+        /// </summary>
+        [Theory]
+        [InlineData(false, "REQUISITION")]
+        [InlineData(true, "STOCK PROPOSAL")]
+        public void OrderReportsListTheSparePartToOrder(bool stockProposal, string title)
+        {
+            ImportSpil();
+            int spirId = (int)Scalar("SELECT SPIRID FROM Spir");
+            // The quantity the user orders in the overview.
+            database.ExecuteNonQuery(database.CreateSqlCommand("UPDATE SpirSpare SET OrderQnty = 3"));
+            var bus = new ReportBus();
+            ReportDataSet data = stockProposal
+                ? bus.GetStockProposalReport(new StockProposalReportArguments(new object[] { "Supplier", "REQ-1", spirId, "2024-05-01", "Supplier", "", "", "Spares", "S1" }, false), false)
+                : bus.GetOrderRequisistionReport(spirId, "Supplier", "REQ-1", "2024-05-01", false);
+
+            Worksheet sheet = Report(() => Listen(new ExcelConnector()).toExcel_OrderRequisistionReport(data, "###S"));
+
+            Assert.Equal(new object[] { title, "REQ-1", "PO-1001" }, new[] { Cell(sheet, "Title"), Cell(sheet, "RequisitionNo"), Cell(sheet, "PurchaseOrder") });
+            object[,] firstRow = (object[,])sheet.get_Range("datatable", "datatable").get_Resize(1, 20).Value2;
+            Assert.Contains("Mechanical seal", firstRow.Cast<object>());
+            Assert.Contains(3.0, firstRow.Cast<object>());
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SpirSpare WHERE Ordered IS NOT NULL")));
+        }
+
+        /// <summary>
+        /// The equipment list handed to the user in a workbook comes back with the user's change
+        /// to the bulk item and document columns.
+        /// </summary>
+        [Fact]
+        public void EquipmentInformationIsExportedAndImportedAgain()
+        {
+            ImportSpil();
+            var spirIds = new ArrayList { (int)Scalar("SELECT SPIRID FROM Spir") };
+            long supplier = (long)Role.Supplier;
+            Workbook book = new Application().Workbooks.Open(Saved(string.Empty, () => Listen(new EquipmentExporter(spirIds, supplier)).Export()));
+            var sheet = (Worksheet)book.ActiveSheet;
+            Assert.Equal(new object[] { "SpirEquip Id", "Centrifugal pump", true }, new[] { Cell(sheet, "A1"), Cell(sheet, "E3"), Cell(sheet, "K3") });
+            sheet.get_Range("K3").Value2 = "FALSE";
+            sheet.get_Range("L3").Value2 = "P-101.pdf";
+            string path = Path.Combine(folder, "equipment.xlsx");
+            book.SaveAs(path, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive,
+                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+
+            Listen(new EquipmentImporter(path, 1, supplier)).Import();
+
+            Assert.Equal(new object[] { false, "P-101.pdf" }, new[] { Scalar("SELECT BulkIndicator FROM SpirEquip"), Scalar("SELECT PathToDoc FROM SpirEquip") });
+        }
+
+        /// <summary>
+        /// A SAP plant location workbook becomes the program's upload file: a version and date line,
+        /// the column header, and the rows with the material number padded to 18 digits. (The
+        /// upload itself is advisor-only: the supplier build refuses its region parameter.)
+        /// </summary>
+        [Fact]
+        public void SapLocationWorkbookIsConvertedToCsv()
+        {
+            string path = WriteWorkbook("locations.xlsx", new object[,]
+            {
+                { "MATNR", "WERKS", "WAERS", "VERPR", "PEINH", "PLIFZ", "MINBE" },
+                { "4712", "PL01", "EUR", "7.25", "1", "5", "0" }, { "4711", "PL01", "EUR", "12.5", "1", "10", "3" }
+            });
+            var converter = new SapToCsvConverter();
+            converter.OnProgressIndication += args => { };
+
+            string[] lines = File.ReadAllLines(converter.ExcelLocationToImportableCsv(path, true, "."));
+
+            Assert.StartsWith("EspirNext_Locations_", lines[0]);
+            Assert.Equal(new[] { "MATNR,WERKS,WAERS,VERPR,PEINH,PLIFZ,MINBE", "\"000000000000004711\",\"PL01\",\"EUR\",\"12.5\",\"1\",\"10\",\"3\"" },
+                lines.Skip(1).Take(2));
+            Assert.Equal(4, lines.Length);
+        }
+    }
+}
