@@ -24,27 +24,18 @@ namespace Espir.Tests
     [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Guid.NewGuid().ToString("N"));
-        private readonly string connection;
+        private readonly string folder = TestDatabase.Folder;
+        private readonly string connection = TestDatabase.Connection;
         private readonly IDatabase database;
 
         public DatabaseTests()
         {
-            Directory.CreateDirectory(folder);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), Path.Combine(folder, "Espir.mdb"));
-            // The string DbSelect builds for an Access database.
-            connection = "Provider=" + Database.GetInstalledAccessOLEDBProvider() + ";Data Source= " + folder + @"\Espir.mdb;" +
-                         "Jet OLEDB:System Database=" + folder + @"\ESystem.mdw;User ID=<access-user>;Password=<access-password>;";
-            Settings.Default.provstr = "System.Data.OleDb";
-            Settings.Default.constr = DOFunctions.EncryptString(connection, "YOUR_ENCRYPTION_KEY");
-            Database.RefreshDatabase();
-            database = Database.GetInstance();
+            database = TestDatabase.Open();
         }
 
         public void Dispose()
         {
             Database.CloseConnection();
-            Directory.Delete(folder, true);
         }
 
         private int Count(string sql)

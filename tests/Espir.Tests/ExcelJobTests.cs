@@ -20,20 +20,18 @@ namespace Espir.Tests
     [Collection("Database")]
     public class ExcelJobTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Guid.NewGuid().ToString("N"));
         private readonly IDatabase database;
         private readonly List<string> messages = new List<string>();
         private readonly List<string> savedFiles = new List<string>();
 
         public ExcelJobTests()
         {
-            database = Part002DatabaseTests.OpenEmptyDatabase(folder);
+            database = TestDatabase.Open();
         }
 
         public void Dispose()
         {
             DatabaseBus.CloseConnection();
-            Directory.Delete(folder, true);
             savedFiles.ForEach(File.Delete);
         }
 
@@ -55,7 +53,7 @@ namespace Espir.Tests
         {
             Workbook book = new Application().Workbooks.Add();
             ((Worksheet)book.ActiveSheet).get_Range("A1").get_Resize(cells.GetLength(0), cells.GetLength(1)).Value2 = cells;
-            string path = Path.Combine(folder, name);
+            string path = Path.Combine(TestDatabase.Folder, name);
             book.SaveAs(path, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive,
                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
             return path;
@@ -229,7 +227,7 @@ namespace Espir.Tests
             Assert.Equal(new object[] { "SpirEquip Id", "Centrifugal pump", true }, new[] { Cell(sheet, "A1"), Cell(sheet, "E3"), Cell(sheet, "K3") });
             sheet.get_Range("K3").Value2 = "FALSE";
             sheet.get_Range("L3").Value2 = "P-101.pdf";
-            string path = Path.Combine(folder, "equipment.xlsx");
+            string path = Path.Combine(TestDatabase.Folder, "equipment.xlsx");
             book.SaveAs(path, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive,
                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
 

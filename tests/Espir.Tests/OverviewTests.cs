@@ -13,32 +13,16 @@ using Xunit;
 namespace Espir.Tests
 {
     /// <summary>
-    /// The overview window over a fresh empty supplier database. The business classes keep their data
-    /// objects for the whole process, so the database stays at one path (the one SpAdviceTests uses)
-    /// and each test gets a fresh copy of the file there.
+    /// The overview window over a fresh empty supplier database.
     /// </summary>
     [Collection("Database")]
     public class OverviewTests : IDisposable
     {
-        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Process.GetCurrentProcess().Id);
         private readonly mdiOverview overview;
 
         public OverviewTests()
         {
-            Database.CloseConnection();
-            Directory.CreateDirectory(Folder);
-            foreach (string file in Directory.GetFiles(Folder))
-            {
-                File.Delete(file);
-            }
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), Path.Combine(Folder, "Espir.mdb"));
-            // The connection DbSelect builds for an Access database.
-            string connection = "Provider=" + Database.GetInstalledAccessOLEDBProvider() + ";Data Source=" + Folder + @"\Espir.mdb;" +
-                                "Jet OLEDB:System Database=" + Folder + @"\ESystem.mdw;User ID=<access-user>;Password=<access-password>;";
-            Espir_Data.Properties.Settings.Default.provstr = "System.Data.OleDb";
-            Espir_Data.Properties.Settings.Default.constr = DOFunctions.EncryptString(connection, "YOUR_ENCRYPTION_KEY");
-            Database.RefreshDatabase();
-            new BaseTablesBus().CleanAllBaseTables();
+            TestDatabase.Open();
             // The project the login chose, in the program's own (internal) settings.
             Type settings = typeof(mdiOverview).Assembly.GetType("Rentetix.Properties.Settings");
             settings.GetProperty("ProjectCode").SetValue(settings.GetProperty("Default").GetValue(null), ESPIR_Environment.SupplierDefaultProjectCode);

@@ -70,38 +70,18 @@ namespace Espir.Tests
     [Collection("Database")]
     public class Part002DatabaseTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Guid.NewGuid().ToString("N"));
         private readonly IDatabase database;
         private readonly EquipmentBus equipmentBus;
 
         public Part002DatabaseTests()
         {
-            database = OpenEmptyDatabase(folder);
+            database = TestDatabase.Open();
             equipmentBus = new EquipmentBus();
-        }
-
-        /// <summary>
-        /// Copies the empty supplier database into the folder and opens it through the Settings.
-        /// </summary>
-        internal static IDatabase OpenEmptyDatabase(string folder)
-        {
-            Directory.CreateDirectory(folder);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), Path.Combine(folder, "Espir.mdb"));
-            string connection = "Provider=" + DatabaseBus.GetInstalledAccessOLEDBProvider() + ";Data Source= " + folder + @"\Espir.mdb;";
-            Settings.Default.provstr = "System.Data.OleDb";
-            Settings.Default.constr = BOFunctions.EncryptString(connection, "YOUR_ENCRYPTION_KEY");
-            DatabaseBus.RefreshDatabase();
-            // As DbSelect does after a database is selected.
-            new BaseTablesBus().CleanAllBaseTables();
-            ESPIR_Environment.ProjectCode = ESPIR_Environment.SupplierDefaultProjectCode;
-            ESPIR_Environment.RegionCode = 1;
-            return DatabaseBus.GetDatabase();
         }
 
         public void Dispose()
         {
             DatabaseBus.CloseConnection();
-            Directory.Delete(folder, true);
         }
 
         private Spir SaveSpir()
@@ -204,7 +184,7 @@ namespace Espir.Tests
             Equipment pump = SaveEquipment(spir, "P-101", null, "P-101A", "P-101B");
             SaveEquipment(spir, "M-101", pump, "M-101A", "M-101B");
             SaveSparePart(spir, pump, 2);
-            string path = Path.Combine(folder, "spir.asc");
+            string path = Path.Combine(TestDatabase.Folder, "spir.asc");
             var exporter = new ExportAdvisor();
             exporter.OnProgressIndication += args => { };
             exporter.OnDecisionRequired += args => { };
@@ -326,7 +306,7 @@ namespace Espir.Tests
             importBaseTables.OnDecisionRequired += args => messages.Add(args.Text);
             List<UserRole> userRoles = bus.GetUserRoles("###S");
             userRoles.Add(new UserRole { UserName = "Jan", RoleDescription = "Supplier", SequenceNo = 2, WindowsAuthentication = false, Password = "secret" });
-            string path = Path.Combine(folder, "users.xml");
+            string path = Path.Combine(TestDatabase.Folder, "users.xml");
 
             importBaseTables.SaveUserRolesToXml(userRoles, path);
             importBaseTables.ImportUserRolesFromXml(path, "###S");

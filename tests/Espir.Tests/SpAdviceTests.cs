@@ -20,7 +20,6 @@ namespace Espir.Tests
     [Collection("Database")]
     public class SpAdviceTests : IDisposable
     {
-        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "EspirTests_" + Process.GetCurrentProcess().Id);
         private readonly List<string> messages = new List<string>();
         private readonly Spir spir;
         private readonly int first;
@@ -29,15 +28,7 @@ namespace Espir.Tests
 
         public SpAdviceTests()
         {
-            Database.CloseConnection();
-            Directory.CreateDirectory(Folder);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), Path.Combine(Folder, "Espir.mdb"), true);
-            string connection = "Provider=" + Database.GetInstalledAccessOLEDBProvider() + ";Data Source=" + Folder + @"\Espir.mdb;" +
-                                "Jet OLEDB:System Database=" + Folder + @"\ESystem.mdw;User ID=<access-user>;Password=<access-password>;";
-            Espir_Data.Properties.Settings.Default.provstr = "System.Data.OleDb";
-            Espir_Data.Properties.Settings.Default.constr = DOFunctions.EncryptString(connection, "YOUR_ENCRYPTION_KEY");
-            Database.RefreshDatabase();
-            new BaseTablesBus().CleanAllBaseTables();
+            TestDatabase.Open();
 
             spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-7", SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1 });
             EquipmentBus equipmentBus = new EquipmentBus();
