@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using System.Collections.Generic;
+using ObmeRex;
+using Espir_Data;
 
-namespace Espir_Data
+namespace Rentetix
 {
     /// <summary>
     /// Bounds the report file by rewriting it in full on every error: the retained tail of the old
@@ -11,57 +12,29 @@ namespace Espir_Data
     /// </summary>
     public class TextFileLogger : LoggerImplementation
     {
-        private const string BugReportFileName = "BugReport.txt";
-
         private string logfile;
 
-        /// <summary>
-        /// A logger for BugReport.txt, the file the error messages name.
-        /// </summary>
-        public TextFileLogger() : this(BugReportFileName)
+        public TextFileLogger()
         {
+            // The file defaults to the program's folder. The helper may hand back a different path
+            // when that folder cannot be written.
+            logfile = Path.GetDirectoryName(Application.ExecutablePath);
+            logfile += @"\BugReport.txt";
+            //make sure we don't have a Read-Only logfile in case the user has copied it from a CD
+            logfile = BOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
         }
 
-        /// <summary>
-        /// A logger for the given file in the program's folder.
-        /// </summary>
-        public TextFileLogger(string fileName)
+        public override string getLogFile()
         {
-            logfile = LocateFile(fileName);
+            return logfile;
         }
 
-        /// <summary>
-        /// The BugReport.txt file that the loggers registered with ExceptionLogger write to.
-        /// </summary>
-        public static new string getLogFile()
-        {
-            return LocateFile(BugReportFileName);
-        }
+        #region ILogger Members
 
-        /// <summary>
-        /// The file defaults to the program's folder; when that file or folder cannot be written
-        /// (e.g. a copy from a CD), the temp folder is used.
-        /// </summary>
-        private static string LocateFile(string fileName)
-        {
-            string file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), fileName);
-            return DOFunctions.CheckWriteAccess(file, true) ? file : Path.Combine(Path.GetTempPath(), fileName);
-        }
-
-        /// <summary>
-        /// Writes a message with its details and the stack trace that led to it.
-        /// </summary>
-        public void LogStackTrace(string message, string stackTrace, string details)
-        {
-            LogError(DateTime.Now + " " + message + Environment.NewLine + details + Environment.NewLine + stackTrace);
-        }
-
-        /// <summary>
-        /// Keeps the last 500 lines of the file and adds the error after them.
-        /// </summary>
         public override void LogError(string error)
         {
             List<string> l = new List<string>();
+            // read the last 500 entries from the logfile and add it to the new logfile first
 
             lock (this)
             {
@@ -69,31 +42,43 @@ namespace Espir_Data
                 {
                     using (StreamReader sr = new StreamReader(logfile))
                     {
-                        string s;
-                        while ((s = sr.ReadLine()) != null)
+                        string s = null;
+                        // Read lines from the file until the end of the file is reached.
+                        do
                         {
+                            s = sr.ReadLine();
                             l.Add(s);
-                        }
+
+                        } while (s != null);
                     }
                 }
 
+                // This is where the kept tail starts. For example, 620 collected entries give 120,
+                // so entries 120 to 619 are rewritten.
                 int position = 0;
+
                 if (l.Count > 500)
                 {
                     position = l.Count - 500;
                 }
-
+                //make sure we don't have a Read-Only logfile in case the user has copied it from a CD
+                logfile = BOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
+                        
                 // Opening with append set to false overwrites the file. Only the tail collected
                 // above survives, and the new error is written without a trailing line break.
                 using (StreamWriter sw = new StreamWriter(logfile, false))
                 {
-                    for (int i = position; i < l.Count; ++i)
-                    {
-                        sw.WriteLine(l[i]);
-                    }
-                    sw.Write(error);
+                        for (int i = position; i < l.Count; ++i)
+                        {
+                            sw.WriteLine(l[i]);
+                        }
+                    
+
+                    sw.Write( error);
                 }
             }
         }
+
+        #endregion
     }
 }
