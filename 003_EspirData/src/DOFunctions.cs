@@ -114,6 +114,19 @@ namespace Espir_Data
         }
 
         /// <summary>
+        /// Returns the path when the file can be written there (an existing file itself, a new one
+        /// in its folder); otherwise the same file name in the temp folder.
+        /// </summary>
+        public static string CheckWriteAccessIfNoChangeToTemp(string path)
+        {
+            if (CheckWriteAccess(path, !File.Exists(path)))
+            {
+                return path;
+            }
+            return Path.Combine(Path.GetTempPath(), Path.GetFileName(path));
+        }
+
+        /// <summary>
         /// Keeps only the letters and digits of a value, in upper case, so that numbers and names
         /// written with other spacing or punctuation compare equal. The result is cut to
         /// maxLength characters; -1 means no limit.

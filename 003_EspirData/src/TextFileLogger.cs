@@ -1,10 +1,9 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using ObmeRex;
-using Espir_Data;
 
-namespace Rentetix
+namespace Espir_Data
 {
     /// <summary>
     /// Bounds the report file by rewriting it in full on every error: the retained tail of the old
@@ -14,19 +13,40 @@ namespace Rentetix
     {
         private string logfile;
 
-        public TextFileLogger()
+        /// <summary>
+        /// A logger for BugReport.txt, the file the error messages name.
+        /// </summary>
+        public TextFileLogger() : this("BugReport.txt")
+        {
+        }
+
+        /// <summary>
+        /// A logger for the given file in the program's folder.
+        /// </summary>
+        public TextFileLogger(string fileName)
         {
             // The file defaults to the program's folder. The helper may hand back a different path
             // when that folder cannot be written.
             logfile = Path.GetDirectoryName(Application.ExecutablePath);
-            logfile += @"\BugReport.txt";
+            logfile += @"\" + fileName;
             //make sure we don't have a Read-Only logfile in case the user has copied it from a CD
-            logfile = BOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
+            logfile = DOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
         }
 
-        public override string getLogFile()
+        /// <summary>
+        /// The BugReport.txt file that the loggers registered with ExceptionLogger write to.
+        /// </summary>
+        public static new string getLogFile()
         {
-            return logfile;
+            return new TextFileLogger().logfile;
+        }
+
+        /// <summary>
+        /// Writes a message with its details and the stack trace that led to it.
+        /// </summary>
+        public void LogStackTrace(string message, string stackTrace, string details)
+        {
+            LogError(DateTime.Now + " " + message + Environment.NewLine + details + Environment.NewLine + stackTrace);
         }
 
         #region ILogger Members
@@ -62,7 +82,7 @@ namespace Rentetix
                     position = l.Count - 500;
                 }
                 //make sure we don't have a Read-Only logfile in case the user has copied it from a CD
-                logfile = BOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
+                logfile = DOFunctions.CheckWriteAccessIfNoChangeToTemp(logfile);
                         
                 // Opening with append set to false overwrites the file. Only the tail collected
                 // above survives, and the new error is written without a trailing line break.

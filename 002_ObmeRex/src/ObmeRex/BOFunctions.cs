@@ -269,11 +269,7 @@ namespace ObmeRex
         /// </summary>
         public static string CheckWriteAccessIfNoChangeToTemp(string path)
         {
-            if (CheckWriteAccess(path, !File.Exists(path)))
-            {
-                return path;
-            }
-            return Path.Combine(Path.GetTempPath(), Path.GetFileName(path));
+            return DOFunctions.CheckWriteAccessIfNoChangeToTemp(path);
         }
 
         #endregion
