@@ -126,6 +126,19 @@ namespace Rentetix.Components
 
         public VistaGridColumnPropertiesRecovery ColumnPropertiesRecovery { get; set; }
 
+        /// <summary>
+        /// True while the current cell holds an uncommitted edit. Mono's DataGridView never sets
+        /// its own flag, so the editing control's changed flag counts as well.
+        /// </summary>
+        public new bool IsCurrentCellDirty
+        {
+            get
+            {
+                IDataGridViewEditingControl editingControl = this.EditingControl as IDataGridViewEditingControl;
+                return base.IsCurrentCellDirty || (editingControl != null && editingControl.EditingControlValueChanged);
+            }
+        }
+
         #endregion
 
         #region Public Methods
