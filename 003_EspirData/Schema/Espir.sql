@@ -544,7 +544,7 @@ INSERT INTO LocalAdmins (ID, AdminName, WindowsAuthentication) VALUES (1, 'Centr
 INSERT INTO RegionLocalAdmins (ID, RegionCode, AdminCode, AdminPassword) VALUES (1, 1, 1, '<CENTRAL_ADMIN_PASSWORD>');
 
 -- The supplier project ('###' marks a supplier database), its role and its user (UserCode 1 owns the SPIRs).
-INSERT INTO Project (PROJECTCODE, ProjectName, Operating, RegionCode, RangeCounter, MergeScopeCode) VALUES ('###S', 'OILTOPIA', 'TOPOIL', 1, '0', 2);
+INSERT INTO Project (PROJECTCODE, ProjectName, Operating, RegionCode, Srange, Erange, RangeCounter, MergeScopeCode) VALUES ('###S', 'OILTOPIA', 'TOPOIL', 1, '1', '999999999', '0', 2);
 INSERT INTO Roles (RoleCode, RoleDescr) VALUES (-1, 'Supplier');
 INSERT INTO UserRoles (UserCode, ProjCode, Role, UserName, UserPassword, SequenceNo, WindowsAuthentication) VALUES (1, '###S', 'Supplier', 'Supplier', '', 9999, 0);
 

@@ -189,8 +189,6 @@ namespace Espir.Tests
             exporter.OnProgressIndication += args => { };
             exporter.OnDecisionRequired += args => { };
             exporter.ExpAdvisor(path, new[] { spir.SpirID }, new ProjectBus().GetProjectByCode("###S"), false, "USD", string.Empty, 0, false);
-            // The import needs a free article number range in the project.
-            new BaseTablesBus().UpdateProject("###S", "1", "9999", string.Empty);
             var importer = new ImportAdvisor();
             importer.OnProgressIndication += args => { };
             // The purchase order exists already, so the import asks for another one.

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Espir_Data;
+using Espir_Properties;
+using ObmeRex;
+using Rentetix;
+using Xunit;
+
+namespace Espir.Tests
+{
+    /// <summary>
+    /// The main window as Main creates it, started on a fresh empty supplier database; its menu jobs
+    /// run through their handlers, and a timer answers the dialogs they open.
+    /// </summary>
+    [Collection("Database")]
+    public class MainFormTests : IDisposable
+    {
+        private readonly mdiMainForm main;
+        private readonly List<string> unexpected = new List<string>();
+
+        static MainFormTests()
+        {
+            // The jobs show their logs in Notepad, whose stand-in the start command puts on the PATH.
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "bin"));
+            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
+        public MainFormTests()
+        {
+            TestDatabase.Open();
+            main = new mdiMainForm();
+        }
+
+        public void Dispose()
+        {
+            main.Dispose();
+            Database.CloseConnection();
+        }
+
+        private static string DatabaseFile(string name)
+        {
+            return Path.Combine(TestDatabase.Folder, name);
+        }
+
+        private void Handler(string name)
+        {
+            typeof(mdiMainForm).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs the action; each dialog it opens is handed to the next step, an unexpected one is
+        /// closed and its texts kept.
+        /// </summary>
+        private void Run(Action action, params Action<Form>[] steps)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
+            HashSet<Form> seen = new HashSet<Form>();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
+                {
+                    if (queue.Count == 0)
+                    {
+                        unexpected.Add(dialog.Text + ": " + string.Join(" ", Controls(dialog).OfType<Label>().Select(l => l.Text)));
+                    }
+                    Action<Form> step = queue.Count == 0 ? f => f.Close() : queue.Dequeue();
+                    dialog.BeginInvoke(step, dialog);
+                }
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+            Assert.Empty(unexpected);
+            Assert.Empty(queue);
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in Controls(control))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        private static Action<Form> Click(params string[] names)
+        {
+            return dialog => Array.ForEach(names, name => ((Button)Controls(dialog).First(c => c.Name == name || c.Text == name)).PerformClick());
+        }
+
+        /// <summary>
+        /// Types the path as file name in a file dialog and accepts it.
+        /// </summary>
+        private static Action<Form> FileName(string path)
+        {
+            return dialog =>
+            {
+                Controls(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+        }
+
+        /// <summary>
+        /// Lets DbSelect offer the file as the last one used, runs the action that opens DbSelect and
+        /// presses OK there.
+        /// </summary>
+        private void SelectDatabase(string file, Action open)
+        {
+            Type type = typeof(mdiMainForm).Assembly.GetType("Espir.Properties.Settings");
+            object settings = type.GetProperty("Default").GetValue(null);
+            type.GetProperty("LastUsedConnections").SetValue(settings, new StringCollection { file });
+            type.GetProperty("DatabasePath").SetValue(settings, file);
+            Run(open, Click("btnOk"));
+        }
+
+        /// <summary>
+        /// Shows the main window, as Application.Run does; it asks for the database when shown.
+        /// </summary>
+        private void Start()
+        {
+            SelectDatabase(DatabaseFile("Espir.mdb"), () =>
+            {
+                main.Show();
+                for (DateTime end = DateTime.Now.AddSeconds(30); main.childOverview == null && DateTime.Now < end;)
+                {
+                    Application.DoEvents();
+                }
+            });
+        }
+
+        private static int Number(string sql)
+        {
+            Database database = Database.GetInstance();
+            return Convert.ToInt32(database.ExecuteScalar(database.CreateSqlCommand(sql)));
+        }
+
+        [Fact]
+        public void StartOnTheEmptyDatabaseReachesTheOverview()
+        {
+            Start();
+
+            Assert.True(main.childOverview.Visible);
+            Assert.Same(main, main.childOverview.MdiParent);
+            Assert.Equal(ESPIR_Environment.SupplierDefaultProjectCode, ESPIR_Environment.ProjectCode);
+            Assert.True(((ToolStripItem)typeof(mdiMainForm).GetField("mnuData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Available);
+        }
+
+        [Fact]
+        public void TableEditorSavesANewUnitOfMeasure()
+        {
+            Start();
+
+            Run(() => Handler("mnuTablesUoM_Click"), dialog =>
+            {
+                DataTable table = ((frmTableEdit)dialog).Table;
+                DataRow row = table.NewRow();
+                row["MEASURECODE"] = "BOX";
+                row["DESCRIPTION"] = "Box";
+                table.Rows.Add(row);
+                Click("&Save")(dialog);
+                dialog.Close();
+            });
+
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'BOX' AND DESCRIPTION = 'Box'"));
+        }
+
+        [Fact]
+        public void SupplierSpirsExportedAsXmlAreImportedIntoASecondEmptyDatabase()
+        {
+            Spir spir = null;
+            foreach (string reference in new[] { "REF1", "REF2" })
+            {
+                // The second SPIR gets an equipment with a spare part.
+                spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-" + reference, SupplRef = reference, SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1 });
+            }
+            Equipment equipment = new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "1", EquipManuf = 1 };
+            equipment.SpirEquipID = equipment.ParentEquip = new EquipmentBus().GetUniqueEquipmentID();
+            new EquipmentBus().SaveEquipment(equipment);
+            Sparepart part = new SPBus().SaveSparePart(new Sparepart { IsNew = true, SpareDescr = "Seal", Manufact = "Acme", ManuFactOrderNo = "S-1", Measure = "EA" });
+            new SPBus().SaveSP(new SpareSupplier { IsNew = true, SparePartID = part.SparepartID, CompanyID = 1, Currency = "USD", SupplOrderNumb = "S-1" },
+                new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 },
+                new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
+            string path = DatabaseFile("spirs.xml");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), DatabaseFile("Second.mdb"));
+            Start();
+
+            Run(() => Handler("mnuDataExportMultipleSupplierSpirs_Click"), Click("cmbSelectAll", "cmdExport"), FileName(path));
+            SelectDatabase(DatabaseFile("Second.mdb"), () => Handler("mnuFileSelectDB_Click"));
+            Assert.Equal(0, Number("SELECT COUNT(*) FROM Spir"));
+            Run(() => Handler("importMultipleSupplierSpirs_Click"), FileName(path));
+
+            Assert.Equal(2, Number("SELECT COUNT(*) FROM Spir WHERE SupplRef IN ('REF1', 'REF2') AND PROJECTCODE = '###S'"));
+            int importedId = Number("SELECT SPIRID FROM Spir WHERE SupplRef = 'REF2'");
+            Equipment imported = Assert.Single(new SpirBus().FillCompleteSpir(new Spir { SpirID = importedId }).Equipments);
+            Assert.Equal(2, Assert.Single(imported.Spareparts).SpareSpirEquips.NoPartsEquip);
+        }
+
+        [Fact]
+        public void CompactDatabaseThroughTheToolsMenuKeepsTheData()
+        {
+            Start();
+            string shown = null;
+
+            Run(() => Handler("mnuToolsCompactdatabase_Click"), dialog =>
+            {
+                shown = Controls(dialog).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                dialog.Close();
+            });
+
+            Assert.Equal("The database has been compacted.", shown);
+            Assert.False(File.Exists(DatabaseFile("tempdb.mdb")));
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM Project WHERE PROJECTCODE = '###S'"));
+        }
+    }
+}
