@@ -388,6 +388,18 @@ namespace Rentetix
         }
 
         /// <summary>
+        /// Runs a base table job on the Excel file chosen and shows the log it returns.
+        /// </summary>
+        private void ImportExcel(Func<ImportBaseTables, string, string> import)
+        {
+            string path = OpenFile(ESPIRText.FileFilterExcel);
+            if (path != null)
+            {
+                ShowLog(import(Listen(new ImportBaseTables()), path));
+            }
+        }
+
+        /// <summary>
         /// The file chosen to save to; null when cancelled.
         /// </summary>
         private string SaveFile(string filter)
@@ -835,29 +847,17 @@ namespace Rentetix
 
         private void MnuTablesImportMaterialGroupListClick(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
-            {
-                ShowLog(Listen(new ImportBaseTables()).importMaterialTable(path));
-            }
+            ImportExcel((import, path) => import.importMaterialTable(path));
         }
 
         private void MnuTablesImportObjectTypeClick(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
-            {
-                ShowLog(Listen(new ImportBaseTables()).ImportObjectType(path));
-            }
+            ImportExcel((import, path) => import.ImportObjectType(path));
         }
 
         private void MnuTablesImportManufacturerListClick(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
-            {
-                ShowLog(Listen(new ImportBaseTables()).ImportAbbrevSupp(path));
-            }
+            ImportExcel((import, path) => import.ImportAbbrevSupp(path));
         }
 
         private void MnuTablesUploadSapClick(object sender, EventArgs e)
@@ -914,13 +914,12 @@ namespace Rentetix
 
         private void mnuTablesCurrencyUpdate_Click(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
+            // The update logs beside its file.
+            ImportExcel((import, path) =>
             {
-                ImportBaseTables import = Listen(new ImportBaseTables());
                 import.importCurrencyExchangerates(path);
-                ShowLog(path);
-            }
+                return path;
+            });
         }
 
         private void mnuTablesUoM_Click(object sender, EventArgs e)
@@ -1203,11 +1202,7 @@ namespace Rentetix
 
         private void mnuDataImportSpareparts_Click(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
-            {
-                ShowLog(Listen(new ImportBaseTables()).importSparePartsList(path));
-            }
+            ImportExcel((import, path) => import.importSparePartsList(path));
         }
 
         private void mnuDataExportSerialTag_Advisor_Click(object sender, EventArgs e)
@@ -1221,11 +1216,7 @@ namespace Rentetix
 
         private void mnuDataImportSerialTag_Advisor_Click(object sender, EventArgs e)
         {
-            string path = OpenFile(ESPIRText.FileFilterExcel);
-            if (path != null)
-            {
-                ShowLog(Listen(new ImportBaseTables()).ImportSerialTagNumbers(path, childOverview.UserCode));
-            }
+            ImportExcel((import, path) => import.ImportSerialTagNumbers(path, childOverview.UserCode));
         }
 
         /// <summary>

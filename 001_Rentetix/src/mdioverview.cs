@@ -68,6 +68,7 @@ namespace Rentetix
         private readonly EquipmentBus equipmentBus = new EquipmentBus();
         private readonly EquipUnitBus equipUnitBus = new EquipUnitBus();
         private readonly SPBus spBus = new SPBus();
+        private readonly SparePartBus sparePartBus = new SparePartBus();
         private readonly BaseTablesBus baseTablesBus = new BaseTablesBus();
         private readonly ProjectBus projectBus = new ProjectBus();
         private readonly SAPBigRulesCharacters sapCharacters = new SAPBigRulesCharacters();
@@ -454,19 +455,18 @@ namespace Rentetix
             }
             else
             {
-                SpareAdvice advice = sp.SpareAdvices;
-                bool advised = CurrentBuild.IsSupplierBuild ? advice.SupplCom != string.Empty && advice.SupplInit != string.Empty && advice.SupplNorm != string.Empty
-                    : advice.AdvCom != string.Empty && advice.AdvInit != string.Empty && advice.AdvNorm != string.Empty;
                 node.Name = sp.SpareParts.SparepartID.ToString(CultureInfo.InvariantCulture);
                 node.Text = sp.SpareParts.SpareDescr;
-                key = sp.IsNew ? "SPAREPART" : advice.Ordered != null ? "SPAREPART_REQUISITION" : advice.OrderQnty != null ? "SPAREPART_ORDER_QUANTITY"
-                    : advised ? "SPAREPART_ADVICE" : "SPAREPART_RECEIVED";
-                key = advice.Dubbele && !sp.IsNew ? key + "_DUPLICATE" : key;
+                key = "SPAREPART";
                 tip = string.Empty;
             }
             node.Tag = item;
             node.ImageKey = node.SelectedImageKey = key;
             node.ToolTipText = tip;
+            if (sp != null && !sp.IsNew)
+            {
+                sparePartBus.determineSPIcon(node, sp);
+            }
         }
 
         private void SpirTreeView_BeforeExpand(object sender, TreeViewCancelEventArgs e)
@@ -845,8 +845,7 @@ namespace Rentetix
             advice.TotalUnits = (int)spBus.GetTotalSparePartsInSpir(advice.SpirID, part.SparepartID);
             advice.SupplierID = supplier.SpareSupplID;
             spBus.SaveSpareAdvice(advice);
-            SP saved = spBus.GetFullSP(advice.SpirID, equipment.SpirEquipID, part.SparepartID);
-            return saved;
+            return spBus.GetFullSP(advice.SpirID, equipment.SpirEquipID, part.SparepartID);
         }
 
         #endregion
@@ -1615,9 +1614,9 @@ namespace Rentetix
             txtSPOrgMfcAbbrevName.Text = baseTablesBus.GetOrigSpareManufAbbrevName(txtSPOrgManuName.Text);
         }
 
-        private static string Abbreviation(object companyId)
+        private string Abbreviation(object companyId)
         {
-            System.Collections.ArrayList abbreviation = companyId is int ? new BaseTablesBus().getAbbrev((int)companyId) : null;
+            System.Collections.ArrayList abbreviation = companyId is int ? baseTablesBus.getAbbrev((int)companyId) : null;
             return abbreviation != null && abbreviation.Count > 2 ? abbreviation[2].ToString() : string.Empty;
         }
 

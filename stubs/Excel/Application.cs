@@ -27,8 +27,6 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public class Application
     {
-        private bool userControl;
-
         /// <summary>
         /// Starts an instance with no workbook open.
         /// </summary>
@@ -58,13 +56,8 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public bool UserControl
         {
-            get
-            {
-                return userControl;
-            }
             set
             {
-                userControl = value;
                 if (value)
                 {
                     Workbooks.HandOver();
@@ -73,13 +66,13 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// The active sheet of the workbook added or opened last, or null when none is open.
+        /// The active sheet of the workbook added or opened last.
         /// </summary>
         public object ActiveSheet
         {
             get
             {
-                return Workbooks.Active == null ? null : Workbooks.Active.ActiveSheet;
+                return Workbooks.Active.ActiveSheet;
             }
         }
 
@@ -113,7 +106,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             get
             {
-                return books.Count == 0 ? null : books[books.Count - 1];
+                return books[books.Count - 1];
             }
         }
 

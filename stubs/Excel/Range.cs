@@ -148,14 +148,14 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// The number of rows, columns or cells, as the range was reached (Rows, Columns or Cells).
+        /// The number of rows, or of columns, as the range was reached (Rows or Columns).
         /// </summary>
         public int Count
         {
             get
             {
                 Follow();
-                return kind == 'r' ? row2 - row1 + 1 : kind == 'k' ? column2 - column1 + 1 : (row2 - row1 + 1) * (column2 - column1 + 1);
+                return kind == 'r' ? row2 - row1 + 1 : column2 - column1 + 1;
             }
         }
 

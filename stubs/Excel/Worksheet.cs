@@ -162,20 +162,15 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Writes the sheet's used range as a CSV file when FileFormat is xlCSV (the text each cell
-        /// shows, '.' as decimal point, fields quoted where needed, CRLF line ends, UTF-8), replacing
-        /// the file; otherwise saves the workbook.
+        /// Writes the sheet's used range as a CSV file (the program always passes xlCSV): the text
+        /// each cell shows, '.' as decimal point, fields quoted where needed, CRLF line ends, UTF-8,
+        /// replacing the file.
         /// </summary>
         public void SaveAs(string Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, object AddToMru, object TextCodepage,
             object TextVisualLayout, object Local)
         {
             string path = Workbooks.LocalPath(Filename);
-            if (!(FileFormat is XlFileFormat) || (XlFileFormat)FileFormat != XlFileFormat.xlCSV)
-            {
-                Parent.Save(path);
-                return;
-            }
             int[] used = UsedRange.Box();
             StringBuilder csv = new StringBuilder();
             for (int r = 1; r <= used[2]; r++)

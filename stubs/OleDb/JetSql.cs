@@ -53,20 +53,10 @@ namespace System.Data.OleDb
         // TEXT and DECIMAL keep their size, a Memo is TEXT.
         private static readonly Dictionary<string, string> JetTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "COUNTER", "COUNTER" }, { "AUTOINCREMENT", "COUNTER" }, { "IDENTITY", "COUNTER" },
-            { "LONG", "INTEGER" }, { "INT", "INTEGER" }, { "INTEGER", "INTEGER" }, { "INTEGER4", "INTEGER" },
-            { "SHORT", "SMALLINT" }, { "SMALLINT", "SMALLINT" }, { "INTEGER2", "SMALLINT" },
-            { "BYTE", "BYTE" }, { "TINYINT", "BYTE" }, { "INTEGER1", "BYTE" },
-            { "TEXT", "TEXT" }, { "STRING", "TEXT" }, { "VARCHAR", "TEXT" }, { "NVARCHAR", "TEXT" }, { "CHAR", "TEXT" },
-            { "NCHAR", "TEXT" }, { "CHARACTER", "TEXT" }, { "ALPHANUMERIC", "TEXT" },
-            { "MEMO", "TEXT" }, { "LONGTEXT", "TEXT" }, { "LONGCHAR", "TEXT" }, { "NOTE", "TEXT" }, { "NTEXT", "TEXT" },
-            { "BIT", "BIT" }, { "YESNO", "BIT" }, { "LOGICAL", "BIT" }, { "BOOLEAN", "BIT" },
-            { "DATE", "DATETIME" }, { "DATETIME", "DATETIME" }, { "TIME", "DATETIME" }, { "TIMESTAMP", "DATETIME" },
-            { "CURRENCY", "CURRENCY" }, { "MONEY", "CURRENCY" }, { "DECIMAL", "DECIMAL" }, { "NUMERIC", "DECIMAL" },
-            { "DOUBLE", "DOUBLE" }, { "FLOAT", "DOUBLE" }, { "FLOAT8", "DOUBLE" }, { "NUMBER", "DOUBLE" },
-            { "SINGLE", "DOUBLE" }, { "REAL", "DOUBLE" }, { "FLOAT4", "DOUBLE" },
-            { "OLEOBJECT", "OLEOBJECT" }, { "LONGBINARY", "OLEOBJECT" }, { "GENERAL", "OLEOBJECT" }, { "IMAGE", "OLEOBJECT" },
-            { "BINARY", "OLEOBJECT" }, { "VARBINARY", "OLEOBJECT" }
+            { "COUNTER", "COUNTER" }, { "AUTOINCREMENT", "COUNTER" }, { "LONG", "INTEGER" }, { "INT", "INTEGER" }, { "INTEGER", "INTEGER" },
+            { "TEXT", "TEXT" }, { "STRING", "TEXT" }, { "NVARCHAR", "TEXT" }, { "MEMO", "TEXT" }, { "BIT", "BIT" },
+            { "DATE", "DATETIME" }, { "DATETIME", "DATETIME" }, { "CURRENCY", "CURRENCY" }, { "DECIMAL", "DECIMAL" },
+            { "DOUBLE", "DOUBLE" }, { "OLEOBJECT", "OLEOBJECT" }
         };
 
         private static readonly object Registration = new object();
@@ -135,16 +125,10 @@ namespace System.Data.OleDb
                     i++;
                     continue;
                 }
-                if (c == '\'' || c == '"' && jet)
+                if (c == '\'')
                 {
-                    // Jet reads "..." as a string as well.
                     i = Skip(s, i, c);
-                    string text = s.Substring(start, i - start);
-                    if (c == '"')
-                    {
-                        text = "'" + text.Substring(1, Math.Max(0, text.Length - 2)).Replace("\"\"", "\"").Replace("'", "''") + "'";
-                    }
-                    list.Add(new Tok('s', text, space));
+                    list.Add(new Tok('s', s.Substring(start, i - start), space));
                 }
                 else if (c == '[' && jet && IsDerivedTable(s, i))
                 {
@@ -155,14 +139,14 @@ namespace System.Data.OleDb
                     list.Add(new Tok('o', ")", false));
                     i = close + 2;
                 }
-                else if (c == '[' || c == '`' || c == '"' || char.IsLetter(c) || c == '_')
+                else if (c == '[' || c == '"' || char.IsLetter(c) || c == '_')
                 {
                     StringBuilder name = new StringBuilder();
                     bool plain = true;
                     while (true)
                     {
                         int partStart = i;
-                        if (s[i] == '[' || s[i] == '`' || s[i] == '"')
+                        if (s[i] == '[' || s[i] == '"')
                         {
                             i = Skip(s, i, s[i] == '[' ? ']' : s[i]);
                             plain = false;
@@ -181,7 +165,7 @@ namespace System.Data.OleDb
                         string part = s.Substring(partStart, i - partStart);
                         // After a dot every part is a name, even a word SQLite reserves (TypeIndicator.Index).
                         name.Append(jet && !plain && char.IsLetter(part[0]) ? "[" + part + "]" : part);
-                        if (i + 1 < s.Length && s[i] == '.' && (s[i + 1] == '[' || s[i + 1] == '`' || s[i + 1] == '"' || s[i + 1] == '*' || s[i + 1] == '_' || char.IsLetter(s[i + 1])))
+                        if (i + 1 < s.Length && s[i] == '.' && (s[i + 1] == '[' || s[i + 1] == '"' || s[i + 1] == '*' || s[i + 1] == '_' || char.IsLetter(s[i + 1])))
                         {
                             name.Append('.');
                             i++;
@@ -289,7 +273,7 @@ namespace System.Data.OleDb
 
         private static string Unquote(string name)
         {
-            return name.Trim('[', ']', '`', '"');
+            return name.Trim('[', ']', '"');
         }
 
         private static string Quote(string name)
@@ -369,7 +353,7 @@ namespace System.Data.OleDb
         {
             for (int i = 1; i + 1 < t.Count; i++)
             {
-                if (!Is(t[i], "TOP") || t[i + 1].Kind != 'n' || !(Is(t[i - 1], "SELECT") || Is(t[i - 1], "DISTINCT") || Is(t[i - 1], "ALL")))
+                if (!Is(t[i], "TOP") || t[i + 1].Kind != 'n' || !(Is(t[i - 1], "SELECT") || Is(t[i - 1], "DISTINCT")))
                 {
                     continue;
                 }
@@ -428,17 +412,10 @@ namespace System.Data.OleDb
             // The target's row is matched through its rowid, which a table inside a parenthesised
             // join does not show; the target is read through a subquery that names it jet_rowid.
             int at = -1;
-            bool aliased = false;
-            for (int i = 1; i < set; i++)
+            for (int i = 1; i < set && at < 0; i++)
             {
                 bool tablePosition = i == 1 || IsOp(t[i - 1], "(") || Is(t[i - 1], "JOIN");
-                aliased = i + 1 < set && (Is(t[i + 1], "AS") || t[i + 1].Kind == 'w' && !Keywords.Contains(t[i + 1].Text));
-                string alias = !aliased ? t[i].Text : Is(t[i + 1], "AS") ? t[i + 2].Text : t[i + 1].Text;
-                if (tablePosition && t[i].Kind != 'o' && Unquote(alias).Equals(Unquote(target), StringComparison.OrdinalIgnoreCase))
-                {
-                    at = i;
-                    break;
-                }
+                at = tablePosition && t[i].Kind != 'o' && Unquote(t[i].Text).Equals(Unquote(target), StringComparison.OrdinalIgnoreCase) ? i : -1;
             }
             if (at < 0)
             {
@@ -450,11 +427,8 @@ namespace System.Data.OleDb
             update.Add(new Tok('w', "FROM"));
             update.AddRange(t.GetRange(1, at - 1));
             update.AddRange(Lex("(SELECT rowid AS jet_rowid, * FROM " + table + ")", true));
-            if (!aliased)
-            {
-                update.Add(new Tok('w', "AS"));
-                update.Add(new Tok('q', table));
-            }
+            update.Add(new Tok('w', "AS"));
+            update.Add(new Tok('q', table));
             update.AddRange(t.GetRange(at + 1, set - at - 1));
             update.Add(new Tok('w', "WHERE"));
             update.Add(new Tok('q', "jet_target.rowid"));
@@ -570,13 +544,9 @@ namespace System.Data.OleDb
                 int with = Find(t, 1, t.Count, "WITH");
                 if (with > 0)
                 {
-                    // WITH PRIMARY makes the index unique; WITH IGNORE NULL / DISALLOW NULL are dropped.
-                    if (Find(t, with, t.Count, "PRIMARY") > 0 && !Is(t[1], "UNIQUE"))
-                    {
-                        t.Insert(1, new Tok('w', "UNIQUE"));
-                        with++;
-                    }
+                    // WITH PRIMARY makes the index unique.
                     t.RemoveRange(with, t.Count - with);
+                    t.Insert(1, new Tok('w', "UNIQUE"));
                 }
                 return Emit(t, 0, t.Count);
             }
@@ -593,7 +563,7 @@ namespace System.Data.OleDb
 
         private static bool IsConstraint(Tok k)
         {
-            return Is(k, "CONSTRAINT") || Is(k, "PRIMARY") || Is(k, "FOREIGN") || Is(k, "UNIQUE") || Is(k, "CHECK");
+            return Is(k, "CONSTRAINT") || Is(k, "PRIMARY") || Is(k, "FOREIGN");
         }
 
         private static int TypeEnd(List<Tok> d)
@@ -708,26 +678,21 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// ALTER COLUMN c SET DEFAULT v / DROP DEFAULT, or ALTER COLUMN c newtype: the new type
-        /// keeps the column's other rules unless the statement gives its own.
+        /// ALTER COLUMN c SET DEFAULT v, or ALTER COLUMN c newtype: the new type keeps the
+        /// column's other rules unless the statement gives its own.
         /// </summary>
         private static string AlterColumn(List<Tok> old, List<Tok> change)
         {
             int typeEnd = TypeEnd(old);
             List<Tok> rules = old.GetRange(typeEnd, old.Count - typeEnd);
-            if (change.Count > 1 && (Is(change[1], "SET") || Is(change[1], "DROP")))
+            if (change.Count > 1 && Is(change[1], "SET"))
             {
                 int at = rules.FindIndex(k => Is(k, "DEFAULT"));
                 if (at >= 0)
                 {
-                    int last = at + 1 < rules.Count && IsOp(rules[at + 1], "(") ? Close(rules, at + 1)
-                             : at + 2 < rules.Count && (IsOp(rules[at + 1], "-") || IsOp(rules[at + 1], "+")) ? at + 2 : at + 1;
-                    rules.RemoveRange(at, Math.Min(last, rules.Count - 1) - at + 1);
+                    rules.RemoveRange(at, Math.Min(2, rules.Count - at));
                 }
-                if (Is(change[1], "SET"))
-                {
-                    rules.AddRange(change.GetRange(2, change.Count - 2));
-                }
+                rules.AddRange(change.GetRange(2, change.Count - 2));
                 return Text(old.GetRange(0, typeEnd)) + " " + Emit(rules, 0, rules.Count);
             }
             if (TypeEnd(change) == change.Count)

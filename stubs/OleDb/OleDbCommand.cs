@@ -108,13 +108,13 @@ namespace System.Data.OleDb
         /// </summary>
         public new OleDbDataReader ExecuteReader()
         {
-            return ExecuteReader(CommandBehavior.Default);
+            return (OleDbDataReader)ExecuteDbDataReader(CommandBehavior.Default);
         }
 
         /// <summary>
         /// Runs the statement and returns a reader over its rows.
         /// </summary>
-        public new OleDbDataReader ExecuteReader(CommandBehavior behavior)
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
             SqliteCommand command = Translate();
             try
@@ -127,14 +127,6 @@ namespace System.Data.OleDb
                 command.Dispose();
                 throw;
             }
-        }
-
-        /// <summary>
-        /// Runs the statement and returns a reader over its rows.
-        /// </summary>
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
-        {
-            return ExecuteReader(behavior);
         }
 
         /// <summary>

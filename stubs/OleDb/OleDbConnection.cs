@@ -161,37 +161,33 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// "Tables" (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE) or "Columns"
-        /// (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION, COLUMN_DEFAULT,
-        /// IS_NULLABLE, DATA_TYPE as an OleDbType number).
+        /// "Tables" (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME) or "Columns" (the same, COLUMN_NAME and
+        /// DATA_TYPE as an OleDbType number).
         /// </summary>
         public override DataTable GetSchema(string collectionName)
         {
-            DataTable table = new DataTable(collectionName);
-            Add(table, "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME");
-            if (string.Equals(collectionName, "Tables", StringComparison.OrdinalIgnoreCase))
-            {
-                Add(table, "TABLE_TYPE");
-                foreach (KeyValuePair<string, string> t in Tables(null))
-                {
-                    table.Rows.Add(null, null, t.Key, t.Value == "view" ? "VIEW" : "TABLE");
-                }
-                return table;
-            }
-            if (!string.Equals(collectionName, "Columns", StringComparison.OrdinalIgnoreCase))
+            bool columns = string.Equals(collectionName, "Columns", StringComparison.OrdinalIgnoreCase);
+            if (!columns && !string.Equals(collectionName, "Tables", StringComparison.OrdinalIgnoreCase))
             {
                 throw new ArgumentException("The requested collection (" + collectionName + ") is not defined.");
             }
-            Add(table, "COLUMN_NAME");
-            table.Columns.Add("ORDINAL_POSITION", typeof(long));
-            Add(table, "COLUMN_DEFAULT");
-            table.Columns.Add("IS_NULLABLE", typeof(bool));
-            table.Columns.Add("DATA_TYPE", typeof(int));
-            foreach (string name in Tables(null).Keys)
+            DataTable table = new DataTable(collectionName);
+            Add(table, "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME");
+            if (columns)
             {
+                Add(table, "COLUMN_NAME");
+                table.Columns.Add("DATA_TYPE", typeof(int));
+            }
+            foreach (string name in Tables(null))
+            {
+                if (!columns)
+                {
+                    table.Rows.Add(null, null, name);
+                    continue;
+                }
                 foreach (object[] column in Pragma("table_info", name))
                 {
-                    table.Rows.Add(null, null, name, column[1], (long)column[0] + 1, column[4], (long)column[3] == 0, (int)OleDbTypeOf((string)column[2]));
+                    table.Rows.Add(null, null, name, column[1], (int)OleDbTypeOf((string)column[2]));
                 }
             }
             return table;
@@ -210,37 +206,23 @@ namespace System.Data.OleDb
             }
             DataTable table = new DataTable(keys ? "Primary_Keys" : "Indexes");
             string restriction = restrictions != null && restrictions.Length > (keys ? 2 : 4) ? restrictions[keys ? 2 : 4] as string : null;
-            if (keys)
+            Add(table, "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME");
+            Add(table, keys ? new[] { "COLUMN_NAME" } : new[] { "INDEX_CATALOG", "INDEX_SCHEMA", "INDEX_NAME", "COLUMN_NAME" });
+            foreach (string name in Tables(restriction))
             {
-                Add(table, "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "COLUMN_NAME", "PK_NAME");
-            }
-            else
-            {
-                Add(table, "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "INDEX_CATALOG", "INDEX_SCHEMA", "INDEX_NAME", "COLUMN_NAME");
-                table.Columns.Add("PRIMARY_KEY", typeof(bool));
-                table.Columns.Add("UNIQUE", typeof(bool));
-            }
-            foreach (string name in Tables(restriction).Keys)
-            {
-                List<string> key = Pragma("table_info", name).Where(c => (long)c[5] > 0).OrderBy(c => (long)c[5]).Select(c => (string)c[1]).ToList();
-                bool keyIndexed = false;
-                if (!keys)
+                if (keys)
                 {
-                    foreach (object[] index in Pragma("index_list", name))
+                    foreach (object[] column in Pragma("table_info", name).Where(c => (long)c[5] > 0).OrderBy(c => (long)c[5]))
                     {
-                        bool primary = (string)index[3] == "pk";
-                        keyIndexed |= primary;
-                        foreach (object[] column in Pragma("index_info", (string)index[1]))
-                        {
-                            table.Rows.Add(null, null, name, null, null, primary ? "PrimaryKey" : index[1], column[2], primary, (long)index[2] != 0);
-                        }
+                        table.Rows.Add(null, null, name, column[1]);
                     }
+                    continue;
                 }
-                if (keys || !keyIndexed)
+                foreach (object[] index in Pragma("index_list", name))
                 {
-                    foreach (string column in key)
+                    foreach (object[] column in Pragma("index_info", (string)index[1]))
                     {
-                        table.Rows.Add(keys ? new object[] { null, null, name, column, "PrimaryKey" } : new object[] { null, null, name, null, null, "PrimaryKey", column, true, true });
+                        table.Rows.Add(null, null, name, null, null, (string)index[3] == "pk" ? "PrimaryKey" : index[1], column[2]);
                     }
                 }
             }
@@ -267,17 +249,17 @@ namespace System.Data.OleDb
             }
         }
 
-        private Dictionary<string, string> Tables(string name)
+        private List<string> Tables(string name)
         {
-            Dictionary<string, string> tables = new Dictionary<string, string>();
-            using (SqliteCommand command = new SqliteCommand("SELECT name, type FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!' AND (@name IS NULL OR name = @name COLLATE NOCASE) ORDER BY name", sqlite))
+            List<string> tables = new List<string>();
+            using (SqliteCommand command = new SqliteCommand("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite!_%' ESCAPE '!' AND (@name IS NULL OR name = @name COLLATE NOCASE) ORDER BY name", sqlite))
             {
                 command.Parameters.Add(new SqliteParameter("@name", (object)name ?? DBNull.Value));
                 using (SqliteDataReader reader = command.ExecuteReader())
                 {
                     while (reader.Read())
                     {
-                        tables[reader.GetString(0)] = reader.GetString(1);
+                        tables.Add(reader.GetString(0));
                     }
                 }
             }
@@ -303,8 +285,7 @@ namespace System.Data.OleDb
         private static OleDbType OleDbTypeOf(string declared)
         {
             Type type = OleDbDataReader.JetType(declared);
-            return type == typeof(int) ? OleDbType.Integer : type == typeof(short) ? OleDbType.SmallInt : type == typeof(byte) ? OleDbType.UnsignedTinyInt
-                 : type == typeof(double) ? OleDbType.Double : type == typeof(decimal) ? (declared.ToUpperInvariant().Contains("DEC") ? OleDbType.Numeric : OleDbType.Currency)
+            return type == typeof(int) ? OleDbType.Integer : type == typeof(double) ? OleDbType.Double : type == typeof(decimal) ? (declared.ToUpperInvariant().Contains("DEC") ? OleDbType.Numeric : OleDbType.Currency)
                  : type == typeof(bool) ? OleDbType.Boolean : type == typeof(DateTime) ? OleDbType.Date : type == typeof(byte[]) ? OleDbType.Binary : OleDbType.WChar;
         }
     }

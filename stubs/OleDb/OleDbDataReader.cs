@@ -266,8 +266,7 @@ namespace System.Data.OleDb
         /// </summary>
         public override Guid GetGuid(int ordinal)
         {
-            object value = GetValue(ordinal);
-            return value is Guid ? (Guid)value : new Guid(value.ToString());
+            return Get<Guid>(ordinal);
         }
 
         /// <summary>
@@ -307,9 +306,7 @@ namespace System.Data.OleDb
         /// </summary>
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length)
         {
-            object value = GetValue(ordinal);
-            byte[] bytes = value as byte[] ?? Encoding.UTF8.GetBytes(value.ToString());
-            return Copy(bytes, dataOffset, buffer, bufferOffset, length);
+            return Copy(Get<byte[]>(ordinal), dataOffset, buffer, bufferOffset, length);
         }
 
         /// <summary>
@@ -363,17 +360,14 @@ namespace System.Data.OleDb
         internal static Type JetType(string declared)
         {
             string d = (declared ?? string.Empty).ToUpperInvariant();
-            Func<string[], bool> has = words => Array.Exists(words, w => d.Contains(w));
             return d.Length == 0 ? null
-                 : has(new[] { "BIT", "BOOL", "YESNO", "LOGICAL" }) ? typeof(bool)
-                 : has(new[] { "CHAR", "TEXT", "MEMO", "CLOB", "STRING", "NOTE" }) ? typeof(string)
-                 : has(new[] { "BLOB", "OLE", "BINARY", "IMAGE" }) ? typeof(byte[])
-                 : has(new[] { "DATE", "TIME" }) ? typeof(DateTime)
-                 : has(new[] { "SMALLINT", "SHORT" }) ? typeof(short)
-                 : has(new[] { "TINYINT", "BYTE" }) ? typeof(byte)
-                 : has(new[] { "INT", "LONG", "COUNTER", "AUTOINCREMENT" }) ? typeof(int)
-                 : has(new[] { "CURRENCY", "MONEY", "DEC", "NUMERIC" }) ? typeof(decimal)
-                 : has(new[] { "DOUB", "FLOA", "REAL", "SINGLE", "NUMBER" }) ? typeof(double)
+                 : d.Contains("BIT") ? typeof(bool)
+                 : d.Contains("TEXT") ? typeof(string)
+                 : d.Contains("OLE") ? typeof(byte[])
+                 : d.Contains("DATE") ? typeof(DateTime)
+                 : d.Contains("INT") ? typeof(int)
+                 : d.Contains("CURRENCY") || d.Contains("DEC") ? typeof(decimal)
+                 : d.Contains("DOUB") ? typeof(double)
                  : null;
         }
 

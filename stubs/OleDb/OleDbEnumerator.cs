@@ -14,8 +14,7 @@ namespace System.Data.OleDb
         {
             DataTable table = new DataTable("Providers");
             table.Columns.Add("SOURCES_NAME", typeof(string));
-            table.Columns.Add("SOURCES_DESCRIPTION", typeof(string));
-            table.Rows.Add("Microsoft.Jet.OLEDB.4.0", "Microsoft Jet 4.0 OLE DB Provider");
+            table.Rows.Add("Microsoft.Jet.OLEDB.4.0");
             return new OleDbDataReader(table.CreateDataReader(), null, null, false);
         }
     }

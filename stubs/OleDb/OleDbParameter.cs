@@ -87,29 +87,13 @@ namespace System.Data.OleDb
                 switch (dbType)
                 {
                     case DbType.String:
-                    case DbType.AnsiString:
-                    case DbType.StringFixedLength:
-                    case DbType.AnsiStringFixedLength:
                         value = Convert.ToString(value, invariant);
                         break;
-                    case DbType.Byte:
-                    case DbType.Int16:
                     case DbType.Int32:
-                    case DbType.Int64:
                         value = Convert.ToInt64(value, invariant);
                         break;
-                    case DbType.Single:
                     case DbType.Double:
-                    case DbType.Decimal:
-                    case DbType.Currency:
                         value = Convert.ToDouble(value, invariant);
-                        break;
-                    case DbType.Boolean:
-                        value = Convert.ToBoolean(value, invariant);
-                        break;
-                    case DbType.Date:
-                    case DbType.DateTime:
-                        value = Convert.ToDateTime(value, invariant);
                         break;
                 }
             }
@@ -126,21 +110,13 @@ namespace System.Data.OleDb
                 DateTime date = (DateTime)value;
                 return date.ToString(date.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", invariant);
             }
-            if (value is float)
-            {
-                return double.Parse(((float)value).ToString("R", invariant), invariant);
-            }
             if (value is decimal)
             {
                 return (double)(decimal)value;
             }
-            if (value is Enum || value is int || value is short || value is byte || value is uint || value is ushort || value is sbyte)
+            if (value is Enum || value is int)
             {
                 return Convert.ToInt64(value, invariant);
-            }
-            if (value is char || value is Guid)
-            {
-                return value.ToString();
             }
             return value;
         }

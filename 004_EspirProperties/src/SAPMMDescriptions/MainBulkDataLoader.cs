@@ -48,8 +48,8 @@ namespace Espir_Properties.SAPMMDescriptions
         }
 
         /// <summary>
-        /// The matching material, or null when the spare part has no SAP MM article number or no
-        /// material has it.
+        /// The matching material with its description (the only field read), or null when the spare
+        /// part has no SAP MM article number or no material has it.
         /// </summary>
         public MainBulk Load()
         {
@@ -59,33 +59,18 @@ namespace Espir_Properties.SAPMMDescriptions
             }
 
             DbCommand command = database.CreateSqlCommand(
-                "SELECT MATNR, MEINS, MAKTX, MFRPN, MFRNR, MATKL, MTART, CleanMFRPN FROM MainBulk WHERE MATNR = @MATNR",
+                "SELECT MAKTX FROM MainBulk WHERE MATNR = @MATNR",
                 database.CreateParameter("@MATNR", SAPMMArtNo));
             MainBulk mainBulk = null;
             using (DbDataReader reader = database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
-                    mainBulk = new MainBulk
-                    {
-                        MaterialNo = GetText(reader, 0),
-                        BaseUnitOfMeasure = GetText(reader, 1),
-                        MaterialDescription = GetText(reader, 2),
-                        ManufacturerPartNo = GetText(reader, 3),
-                        ManufacturerNo = GetText(reader, 4),
-                        MaterialGroup = GetText(reader, 5),
-                        MaterialType = GetText(reader, 6),
-                        CleanManufacturerPartNo = GetText(reader, 7)
-                    };
+                    mainBulk = new MainBulk { MaterialDescription = reader.IsDBNull(0) ? null : reader.GetString(0) };
                 }
                 database.CloseAndDispose(reader);
             }
             return mainBulk;
-        }
-
-        private static string GetText(DbDataReader reader, int ordinal)
-        {
-            return reader.IsDBNull(ordinal) ? null : reader.GetString(ordinal);
         }
     }
 }
