@@ -239,7 +239,9 @@ namespace Rentetix
             g.FillRectangle(gb2, rect);
             g.DrawRectangle(border, rect);
 
-            g.Dispose();
+            gb.Dispose();
+            gb2.Dispose();
+            gb3.Dispose();
             border.Dispose();
         }
 
