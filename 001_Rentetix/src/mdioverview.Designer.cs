@@ -2733,7 +2733,7 @@ namespace Rentetix
             this.TwoColumnGrid.ColumnCount = 2;
             this.TwoColumnGrid.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 89.89501F));
             this.TwoColumnGrid.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 10.10499F));
-            this.TwoColumnGrid.Controls.Add(this.buttonPanel, 0, 0);
+            this.TwoColumnGrid.Controls.Add(this.buttonPanel, 1, 0);
             this.TwoColumnGrid.Controls.Add(this.splitContainer2, 0, 0);
             this.TwoColumnGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.TwoColumnGrid.Location = new System.Drawing.Point(0, 0);
