@@ -252,6 +252,10 @@ namespace Rentetix
             grdEquipSerNumbers.Columns.Add(GridColumn("SerialNumber", "Serial no."));
             grdEquipSerNumbers.Columns.Add(GridColumn("TAGNumber", "Tag no."));
             grdEquipSerNumbers.Columns.Add(GridColumn("OperatorEquipNumber", "Operator equip. no."));
+            // Mono's BindingSource does not follow the data member of the designer's chain; the grid is
+            // bound to a list of units from the start, so its columns belong to the units.
+            equipmentUnitsBindingSource.DataMember = string.Empty;
+            equipmentUnitsBindingSource.DataSource = new EquipmentUnitsList();
             grdEquipSerNumbers.DataSource = equipmentUnitsBindingSource;
 
             // What only the advisor works with: roles and users, review comments, requisition and
@@ -648,8 +652,6 @@ namespace Rentetix
             txtTotSubUnits.Text = isSub && !equipment.IsNew ? equipmentBus.GetTotalNumberOfUnits(equipment.SpirID, equipment.SpirEquipID).ToString(CultureInfo.InvariantCulture) : string.Empty;
             txtNumberOfUnits.ReadOnly = !equipment.IsNew;
             equipBindingSource.DataSource = equipment;
-            // Mono's BindingSource does not follow the data member of the designer's chain; the units are given directly.
-            equipmentUnitsBindingSource.DataMember = string.Empty;
             equipmentUnitsBindingSource.DataSource = equipment.EquipmentUnits;
             cmbEquipManuf_SelectedValueChanged(cmbEquipManuf, EventArgs.Empty);
             lblClassification.Text = cmbEquipClassif.Text;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
@@ -185,6 +186,35 @@ namespace Espir.Tests
             Assert.Equal("Valve", Assert.Single(spares).SpareParts.SpareDescr);
             Assert.Single(new EquipUnitBus().GetFullEquipUnit(equipment.SpirEquipID, true));
             Assert.Equal("Valve", Tree.SelectedNode.Text);
+        }
+
+        /// <summary>
+        /// The serial and tag numbers typed into the unit rows of a new equipment are saved by OK and
+        /// shown when it is shown again (in the order of the tags).
+        /// </summary>
+        [Fact]
+        public void EquipmentWithTwoUnitsShowsTheirSerialNumbers()
+        {
+            SaveSpir();
+            overview.Show();
+            Node("REF1 - Pump station");
+            DataGridView grid = Field<DataGridView>("grdEquipSerNumbers");
+
+            Handler("mnuAddEquip_Click");
+            Field<TextBox>("txtEquipModel").Text = "C-201";
+            Field<TextBox>("txtEquipType").Text = "Compressor";
+            Field<TextBox>("txtNumberOfUnits").Text = "2";
+            Handler("cmdOk_Click");
+            for (int i = 0; i < 2; i++)
+            {
+                grid.Rows[i].Cells["SerialNumber"].Value = "SN-" + (i + 1);
+                grid.Rows[i].Cells["TAGNumber"].Value = "T-" + (i + 1);
+            }
+            Handler("cmdOk_Click");
+            Node("REF1 - Pump station", "P-101 - Pump");
+            Node("REF1 - Pump station", "C-201 - Compressor");
+
+            Assert.Equal(new object[] { "SN-1", "SN-2" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["SerialNumber"].Value));
         }
 
         [Fact]
