@@ -43,8 +43,8 @@ namespace Rentetix
 
         private static void BuildMessageBox(string title)
         {
-            // A new form is created on every call because the OK and Cancel handlers dispose the
-            // previous one.
+            // A new form is created on every call because Show disposes it once a handler has
+            // closed it.
             newMessageBox = new InputMessageBox();
             
             
@@ -166,9 +166,10 @@ namespace Rentetix
             Image image = new Bitmap(frmIcon.ToBitmap(), 38, 38);
             pIcon.Image = image;
             
-            // ShowDialog returns when a handler disposes the form, so the results are read from
+            // ShowDialog returns when a handler closes the form, so the results are read from
             // the static fields after it.
             newMessageBox.ShowDialog();
+            newMessageBox.Dispose();
             NewTextBoxText = ReturnText;
             Answer = Button_id;           
         }
@@ -179,14 +180,14 @@ namespace Rentetix
             // Leading and trailing spaces are removed, so whitespace-only input comes back as an
             // empty string.
             ReturnText = InputTextBox.Text.Trim();
-            newMessageBox.Dispose();            
+            newMessageBox.Close();            
         }
 
         private static void btnCancel_Click(object sender, EventArgs e)
         {
             // ReturnText is left unchanged on Cancel and keeps any earlier prompt's text.
             Button_id = "Cancel";
-            newMessageBox.Dispose();            
+            newMessageBox.Close();            
         }
 
         private static void ShowOKButton()
