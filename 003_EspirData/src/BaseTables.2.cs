@@ -407,11 +407,11 @@ namespace Espir_Data
 				try {
 					// The parameters are built fresh for every statement, because an ADO.NET
 					// parameter object can belong to only one command's parameter collection at a
-					// time.
+					// time. Jet binds them by position, so the new unit comes first, as in the statements.
 					for (int i = 0; i < 3; i++) {
 						DbParameter[] parameters = new DbParameter[2];
-						parameters[0] = database.CreateParameter("@strOldUom", strOldUom);
-						parameters[1] = database.CreateParameter("@strNewUom", strNewUom);
+						parameters[0] = database.CreateParameter("@strNewUom", strNewUom);
+						parameters[1] = database.CreateParameter("@strOldUom", strOldUom);
 						database.ExecuteNonQuery(transaction, database.CreateSqlCommand(strSQL[i], parameters));
 					}
 					transaction.Commit();

@@ -99,6 +99,18 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// Types the text into an input box and presses OK.
+        /// </summary>
+        private static Action<Form> Input(string text)
+        {
+            return dialog =>
+            {
+                Controls(dialog).OfType<TextBox>().Single().Text = text;
+                Click("OK")(dialog);
+            };
+        }
+
+        /// <summary>
         /// Types the path as file name in a file dialog and accepts it.
         /// </summary>
         private static Action<Form> FileName(string path)
@@ -172,6 +184,29 @@ namespace Espir.Tests
             });
 
             Assert.Equal(1, Number("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'BOX' AND DESCRIPTION = 'Box'"));
+        }
+
+        /// <summary>
+        /// The two input boxes take the unit to replace and its replacement; both spare parts get it.
+        /// </summary>
+        [Fact]
+        public void UnitOfMeasureUpdateReplacesTheUnitOnTheSpareParts()
+        {
+            foreach (string description in new[] { "Seal", "Bearing" })
+            {
+                new SPBus().SaveSparePart(new Sparepart { IsNew = true, SpareDescr = description, Manufact = "Acme", ManuFactOrderNo = description, Measure = "EA" });
+            }
+            Start();
+            string shown = null;
+
+            Run(() => Handler("mnuTablesUoMUpdate_Click"), Input("EA"), Input("KIT"), dialog =>
+            {
+                shown = Controls(dialog).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                dialog.Close();
+            });
+
+            Assert.Equal("'EA' has been replaced by 'KIT'.", shown);
+            Assert.Equal(2, Number("SELECT COUNT(*) FROM SparePart WHERE Measure = 'KIT'"));
         }
 
         [Fact]
