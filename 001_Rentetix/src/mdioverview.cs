@@ -187,6 +187,8 @@ namespace Rentetix
         {
             if (reload)
             {
+                loading = true;
+                LoadCompanies();
                 LoadTree();
             }
             TreeNode[] found = SpirTreeView.Nodes.Find(spirId.ToString(CultureInfo.InvariantCulture), false);
@@ -241,9 +243,7 @@ namespace Rentetix
             lblUserDef5.Text = defaults.Rows[0]["UserDefLabel2"] + ":";
             mskSpArticleNo.Mask = baseTablesBus.getDefaultsMask();
 
-            SetList(cmbEquipSupp, baseTablesBus.getCompany(), "Name", "COMPANYID");
-            SetList(cmbEquipManuf, baseTablesBus.getCompany(), "Name", "COMPANYID");
-            SetList(cmbSPEquipManuName, baseTablesBus.getCompany(), "Name", "COMPANYID");
+            LoadCompanies();
             SetList(cmbEquipClassif, baseTablesBus.getClassification(), "CLASSIFDESCR", "CLASSIFCODE");
             SetList(cmbMaterialGroup, baseTablesBus.getMaterial(), "Description", "GroupCode");
             SetList(cmbSparePartIndicator, baseTablesBus.getTypeIndicator(), "Description", "Index");
@@ -321,6 +321,16 @@ namespace Rentetix
             combo.DisplayMember = display;
             combo.ValueMember = value;
             combo.DataSource = table;
+        }
+
+        /// <summary>
+        /// Fills the company lists; a job such as an import may have added a company.
+        /// </summary>
+        private void LoadCompanies()
+        {
+            SetList(cmbEquipSupp, baseTablesBus.getCompany(), "Name", "COMPANYID");
+            SetList(cmbEquipManuf, baseTablesBus.getCompany(), "Name", "COMPANYID");
+            SetList(cmbSPEquipManuName, baseTablesBus.getCompany(), "Name", "COMPANYID");
         }
 
         private static DataGridViewTextBoxColumn GridColumn(string property, string header)
@@ -500,6 +510,11 @@ namespace Rentetix
 
         private void SpirTreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            // Mono selects the next node while the tree is cleared for a reload; the reload selects the node to show.
+            if (loading)
+            {
+                return;
+            }
             if (discardedNode != null && discardedNode != e.Node)
             {
                 discardedNode.Remove();

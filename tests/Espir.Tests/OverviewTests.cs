@@ -217,6 +217,29 @@ namespace Espir.Tests
             Assert.Equal(new object[] { "SN-1", "SN-2" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["SerialNumber"].Value));
         }
 
+        /// <summary>
+        /// A SPIR of a company that a job (an import) added after the overview opened is shown with
+        /// that supplier once the main window refreshes the overview; the refresh asks nothing.
+        /// </summary>
+        [Fact]
+        public void SpirOfACompanyAddedByAJobIsShownAfterTheRefresh()
+        {
+            SaveSpir();
+            new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-200", SupplRef = "REF2", SpirDescrip = "Pump station", Remarks = "FOB", EquipmSuppl = 1 });
+            overview.Show();
+            Node("REF1 - Pump station");
+            BaseTablesBus companies = new BaseTablesBus();
+            companies.SaveCompany(-1, "Newco Pumps", "Street 1", "", "", "", "Jan Smit", "NL", "555", "", "");
+            int companyId = Convert.ToInt32(companies.getCompany().Select("Name = 'Newco Pumps'")[0]["COMPANYID"]);
+            Spir spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-900", SupplRef = "NREF1", SpirDescrip = "Newco station", Remarks = "EXW", EquipmSuppl = companyId });
+
+            string asked = Answering("Yes", () => overview.RefreshTree(spir.SpirID, false, false, true));
+            Node("NREF1 - Newco station");
+
+            Assert.Null(asked);
+            Assert.Equal("Newco Pumps", Field<ComboBox>("cmbEquipSupp").Text);
+        }
+
         [Fact]
         public void DeletedSparePartIsGone()
         {
