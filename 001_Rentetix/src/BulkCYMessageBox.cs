@@ -43,7 +43,7 @@ internal class BulkCYMessageBox : Form {
         newMessageBox = new CYMessageBox();
         newMessageBox.Text = title;
         newMessageBox.MinimumSize = new Size(600, 200);
-        newMessageBox.AutoSize = true;
+        // No AutoSize: on Mono it sizes the borderless box to nothing and lays out none of its content.
         newMessageBox.AutoSizeMode = AutoSizeMode.GrowAndShrink;
         newMessageBox.StartPosition = FormStartPosition.CenterScreen;
         newMessageBox.FormBorderStyle = FormBorderStyle.None;
@@ -87,8 +87,7 @@ internal class BulkCYMessageBox : Form {
         largeIcon = new IntPtr[250];
         smallIcon = new IntPtr[250];
         pIcon = new PictureBox();
-        // Fills up to 250 large and small icon handles from shell32.dll, starting at index 0.
-        ExtractIconEx("shell32.dll", 0, largeIcon, smallIcon, 250);
+        pIcon.Image = SystemIcons.Question.ToBitmap();
 
         flpButtons = new FlowLayoutPanel();
         // Right-to-left flow puts the first added button (OK) at the far right, with Cancel to its
@@ -139,6 +138,7 @@ internal class BulkCYMessageBox : Form {
         frmMessage.Text = Message;
         ShowOKButton();
         newMessageBox.ShowDialog();
+        newMessageBox.Dispose();
         return Button_id;
     }
 
@@ -169,27 +169,27 @@ internal class BulkCYMessageBox : Form {
             gvDecisionData.Columns["Question"].FillWeight = 8;
             gvDecisionData.Columns[1].FillWeight = 1;
             gvDecisionData.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            gvDecisionData.RowTemplate.Height = -1;
             // AllCells row sizing combined with wrapping lets long questions grow row height
-            // instead of being cut off.
+            // instead of being cut off. Mono does neither; its rows keep the template height.
             gvDecisionData.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
             gvDecisionData.RowsDefaultCellStyle.WrapMode = DataGridViewTriState.True;
         }
 
-        // Blocks until a button handler disposes the form.
+        // Blocks until a button handler closes the form.
         newMessageBox.ShowDialog();
+        newMessageBox.Dispose();
         return Button_id;
     }
 
     private static void btnOK_Click(object sender, EventArgs e) {
         Button_id = "Ok";
-        // Disposing the modal form ends ShowDialog, which then returns Button_id to the caller.
-        newMessageBox.Dispose();
+        // Closing the modal form ends ShowDialog, which then returns Button_id to the caller.
+        newMessageBox.Close();
     }
 
     private static void btnCancel_Click(object sender, EventArgs e) {
         Button_id = "Cancel";
-        newMessageBox.Dispose();
+        newMessageBox.Close();
     }
 
     private static void ShowOKButton() {

@@ -209,6 +209,29 @@ namespace Espir.Tests
             Assert.Equal(2, Number("SELECT COUNT(*) FROM SparePart WHERE Measure = 'KIT'"));
         }
 
+        /// <summary>
+        /// An import's many questions (a manufacturer code already there) come in one box; OK answers them.
+        /// </summary>
+        [Fact]
+        public void ManyQuestionsBoxShowsTheQuestionsAndAnswersOk()
+        {
+            DataTable questions = new DataTable("AbbreviatedManuf");
+            questions.Columns.Add("Question");
+            questions.Columns.Add("Update", typeof(bool));
+            questions.Rows.Add("Do you want to update the full supplier name of supplier M001?", false);
+            DecisionEventArgs decision = new DecisionEventArgs("Import Abbreviated Suppliers", true, questions);
+            int shown = 0;
+
+            Run(() => main.ShowUserDecisions(decision), dialog =>
+            {
+                shown = Controls(dialog).OfType<DataGridView>().Single().Rows.Count;
+                Click("OK")(dialog);
+            });
+
+            Assert.Equal(1, shown);
+            Assert.Equal("Ok", decision.Answer);
+        }
+
         [Fact]
         public void SupplierSpirsExportedAsXmlAreImportedIntoASecondEmptyDatabase()
         {
