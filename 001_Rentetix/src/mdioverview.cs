@@ -303,7 +303,10 @@ namespace Rentetix
             loading = false;
         }
 
-        private void mdiOverview_FormClosing(object sender, FormClosingEventArgs e) => e.Cancel = !MayLeave();
+        private void mdiOverview_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = !MayLeave();
+        }
 
         private void mdiOverview_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -313,8 +316,15 @@ namespace Rentetix
             }
         }
 
-        private void cmdCancel_Click(object sender, EventArgs e) => Close();
-        private void cmdOk_Click(object sender, EventArgs e) => SaveNode();
+        private void cmdCancel_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void cmdOk_Click(object sender, EventArgs e)
+        {
+            SaveNode();
+        }
 
         private static void SetList(ComboBox combo, DataTable table, string display, string value)
         {
@@ -506,7 +516,10 @@ namespace Rentetix
             }
         }
 
-        private void SpirTreeView_BeforeSelect(object sender, TreeViewCancelEventArgs e) => e.Cancel = e.Node != SpirTreeView.SelectedNode && !MayLeave();
+        private void SpirTreeView_BeforeSelect(object sender, TreeViewCancelEventArgs e)
+        {
+            e.Cancel = e.Node != SpirTreeView.SelectedNode && !MayLeave();
+        }
 
         private void SpirTreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
@@ -566,9 +579,20 @@ namespace Rentetix
             }
         }
 
-        private void rbSortByDescription_CheckedChanged(object sender, EventArgs e) => Resort(rbSortByDescription);
-        private void rbSortByPO_CheckedChanged(object sender, EventArgs e) => Resort(rbSortByPO);
-        private void rbSortByRole_CheckedChanged(object sender, EventArgs e) => Resort(rbSortByRole);
+        private void rbSortByDescription_CheckedChanged(object sender, EventArgs e)
+        {
+            Resort(rbSortByDescription);
+        }
+
+        private void rbSortByPO_CheckedChanged(object sender, EventArgs e)
+        {
+            Resort(rbSortByPO);
+        }
+
+        private void rbSortByRole_CheckedChanged(object sender, EventArgs e)
+        {
+            Resort(rbSortByRole);
+        }
 
         private void Resort(RadioButton button)
         {
@@ -869,8 +893,15 @@ namespace Rentetix
 
         #region Adding, copying, deleting
 
-        private void mdiOverview_AddEquipment(object sender, EventArgs e) => mnuAddEquip_Click(sender, e);
-        private void mdiOverview_AddSparepart(object sender, EventArgs e) => mnuAddSpare_Click(sender, e);
+        private void mdiOverview_AddEquipment(object sender, EventArgs e)
+        {
+            mnuAddEquip_Click(sender, e);
+        }
+
+        private void mdiOverview_AddSparepart(object sender, EventArgs e)
+        {
+            mnuAddSpare_Click(sender, e);
+        }
 
         /// <summary>
         /// Adds a new equipment under the SPIR of the selected node.
@@ -1099,8 +1130,15 @@ namespace Rentetix
             LoadTree();
         }
 
-        private void cmbNext_Click(object sender, EventArgs e) => MoveSpir(true);
-        private void cmbPrevious_Click(object sender, EventArgs e) => MoveSpir(false);
+        private void cmbNext_Click(object sender, EventArgs e)
+        {
+            MoveSpir(true);
+        }
+
+        private void cmbPrevious_Click(object sender, EventArgs e)
+        {
+            MoveSpir(false);
+        }
 
         private void btnSendToUser_Click(object sender, EventArgs e)
         {
@@ -1156,14 +1194,45 @@ namespace Rentetix
             }
         }
 
-        private void leftSpine1_RoleButton1Clicked(object sender, EventArgs e) => ShowRoleUsers(1);
-        private void leftSpine1_RoleButton2Clicked(object sender, EventArgs e) => ShowRoleUsers(2);
-        private void leftSpine1_RoleButton3Clicked(object sender, EventArgs e) => ShowRoleUsers(3);
-        private void leftSpine1_RoleButton4Clicked(object sender, EventArgs e) => ShowRoleUsers(4);
-        private void leftSpine1_RoleButton5Clicked(object sender, EventArgs e) => ShowRoleUsers(5);
-        private void leftSpine1_RoleButton6Clicked(object sender, EventArgs e) => ShowRoleUsers(6);
-        private void leftSpine1_RoleButton7Clicked(object sender, EventArgs e) => ShowRoleUsers(7);
-        private void leftSpine1_RoleButton8Clicked(object sender, EventArgs e) => ShowRoleUsers(8);
+        private void leftSpine1_RoleButton1Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(1);
+        }
+
+        private void leftSpine1_RoleButton2Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(2);
+        }
+
+        private void leftSpine1_RoleButton3Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(3);
+        }
+
+        private void leftSpine1_RoleButton4Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(4);
+        }
+
+        private void leftSpine1_RoleButton5Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(5);
+        }
+
+        private void leftSpine1_RoleButton6Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(6);
+        }
+
+        private void leftSpine1_RoleButton7Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(7);
+        }
+
+        private void leftSpine1_RoleButton8Clicked(object sender, EventArgs e)
+        {
+            ShowRoleUsers(8);
+        }
 
         /// <summary>
         /// A right click on a user of the spine offers to log in as that user.
@@ -1178,7 +1247,10 @@ namespace Rentetix
             }
         }
 
-        private void leftSpine1_LeftClick(object sender, MouseEventArgs e) => contextMnuLSpine.Close();
+        private void leftSpine1_LeftClick(object sender, MouseEventArgs e)
+        {
+            contextMnuLSpine.Close();
+        }
 
         /// <summary>
         /// A click on a user of the spine shows the number of SPIRs that user holds.
@@ -1281,9 +1353,20 @@ namespace Rentetix
                 row["FOCALPOINT"].ToString(), row["Phone"].ToString(), row["Fax"].ToString(), row["EMAIL"].ToString() }), row["Name"].ToString(), CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Information);
         }
 
-        private void cmdSuppInfo_Click(object sender, EventArgs e) => ShowCompany(cmbEquipSupp.SelectedValue);
-        private void cmdEquipManufInfo_Click(object sender, EventArgs e) => ShowCompany(cmbEquipManuf.SelectedValue);
-        private void _CmdEquipManuf_3_Click(object sender, EventArgs e) => ShowCompany(cmbSPEquipManuName.SelectedValue);
+        private void cmdSuppInfo_Click(object sender, EventArgs e)
+        {
+            ShowCompany(cmbEquipSupp.SelectedValue);
+        }
+
+        private void cmdEquipManufInfo_Click(object sender, EventArgs e)
+        {
+            ShowCompany(cmbEquipManuf.SelectedValue);
+        }
+
+        private void _CmdEquipManuf_3_Click(object sender, EventArgs e)
+        {
+            ShowCompany(cmbSPEquipManuName.SelectedValue);
+        }
 
         /// <summary>
         /// Opens the original manufacturer of the spare part for editing; its abbreviation may change.
@@ -1342,9 +1425,20 @@ namespace Rentetix
             Process.Start(target);
         }
 
-        private void _CmdGo_0_Click(object sender, EventArgs e) => Go(txtURLTechSpec);
-        private void _CmdGo_1_Click(object sender, EventArgs e) => Go(txtURLManufDraw);
-        private void _CmdGo_2_Click(object sender, EventArgs e) => Go(txtURLTechManual);
+        private void _CmdGo_0_Click(object sender, EventArgs e)
+        {
+            Go(txtURLTechSpec);
+        }
+
+        private void _CmdGo_1_Click(object sender, EventArgs e)
+        {
+            Go(txtURLManufDraw);
+        }
+
+        private void _CmdGo_2_Click(object sender, EventArgs e)
+        {
+            Go(txtURLTechManual);
+        }
 
         /// <summary>
         /// Opens the review of all equipment of the SPIR.
@@ -1457,7 +1551,10 @@ namespace Rentetix
             }
         }
 
-        private void grdEntrySim_CellLeave(object sender, DataGridViewCellEventArgs e) => grdEntrySim.EndEdit();
+        private void grdEntrySim_CellLeave(object sender, DataGridViewCellEventArgs e)
+        {
+            grdEntrySim.EndEdit();
+        }
 
         private void grdEntrySim_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
@@ -1519,31 +1616,130 @@ namespace Rentetix
             e.Handled |= !char.IsControl(e.KeyChar) && !sapCharacters.IsSupported(e.KeyChar);
         }
 
-        private void projectNameTextBox_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void operatingTextBox_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtEqReviewComments_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtObjectType_KeyPress(object sender, KeyPressEventArgs e) => SapCharactersOnly(sender, e);
-        private void txtDocumentName_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtEquipType_KeyPress(object sender, KeyPressEventArgs e) => SapCharactersOnly(sender, e);
-        private void txtEquipModel_KeyPress(object sender, KeyPressEventArgs e) => SapCharactersOnly(sender, e);
-        private void txtUnitNr_KeyPress(object sender, KeyPressEventArgs e) => SapCharactersOnly(sender, e);
-        private void txtEquipPenaltyCosts_KeyPress(object sender, KeyPressEventArgs e) => DigitsOnly(sender, e);
-        private void txtSAPMMArTNo_KeyPress(object sender, KeyPressEventArgs e) => DigitsOnly(sender, e);
-        private void mskSpArticleNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSpReviewComments_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtEPCArtNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void cmbSPEquipManuName_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSPPosNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSPPartPerUnit_KeyPress(object sender, KeyPressEventArgs e) => DigitsOnly(sender, e);
-        private void txtSPDrawNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSPIRReviewComments_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSpirNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtPurchaseOrder_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtPlantNo_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtPlant_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSpirDescription_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtSupplierRef_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
-        private void txtRemarks_KeyPress(object sender, KeyPressEventArgs e) => NextFieldOnEnter(sender, e);
+        private void projectNameTextBox_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void operatingTextBox_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtEqReviewComments_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtObjectType_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            SapCharactersOnly(sender, e);
+        }
+
+        private void txtDocumentName_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtEquipType_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            SapCharactersOnly(sender, e);
+        }
+
+        private void txtEquipModel_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            SapCharactersOnly(sender, e);
+        }
+
+        private void txtUnitNr_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            SapCharactersOnly(sender, e);
+        }
+
+        private void txtEquipPenaltyCosts_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            DigitsOnly(sender, e);
+        }
+
+        private void txtSAPMMArTNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            DigitsOnly(sender, e);
+        }
+
+        private void mskSpArticleNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSpReviewComments_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtEPCArtNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void cmbSPEquipManuName_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSPPosNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSPPartPerUnit_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            DigitsOnly(sender, e);
+        }
+
+        private void txtSPDrawNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSPIRReviewComments_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSpirNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtPurchaseOrder_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtPlantNo_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtPlant_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSpirDescription_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtSupplierRef_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
+
+        private void txtRemarks_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            NextFieldOnEnter(sender, e);
+        }
 
         /// <summary>
         /// Enter in a web address field opens it.
@@ -1557,70 +1753,276 @@ namespace Rentetix
             }
         }
 
-        private void txtURLTechSpec_KeyPress(object sender, KeyPressEventArgs e) => GoOnEnter(sender, e, _CmdGo_0);
-        private void txtURLManufDraw_KeyPress(object sender, KeyPressEventArgs e) => GoOnEnter(sender, e, _CmdGo_1);
-        private void txtURLTechManual_KeyPress(object sender, KeyPressEventArgs e) => GoOnEnter(sender, e, _CmdGo_2);
+        private void txtURLTechSpec_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            GoOnEnter(sender, e, _CmdGo_0);
+        }
 
-        private void projectNameTextBox_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void operatingTextBox_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtObjectType_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtDocumentName_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtEquipType_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtEquipModel_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtUnitNr_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void mskSpArticleNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSpReviewComments_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtURLTechSpec_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtURLManufDraw_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtURLTechManual_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtEPCArtNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSPPosNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSPPartPerUnit_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSPDrawNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSpirNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtPurchaseOrder_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtPlantNo_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtPlant_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSpirDescription_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtSupplierRef_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
-        private void txtRemarks_Validating(object sender, CancelEventArgs e) => ShowRule((Control)sender);
+        private void txtURLManufDraw_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            GoOnEnter(sender, e, _CmdGo_1);
+        }
+
+        private void txtURLTechManual_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            GoOnEnter(sender, e, _CmdGo_2);
+        }
+
+        private void projectNameTextBox_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void operatingTextBox_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtObjectType_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtDocumentName_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtEquipType_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtEquipModel_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtUnitNr_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void mskSpArticleNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSpReviewComments_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtURLTechSpec_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtURLManufDraw_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtURLTechManual_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtEPCArtNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSPPosNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSPPartPerUnit_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSPDrawNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSpirNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtPurchaseOrder_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtPlantNo_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtPlant_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSpirDescription_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtSupplierRef_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
+
+        private void txtRemarks_Validating(object sender, CancelEventArgs e)
+        {
+            ShowRule((Control)sender);
+        }
 
         /// <summary>
         /// The SAP MM article number must be in the SAP data.
         /// </summary>
-        private void txtSAPMMArTNo_Validating(object sender, CancelEventArgs e) => errorProviderSAPMMArtNo.SetError(txtSAPMMArTNo, baseTablesBus.CheckSAPMMArticleNumber(txtSAPMMArTNo.Text));
+        private void txtSAPMMArTNo_Validating(object sender, CancelEventArgs e)
+        {
+            errorProviderSAPMMArtNo.SetError(txtSAPMMArTNo, baseTablesBus.CheckSAPMMArticleNumber(txtSAPMMArTNo.Text));
+        }
 
-        private void sparepartBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
-        private void equipBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
-        private void spareAdviceBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
-        private void spareSpirEquipBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
-        private void spareSupplierBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
-        private void spirBindingSource_CurrentItemChanged(object sender, EventArgs e) => Changed();
+        private void sparepartBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
 
-        private void txtSPOrgManuPartNo_TextChanged(object sender, EventArgs e) => Changed();
-        private void projectNameTextBox_TextChanged(object sender, EventArgs e) => Changed();
-        private void operatingTextBox_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtEqReviewComments_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtObjectType_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtEPCArtNo_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtUserDef2_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtUserDef1_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtSPEquipManuPartNo_TextChanged(object sender, EventArgs e) => Changed();
-        private void lblSPDeliveryTime_TextChanged(object sender, EventArgs e) => Changed();
-        private void lblSPUnitPrice_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtSpDescription_TextChanged(object sender, EventArgs e) => Changed();
-        private void lblDeliveTimeType_TextChanged(object sender, EventArgs e) => Changed();
-        private void lblCurrency_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtSPIRReviewComments_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtPlantNo_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtPlant_TextChanged(object sender, EventArgs e) => Changed();
-        private void cmbEquipSupp_TextChanged(object sender, EventArgs e) => Changed();
-        private void txtSpReviewComments_TextChanged(object sender, EventArgs e) => Changed();
+        private void equipBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void spareAdviceBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void spareSpirEquipBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void spareSupplierBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void spirBindingSource_CurrentItemChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtSPOrgManuPartNo_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void projectNameTextBox_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void operatingTextBox_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtEqReviewComments_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtObjectType_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtEPCArtNo_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtUserDef2_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtUserDef1_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtSPEquipManuPartNo_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void lblSPDeliveryTime_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void lblSPUnitPrice_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtSpDescription_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void lblDeliveTimeType_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void lblCurrency_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtSPIRReviewComments_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtPlantNo_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtPlant_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void cmbEquipSupp_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
+
+        private void txtSpReviewComments_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
 
         /// <summary>
         /// The number of units decides the unit rows; saving brings them in line.
         /// </summary>
-        private void txtNumberOfUnits_TextChanged(object sender, EventArgs e) => Changed();
+        private void txtNumberOfUnits_TextChanged(object sender, EventArgs e)
+        {
+            Changed();
+        }
 
         /// <summary>
         /// Shows the abbreviated name of the original manufacturer.
@@ -1666,7 +2068,10 @@ namespace Rentetix
         /// <summary>
         /// Shows the abbreviated name of the equipment manufacturer.
         /// </summary>
-        private void txtEquipmentManufacturer_TextChanged(object sender, EventArgs e) => txtAbrevMfcName.Text = Abbreviation(cmbEquipManuf.SelectedValue);
+        private void txtEquipmentManufacturer_TextChanged(object sender, EventArgs e)
+        {
+            txtAbrevMfcName.Text = Abbreviation(cmbEquipManuf.SelectedValue);
+        }
 
         /// <summary>
         /// A disabled list shows as a read-only text box in its place.
@@ -1679,9 +2084,20 @@ namespace Rentetix
             combo.Visible = combo.Enabled;
         }
 
-        private void cmbEquipClassif_EnabledChanged(object sender, EventArgs e) => ShowTextForDisabledList(cmbEquipClassif, lblClassification);
-        private void cmbEquipManuf_EnabledChanged(object sender, EventArgs e) => ShowTextForDisabledList(cmbEquipManuf, txtEquipmentManufacturer);
-        private void cmbEquipSupp_EnabledChanged(object sender, EventArgs e) => ShowTextForDisabledList(cmbEquipSupp, txtEquipmentSupplier);
+        private void cmbEquipClassif_EnabledChanged(object sender, EventArgs e)
+        {
+            ShowTextForDisabledList(cmbEquipClassif, lblClassification);
+        }
+
+        private void cmbEquipManuf_EnabledChanged(object sender, EventArgs e)
+        {
+            ShowTextForDisabledList(cmbEquipManuf, txtEquipmentManufacturer);
+        }
+
+        private void cmbEquipSupp_EnabledChanged(object sender, EventArgs e)
+        {
+            ShowTextForDisabledList(cmbEquipSupp, txtEquipmentSupplier);
+        }
 
         /// <summary>
         /// The contact person of the chosen supplier.
@@ -1744,7 +2160,10 @@ namespace Rentetix
         /// <summary>
         /// Leaving the equipment pane ends an edit of the unit rows.
         /// </summary>
-        private void fraEquipment_Leave(object sender, EventArgs e) => grdEquipSerNumbers.EndEdit();
+        private void fraEquipment_Leave(object sender, EventArgs e)
+        {
+            grdEquipSerNumbers.EndEdit();
+        }
 
         /// <summary>
         /// The SPIR pane opens on its description.
