@@ -89,9 +89,9 @@ namespace Rentetix
                 }
 
                 // Restores the last opened file only if it still exists and is in the list.
-                if (cmbDBPath.Items.Contains(Settings.Default.DatabasePath))
+                if (cmbDBPath.Items.Contains(Rentetix.Properties.Settings.Default.DatabasePath))
                 {
-                    cmbDBPath.Text = Settings.Default.DatabasePath;
+                    cmbDBPath.Text = Rentetix.Properties.Settings.Default.DatabasePath;
                 }
                 else
                 {
@@ -465,8 +465,8 @@ namespace Rentetix
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
 
-            if (Settings.Default.DatabasePath != string.Empty)
-                openFileDialog1.InitialDirectory = Settings.Default.DatabasePath;
+            if (Rentetix.Properties.Settings.Default.DatabasePath != string.Empty)
+                openFileDialog1.InitialDirectory = Rentetix.Properties.Settings.Default.DatabasePath;
             else
                 openFileDialog1.InitialDirectory = "c:\\";
 

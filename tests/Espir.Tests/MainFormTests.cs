@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -111,15 +112,21 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// The user settings of the program kept in the Properties of the namespace.
+        /// </summary>
+        private static ApplicationSettingsBase Settings(string ns)
+        {
+            return (ApplicationSettingsBase)typeof(mdiMainForm).Assembly.GetType(ns + ".Properties.Settings").GetProperty("Default").GetValue(null);
+        }
+
+        /// <summary>
         /// Lets DbSelect offer the file as the last one used, runs the action that opens DbSelect and
         /// presses OK there.
         /// </summary>
         private void SelectDatabase(string file, Action open)
         {
-            Type type = typeof(mdiMainForm).Assembly.GetType("Espir.Properties.Settings");
-            object settings = type.GetProperty("Default").GetValue(null);
-            type.GetProperty("LastUsedConnections").SetValue(settings, new StringCollection { file });
-            type.GetProperty("DatabasePath").SetValue(settings, file);
+            Settings("Espir")["LastUsedConnections"] = new StringCollection { file };
+            Settings("Rentetix")["DatabasePath"] = file;
             Run(open, Click("btnOk"));
         }
 
@@ -128,14 +135,16 @@ namespace Espir.Tests
         /// </summary>
         private void Start()
         {
-            SelectDatabase(DatabaseFile("Espir.mdb"), () =>
+            SelectDatabase(DatabaseFile("Espir.mdb"), () => Show(main));
+        }
+
+        private static void Show(mdiMainForm form)
+        {
+            form.Show();
+            for (DateTime end = DateTime.Now.AddSeconds(30); form.childOverview == null && DateTime.Now < end;)
             {
-                main.Show();
-                for (DateTime end = DateTime.Now.AddSeconds(30); main.childOverview == null && DateTime.Now < end;)
-                {
-                    Application.DoEvents();
-                }
-            });
+                Application.DoEvents();
+            }
         }
 
         private static int Number(string sql)
@@ -153,6 +162,35 @@ namespace Espir.Tests
             Assert.Same(main, main.childOverview.MdiParent);
             Assert.Equal(ESPIR_Environment.SupplierDefaultProjectCode, ESPIR_Environment.ProjectCode);
             Assert.True(((ToolStripItem)typeof(mdiMainForm).GetField("mnuData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Available);
+        }
+
+        /// <summary>
+        /// The database picked in DbSelect's file dialog is stored at File > Exit; at the next start
+        /// DbSelect has it selected, read back from the stored settings.
+        /// </summary>
+        [Fact]
+        public void DatabaseOpenedIsSelectedAtTheNextStart()
+        {
+            Settings("Espir")["LastUsedConnections"] = new StringCollection();
+            Settings("Rentetix")["DatabasePath"] = string.Empty;
+            Run(() => Show(main), Click("btnChangeButton", "btnOk"), FileName(DatabaseFile("Espir.mdb")));
+            Handler("mnuFileExit_Click");
+            Settings("Espir").Reload();
+            Settings("Rentetix").Reload();
+            string offered = null;
+
+            using (mdiMainForm next = new mdiMainForm())
+            {
+                Run(() => Show(next), dialog =>
+                {
+                    Control[] controls = Controls(dialog).ToArray();
+                    offered = controls.First(c => c.Name == "cmbDBPath").Text + (controls.First(c => c.Name == "btnOk").Enabled ? " OK" : string.Empty);
+                    Click("btnOk")(dialog);
+                    dialog.Close();
+                });
+                Assert.Equal(TestDatabase.Folder + @"\Espir.mdb OK", offered);
+                Assert.NotNull(next.childOverview);
+            }
         }
 
         [Fact]
