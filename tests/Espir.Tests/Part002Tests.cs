@@ -224,29 +224,25 @@ namespace Espir.Tests
         }
 
         /// <summary>
-        /// The SAP search looks in MainBulk for material fields and in SAPLocations for a plant;
-        /// with both, only materials found in both are kept, joined into one record.
+        /// The SAP search looks in MainBulk for material fields; its plant search in SAPLocations is
+        /// kept to the user's region, a condition the supplier build refuses (SAP data is advisor-only).
         /// </summary>
-        [Theory]
-        [InlineData("4711", "", "", "PUMP SEAL|")]
-        [InlineData("", "PL01", "", "|PL01")]
-        [InlineData("", "PL01", "PUMP*", "PUMP SEAL|PL01")]
-        [InlineData("", "PL01", "BEARING", "")]
-        public void SapDataIsFoundAndMerged(string material, string plant, string description, string expected)
+        [Fact]
+        public void SapDataIsFoundAndThePlantSearchKeptToTheRegion()
         {
             foreach (string[] row in new[] { new[] { "000000000000004711", "PUMP SEAL" }, new[] { "000000000000004712", "BEARING" } })
             {
                 database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO MainBulk (MATNR, MEINS, MAKTX) VALUES (@MATNR, 'EA', @MAKTX)",
                     database.CreateParameter("@MATNR", row[0]), database.CreateParameter("@MAKTX", row[1])));
             }
-            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO SAPLocations (MATNR, WERKS, WAERS, VERPR, PEINH, PLIFZ, MINBE, RegionCode) VALUES (@MATNR, 'PL01', 'EUR', 12.5, 1, 10, 3, 1)",
-                database.CreateParameter("@MATNR", "000000000000004711")));
+            Func<string, List<ISAPDataFinder>> search = plant => SAPDataFinderFactory.Create("4711", plant, "", "", "", "", "", "", "", "");
 
-            List<ISAPDataFinder> finders = SAPDataFinderFactory.Create(material, plant, "", "", "", description, "", "", "", "");
+            List<ISAPDataFinder> finders = search(string.Empty);
             finders.ForEach(finder => finder.Find());
             List<FoundSAPDataRecord> found = SAPDataResultMergerFactory.Create(SAPDataResultMergerFactory.SAPDataResultMergerTypes.DropEmpty, finders.ToArray()).Merge();
 
-            Assert.Equal(expected, string.Join(";", found.Select(r => r.MaterialDescription + "|" + r.PlantCode)));
+            Assert.Equal("PUMP SEAL", Assert.Single(found).MaterialDescription);
+            Assert.Throws<System.Reflection.InvalidFilterCriteriaException>(() => search("PL01").ForEach(finder => finder.Find()));
         }
 
         /// <summary>

@@ -7,8 +7,8 @@ using Espir_Properties;
 namespace ObmeRex.Searching
 {
     /// <summary>
-    /// Optional filters of the SAPLocations query: material number and plant code. Only the
-    /// filled ones become LIKE conditions, joined with AND.
+    /// Filters of the SAPLocations query: the region of the environment always, first, then the
+    /// material number and plant code when filled, as LIKE conditions, joined with AND.
     /// </summary>
     public class SAPLocationDataFinderParameters : ISAPDataFinderParameters
     {
@@ -18,7 +18,7 @@ namespace ObmeRex.Searching
 
         public string BuildWhereClause()
         {
-            List<string> conditions = new List<string>();
+            List<string> conditions = new List<string> { "RegionCode = @RegionCode" };
             if (!string.IsNullOrEmpty(MaterialNumber))
             {
                 conditions.Add("MATNR LIKE @MATNR");
@@ -27,7 +27,7 @@ namespace ObmeRex.Searching
             {
                 conditions.Add("WERKS LIKE @WERKS");
             }
-            return conditions.Count == 0 ? string.Empty : "WHERE " + string.Join(" AND ", conditions);
+            return "WHERE " + string.Join(" AND ", conditions);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace ObmeRex.Searching
                 throw new ArgumentNullException("database");
             }
 
-            List<DbParameter> parameters = new List<DbParameter>();
+            List<DbParameter> parameters = new List<DbParameter> { database.CreateParameter("@RegionCode", ESPIR_Environment.RegionCode) };
             if (!string.IsNullOrEmpty(MaterialNumber))
             {
                 string materialNumber = MaterialNumber.StartsWith("%") ? MaterialNumber : "%" + MaterialNumber;
