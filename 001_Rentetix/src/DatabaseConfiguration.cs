@@ -45,11 +45,11 @@ namespace Rentetix
             {
                 if (SecureLogonData.LogonCredentialsAvailable(name, txtPassword.Text, connectionString))
                 {
-                    SecureLogonData.UpdateUserCredentials(name, txtPassword.Text, txtPassword.Text, connectionString);
+                    SecureLogonData.UpdateUserCredentials(name, txtPassword.Text, BOFunctions.EncryptString(txtPassword.Text, name), connectionString);
                 }
                 else
                 {
-                    SecureLogonData.SaveUserCredentials(name, txtPassword.Text, txtPassword.Text, connectionString);
+                    SecureLogonData.SaveUserCredentials(name, txtPassword.Text, BOFunctions.EncryptString(txtPassword.Text, name), connectionString);
                 }
                 DialogResult = DialogResult.OK;
             }
