@@ -88,7 +88,7 @@ namespace Rentetix
             Control[] supplierInputs = { txtSuppInit, txtSuppNormOper, txtSuppCommis };
             foreach (Control input in supplierInputs.Concat(new Control[] { txtAdvInit, txtAdvNormOper, txtAdvCommis, txtEPCInit, txtEPCNorm, txtEPCComm, txtOrderqty, txtEmergencyStock, txtMinimalStock, mskArtNo, cmbTypeIndicator }))
             {
-                input.Enabled = supplierInputs.Contains(input) ? CurrentBuild.IsSupplierBuild : CurrentBuild.IsAdvisorBuild;
+                input.Enabled = input == txtOrderqty || (supplierInputs.Contains(input) ? CurrentBuild.IsSupplierBuild : CurrentBuild.IsAdvisorBuild);
                 // An edit reaches its entity at once, so the entity's dirty flag and rules tell what changed.
                 foreach (Binding binding in input.DataBindings)
                 {

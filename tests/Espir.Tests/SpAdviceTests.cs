@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
@@ -85,6 +87,24 @@ namespace Espir.Tests
             Assert.Equal("4", new SpareAdviceBus().GetFullSpareAdvice(first, spir.SpirID).SupplInit);
             Assert.Equal(second, SelectedPart);
             Assert.Empty(messages);
+        }
+
+        /// <summary>
+        /// The supplier enters the order quantity of the opened part and saves it; the order
+        /// requisition of the SPIR then lists that part with its quantity, and not the other part.
+        /// </summary>
+        [Fact]
+        public void OrderQuantityEnteredIsListedByTheOrderRequisition()
+        {
+            TextBox orderQuantity = Field<TextBox>("txtOrderqty");
+            Assert.True(orderQuantity.Enabled);
+
+            orderQuantity.Text = "3";
+            Field<Button>("btnSaveNext").PerformClick();
+
+            ReportDataSet requisition = new ReportBus().GetOrderRequisistionReport(spir.SpirID, "Supplier", "REQ-1", "2024-05-01", true);
+            DataRow line = Assert.Single(requisition.datatable.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "Seal", 3 }, new[] { line["SpareDescr"], line["OrderQnty"] });
         }
 
         /// <summary>
