@@ -182,6 +182,10 @@ namespace Rentetix
 
                     counter++;
                 }
+                // The rows take the height of their cells when added, before the description is
+                // set; Mono does not size them again when it is, and leaves the text out of a row
+                // too low for it.
+                this.grdSpirs.AutoResizeRows();
             }
             else
             {
