@@ -214,7 +214,7 @@ namespace Espir.Tests
 
         /// <summary>
         /// The equipment list handed to the user in a workbook comes back with the user's change
-        /// to the bulk item and document columns.
+        /// to the bulk item and document columns; a workbook of another layout is refused.
         /// </summary>
         [Fact]
         public void EquipmentInformationIsExportedAndImportedAgain()
@@ -234,6 +234,10 @@ namespace Espir.Tests
             Listen(new EquipmentImporter(path, 1, supplier)).Import();
 
             Assert.Equal(new object[] { false, "P-101.pdf" }, new[] { Scalar("SELECT BulkIndicator FROM SpirEquip"), Scalar("SELECT PathToDoc FROM SpirEquip") });
+
+            // A workbook of another layout, its cell A1 empty, is refused with the message.
+            Listen(new EquipmentImporter(WriteWorkbook("other.xlsx", new object[,] { { null, "Material" } }), 1, supplier)).Import();
+            Assert.Equal(string.Format(ESPIRText.ImportFileIsCorrupt, Environment.NewLine), messages.Last());
         }
 
         /// <summary>

@@ -267,7 +267,7 @@ namespace ObmeRex
         private bool IsEquipmentImportData(object[,] excelData)
         {
             // Cell (1,1) must say "SpirEquip Id", ignoring case and surrounding spaces.
-            string headerValue = excelData.GetValue(1, 1).ToString().Trim();
+            string headerValue = Convert.ToString(excelData.GetValue(1, 1)).Trim();
             if (!string.Equals(headerValue, "SpirEquip Id", StringComparison.InvariantCultureIgnoreCase))
             {
                 RaiseMessage(string.Format(ESPIRText.ImportFileIsCorrupt, Environment.NewLine));
