@@ -894,21 +894,40 @@ namespace Rentetix
         }
 
         /// <summary>
-        /// Shows the rate at which the prices of the selected SPIR convert into another currency.
+        /// Writes the form of the selected SPIR with its prices converted into the currency asked for
+        /// and adjusted by the percentage asked for; the reason asked for is shown on it.
         /// </summary>
         private void mnuTablesCurrencyConv_Click(object sender, EventArgs e)
         {
             Spir spir = SelectedSpir();
             string answer;
             string currency;
+            string percentage;
+            string reason;
+            double adjustment;
             if (spir == null)
             {
                 return;
             }
             InputMessageBox.Show("Convert the prices in " + spir.OrgCurrency + " into currency:", mnuTablesCurrencyConv.Text, string.Empty, out answer, out currency);
+            if (answer != "Ok")
+            {
+                return;
+            }
+            InputMessageBox.Show("Price adjustment in percent:", mnuTablesCurrencyConv.Text, "0", out answer, out percentage);
+            if (answer != "Ok")
+            {
+                return;
+            }
+            if (!double.TryParse(percentage, out adjustment) || new BaseTablesBus().GetCurrency().Select("ISOCODE = '" + currency.Replace("'", "''") + "'").Length == 0)
+            {
+                ShowMessage(ESPIRText.InputFieldsAreRequiredOrIncorrect, CYMessageBox.CYIcon.Warning);
+                return;
+            }
+            InputMessageBox.Show("Reason for the conversion:", mnuTablesCurrencyConv.Text, string.Empty, out answer, out reason);
             if (answer == "Ok")
             {
-                ShowMessage(string.Format("1 {0} = {1} {2}", spir.OrgCurrency, new BaseTablesBus().CurrencyConvertPrice(spir.OrgCurrency, currency, 1), currency), CYMessageBox.CYIcon.Information);
+                SpirFormReport(true, reason, currency, adjustment);
             }
         }
 
@@ -963,15 +982,17 @@ namespace Rentetix
         #region Reports
 
         /// <summary>
-        /// The SPIR form of the selected SPIR in Excel, with or without drawing numbers.
+        /// The SPIR form of the selected SPIR in Excel, with or without drawing numbers. Given a
+        /// currency, its prices are converted into it and adjusted by the percentage, and the reason
+        /// is shown.
         /// </summary>
-        private void SpirFormReport(bool drawingNumbers)
+        private void SpirFormReport(bool drawingNumbers, string reason = "", string currency = "", double adjustment = 0)
         {
             Spir spir = SelectedSpir();
             if (spir != null)
             {
                 ReportDataSetSpareParts data = new ReportBus().getSparePartsReport(spir.SpirID, childOverview.UserCode, drawingNumbers);
-                Listen(new ExcelConnector()).toExcel(data, drawingNumbers, Settings.Default.ProjectCode, string.Empty, string.Empty, 0, false);
+                Listen(new ExcelConnector()).toExcel(data, drawingNumbers, Settings.Default.ProjectCode, reason, currency, adjustment, currency.Length != 0);
                 JobDone();
             }
         }

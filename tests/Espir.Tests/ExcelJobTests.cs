@@ -131,11 +131,11 @@ namespace Espir.Tests
         }
 
         /// <summary>
-        /// Runs a job and returns the one workbook it saved to the folder (removed again when the
-        /// test ends): reports go to Documents\E-SPIRreports, workbooks handed to the user to
-        /// Documents.
+        /// Runs a job and returns the one workbook it saved to the folder (added to the test's list
+        /// of files removed when it ends): reports go to Documents\E-SPIRreports, workbooks handed to
+        /// the user to Documents.
         /// </summary>
-        private string Saved(string subfolder, Action job)
+        internal static string Saved(string subfolder, Action job, List<string> savedFiles)
         {
             string saved = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), subfolder);
             string[] before = Directory.Exists(saved) ? Directory.GetFiles(saved) : new string[0];
@@ -145,12 +145,12 @@ namespace Espir.Tests
             return file;
         }
 
-        private Worksheet Report(Action export)
+        internal static Worksheet Report(Action export, List<string> savedFiles)
         {
-            return (Worksheet)new Application().Workbooks.Open(Saved("E-SPIRreports", export)).ActiveSheet;
+            return (Worksheet)new Application().Workbooks.Open(Saved("E-SPIRreports", export, savedFiles)).ActiveSheet;
         }
 
-        private static object Cell(Worksheet sheet, string name, int rowOffset = 0)
+        internal static object Cell(Worksheet sheet, string name, int rowOffset = 0)
         {
             return sheet.get_Range(name, name).get_Offset(rowOffset).get_Resize(1, 1).Value2;
         }
@@ -178,7 +178,7 @@ namespace Espir.Tests
             // to; the user sets it in the overview.
             spir.OrgCurrency = "USD";
             spirBus.SaveSpir(spir);
-            Worksheet form = Report(() => Listen(new ExcelConnector()).toExcel(new ReportBus().getSparePartsReport(spir.SpirID, 1, true), true, "###S", string.Empty, string.Empty, 0, false));
+            Worksheet form = Report(() => Listen(new ExcelConnector()).toExcel(new ReportBus().getSparePartsReport(spir.SpirID, 1, true), true, "###S", string.Empty, string.Empty, 0, false), savedFiles);
 
             Assert.Equal(new object[] { "OILTOPIA", "PO-1001", "Acme Pumps", "USD" }, new[] { Cell(form, "PROJECTNAME"), Cell(form, "PurchaseOrder"), Cell(form, "Name"), Cell(form, "eur") });
             Assert.Equal(new object[] { "Centrifugal pump", "P-101", 1.0 }, new[] { Cell(form, "_des1"), Cell(form, "_mod1"), Cell(form, "_no1") });
@@ -203,7 +203,7 @@ namespace Espir.Tests
                 ? bus.GetStockProposalReport(new StockProposalReportArguments(new object[] { "Supplier", "REQ-1", spirId, "2024-05-01", "Supplier", "", "", "Spares", "S1" }, false), false)
                 : bus.GetOrderRequisistionReport(spirId, "Supplier", "REQ-1", "2024-05-01", false);
 
-            Worksheet sheet = Report(() => Listen(new ExcelConnector()).toExcel_OrderRequisistionReport(data, "###S"));
+            Worksheet sheet = Report(() => Listen(new ExcelConnector()).toExcel_OrderRequisistionReport(data, "###S"), savedFiles);
 
             Assert.Equal(new object[] { title, "REQ-1", "PO-1001" }, new[] { Cell(sheet, "Title"), Cell(sheet, "RequisitionNo"), Cell(sheet, "PurchaseOrder") });
             object[,] firstRow = (object[,])sheet.get_Range("datatable", "datatable").get_Resize(1, 20).Value2;
@@ -222,7 +222,7 @@ namespace Espir.Tests
             ImportSpil();
             var spirIds = new ArrayList { (int)Scalar("SELECT SPIRID FROM Spir") };
             long supplier = (long)Role.Supplier;
-            Workbook book = new Application().Workbooks.Open(Saved(string.Empty, () => Listen(new EquipmentExporter(spirIds, supplier)).Export()));
+            Workbook book = new Application().Workbooks.Open(Saved(string.Empty, () => Listen(new EquipmentExporter(spirIds, supplier)).Export(), savedFiles));
             var sheet = (Worksheet)book.ActiveSheet;
             Assert.Equal(new object[] { "SpirEquip Id", "Centrifugal pump", true }, new[] { Cell(sheet, "A1"), Cell(sheet, "E3"), Cell(sheet, "K3") });
             sheet.get_Range("K3").Value2 = "FALSE";

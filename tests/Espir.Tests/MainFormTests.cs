@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
 using Espir_Properties;
+using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
 using ObmeRex;
 using Rentetix;
 using Xunit;
@@ -24,6 +25,7 @@ namespace Espir.Tests
     {
         private readonly mdiMainForm main;
         private readonly List<string> unexpected = new List<string>();
+        private readonly List<string> savedFiles = new List<string>();
 
         static MainFormTests()
         {
@@ -42,6 +44,7 @@ namespace Espir.Tests
         {
             main.Dispose();
             Database.CloseConnection();
+            savedFiles.ForEach(File.Delete);
         }
 
         private static string DatabaseFile(string name)
@@ -108,6 +111,18 @@ namespace Espir.Tests
             {
                 Controls(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 ((Button)dialog.AcceptButton).PerformClick();
+            };
+        }
+
+        /// <summary>
+        /// Types the text into an input box and accepts it.
+        /// </summary>
+        private static Action<Form> Answer(string text)
+        {
+            return dialog =>
+            {
+                Controls(dialog).OfType<TextBox>().First().Text = text;
+                Click("OK")(dialog);
             };
         }
 
@@ -241,6 +256,43 @@ namespace Espir.Tests
             int importedId = Number("SELECT SPIRID FROM Spir WHERE SupplRef = 'REF2'");
             Equipment imported = Assert.Single(new SpirBus().FillCompleteSpir(new Spir { SpirID = importedId }).Equipments);
             Assert.Equal(2, Assert.Single(imported.Spareparts).SpareSpirEquips.NoPartsEquip);
+        }
+
+        /// <summary>
+        /// Tables > Currency Conversion per SPIR asks the currency, the price adjustment and the
+        /// reason, and writes the form of the selected SPIR with its prices converted and adjusted;
+        /// a currency the table does not hold is refused with the message and writes nothing.
+        /// </summary>
+        [Fact]
+        public void CurrencyConversionWritesTheSpirFormWithConvertedPrices()
+        {
+            Spir spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-7", SupplRef = "R7", SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1, OrgCurrency = "USD" });
+            Equipment equipment = new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "1", EquipManuf = 1 };
+            equipment.SpirEquipID = equipment.ParentEquip = new EquipmentBus().GetUniqueEquipmentID();
+            new EquipmentBus().SaveEquipment(equipment);
+            Sparepart part = new SPBus().SaveSparePart(new Sparepart { IsNew = true, SpareDescr = "Bearing", Manufact = "Acme", ManuFactOrderNo = "B-1", Measure = "EA" });
+            new SPBus().SaveSP(new SpareSupplier { IsNew = true, SparePartID = part.SparepartID, CompanyID = 1, Currency = "USD", SupplOrderNumb = "B-1", SupplPrice = 40 },
+                new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 },
+                new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
+            Start();
+            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
+            spirs.SelectedNode = spirs.Nodes[0];
+            string refused = null;
+
+            Worksheet form = ExcelJobTests.Report(() =>
+            {
+                Run(() => Handler("mnuTablesCurrencyConv_Click"), Answer("XXX"), Answer("5"), dialog =>
+                {
+                    refused = Controls(dialog).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                    dialog.Close();
+                });
+                Run(() => Handler("mnuTablesCurrencyConv_Click"), Answer("EUR"), Answer("5"), Answer("Price list 2025"));
+            }, savedFiles);
+
+            Assert.Equal(ESPIRText.InputFieldsAreRequiredOrIncorrect, refused);
+            // 40 USD at the rates of the empty database (USD 1, EUR 0.7808), plus 5 %.
+            Assert.Equal(new object[] { "EUR", "Price list 2025", Math.Round(40 * 0.7808 * 1.05, 2) },
+                new[] { ExcelJobTests.Cell(form, "eur"), ExcelJobTests.Cell(form, "Reason"), ExcelJobTests.Cell(form, "eur", 1) });
         }
 
         [Fact]
