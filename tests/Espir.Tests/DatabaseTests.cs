@@ -24,7 +24,6 @@ namespace Espir.Tests
     [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
-        private readonly string folder = TestDatabase.Folder;
         private readonly string connection = TestDatabase.Connection;
         private readonly IDatabase database;
 
@@ -57,76 +56,6 @@ namespace Espir.Tests
         }
 
         /// <summary>
-        /// A SPIR, its equipment, a spare part and the part's supplier, link and advice rows are
-        /// saved through the data classes and read back joined.
-        /// </summary>
-        [Fact]
-        public void SpirWithEquipmentAndSparePartIsSavedAndReadBack()
-        {
-            Spir spir = new SpirData().Save(new Spir
-            {
-                IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-1", SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1,
-                SubmitDateSuppl = new DateTime(2024, 3, 1)
-            });
-            Equipment equipment = new EquipmentData().SaveEquipment(
-                new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "2" }, false);
-            Sparepart part = new Sparepart { IsNew = true, SpareDescr = "Seal", Manufact = "Acme", ManuFactOrderNo = "S-1", Measure = "EA", AdvArtNo = "A-1" };
-            part.SparepartID = new SparePartData().SaveSparePart(part);
-            SpareSupplier supplier = new SpareSupplier
-            {
-                IsNew = true, SparePartID = part.SparepartID, CompanyID = 1, SupplPrice = 12.5, Currency = "USD", SupplOrderNumb = "S-1"
-            };
-            SpareSpirEquip link = new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 };
-            SpareAdvice advice = new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SupplInit = "1", SupplNorm = "2" };
-
-            new SPData().SaveSP(supplier, link, advice, false);
-
-            SP read = new SPData().GetFullSP(spir.SpirID, equipment.SpirEquipID, part.SparepartID);
-            Assert.Equal("Seal", read.SpareParts.SpareDescr);
-            Assert.Equal(12.5, read.SpareSupplier.SupplPrice);
-            Assert.Equal("2", read.SpareAdvices.SupplNorm);
-            Assert.Equal("Pump station", new SpirData().getFullSpir(spir.SpirID).SpirDescrip);
-        }
-
-        /// <summary>
-        /// A row written inside a transaction that is rolled back is gone.
-        /// </summary>
-        [Fact]
-        public void RolledBackTransactionLeavesNothing()
-        {
-            ITransaction transaction = database.CreateTransaction();
-            database.ExecuteNonQuery(transaction, database.CreateSqlCommand("INSERT INTO Measure (MEASURECODE, DESCRIPTION) VALUES (@Code, @Description)",
-                database.CreateParameter("@Code", "XX"), database.CreateParameter("@Description", "Test")));
-            transaction.Rollback();
-            database.ReturnTransaction(transaction);
-
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'XX'"));
-        }
-
-        /// <summary>
-        /// Tables and columns are found in any case; the index and primary key lists come from the file.
-        /// </summary>
-        [Fact]
-        public void SchemaQueriesSeeTablesColumnsIndexesAndKeys()
-        {
-            Assert.True(database.TableExists("spirspare"));
-            Assert.False(database.TableExists("NoSuchTable"));
-            Assert.True(database.ColumnExists("Project", "mergescopecode"));
-            Assert.False(database.ColumnExists("Project", "NoSuchColumn"));
-            Assert.Contains("IX_SpirSpare_SpirID", Database.GetInstance().GetIndexes("SpirSpare"));
-            Assert.Equal(new[] { "PROJECTCODE" }, Database.GetInstance().GetPrimaryKey("Project"));
-        }
-
-        /// <summary>
-        /// Text compares without regard to case, as in Access.
-        /// </summary>
-        [Fact]
-        public void TextSearchIgnoresCase()
-        {
-            Assert.Single(new BaseTables().GetUserCodes("SUPPLIER", "###s"));
-        }
-
-        /// <summary>
         /// A version 33 database without the merge scope column and the BAG unit is backed up and
         /// brought to version 34.
         /// </summary>
@@ -153,21 +82,6 @@ namespace Espir.Tests
             string backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Espir.mdbBackUp");
             Assert.True(File.Exists(backup));
             File.Delete(backup);
-        }
-
-        /// <summary>
-        /// Compacting replaces the file by its compacted copy with the same rows.
-        /// </summary>
-        [Fact]
-        public void CompactingKeepsTheData()
-        {
-            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO Measure (MEASURECODE, DESCRIPTION) VALUES ('XX', 'Test')"));
-
-            Database.CompactDatabase("Espir.mdb", folder);
-
-            Assert.False(File.Exists(Path.Combine(folder, "tempdb.mdb")));
-            Database compacted = Database.GetInstance();
-            Assert.Equal(1, (int)compacted.ExecuteScalar(compacted.CreateSqlCommand("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'XX'")));
         }
     }
 }

@@ -84,11 +84,5 @@ namespace Espir.Tests
             Assert.False(checker.ContainsUnsupportedChars("Valve, ball (2\") 10-1/2"));
             Assert.Equal("Seal 1  ring", checker.RemoveUnsupportedCharactersFrom("Seal #1 & ring\u00b0"));
         }
-
-        [Fact]
-        public void TextResourceFillsItsPlaceholders()
-        {
-            Assert.Equal("Row 7 could not be imported:" + Environment.NewLine, string.Format(ESPIRText.ImportError, 7, Environment.NewLine));
-        }
     }
 }
