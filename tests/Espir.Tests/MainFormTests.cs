@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
 using Espir_Properties;
+using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
 using ObmeRex;
 using Rentetix;
 using Xunit;
@@ -23,6 +25,7 @@ namespace Espir.Tests
     {
         private readonly mdiMainForm main;
         private readonly List<string> unexpected = new List<string>();
+        private readonly List<string> savedFiles = new List<string>();
 
         static MainFormTests()
         {
@@ -41,6 +44,7 @@ namespace Espir.Tests
         {
             main.Dispose();
             Database.CloseConnection();
+            savedFiles.ForEach(File.Delete);
         }
 
         private static string DatabaseFile(string name)
@@ -123,15 +127,33 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// Types the text into an input box and accepts it.
+        /// </summary>
+        private static Action<Form> Answer(string text)
+        {
+            return dialog =>
+            {
+                Controls(dialog).OfType<TextBox>().First().Text = text;
+                Click("OK")(dialog);
+            };
+        }
+
+        /// <summary>
+        /// The user settings of the program kept in the Properties of the namespace.
+        /// </summary>
+        private static ApplicationSettingsBase Settings(string ns)
+        {
+            return (ApplicationSettingsBase)typeof(mdiMainForm).Assembly.GetType(ns + ".Properties.Settings").GetProperty("Default").GetValue(null);
+        }
+
+        /// <summary>
         /// Lets DbSelect offer the file as the last one used, runs the action that opens DbSelect and
         /// presses OK there.
         /// </summary>
         private void SelectDatabase(string file, Action open)
         {
-            Type type = typeof(mdiMainForm).Assembly.GetType("Espir.Properties.Settings");
-            object settings = type.GetProperty("Default").GetValue(null);
-            type.GetProperty("LastUsedConnections").SetValue(settings, new StringCollection { file });
-            type.GetProperty("DatabasePath").SetValue(settings, file);
+            Settings("Espir")["LastUsedConnections"] = new StringCollection { file };
+            Settings("Rentetix")["DatabasePath"] = file;
             Run(open, Click("btnOk"));
         }
 
@@ -140,14 +162,16 @@ namespace Espir.Tests
         /// </summary>
         private void Start()
         {
-            SelectDatabase(DatabaseFile("Espir.mdb"), () =>
+            SelectDatabase(DatabaseFile("Espir.mdb"), () => Show(main));
+        }
+
+        private static void Show(mdiMainForm form)
+        {
+            form.Show();
+            for (DateTime end = DateTime.Now.AddSeconds(30); form.childOverview == null && DateTime.Now < end;)
             {
-                main.Show();
-                for (DateTime end = DateTime.Now.AddSeconds(30); main.childOverview == null && DateTime.Now < end;)
-                {
-                    Application.DoEvents();
-                }
-            });
+                Application.DoEvents();
+            }
         }
 
         private static int Number(string sql)
@@ -165,6 +189,35 @@ namespace Espir.Tests
             Assert.Same(main, main.childOverview.MdiParent);
             Assert.Equal(ESPIR_Environment.SupplierDefaultProjectCode, ESPIR_Environment.ProjectCode);
             Assert.True(((ToolStripItem)typeof(mdiMainForm).GetField("mnuData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Available);
+        }
+
+        /// <summary>
+        /// The database picked in DbSelect's file dialog is stored at File > Exit; at the next start
+        /// DbSelect has it selected, read back from the stored settings.
+        /// </summary>
+        [Fact]
+        public void DatabaseOpenedIsSelectedAtTheNextStart()
+        {
+            Settings("Espir")["LastUsedConnections"] = new StringCollection();
+            Settings("Rentetix")["DatabasePath"] = string.Empty;
+            Run(() => Show(main), Click("btnChangeButton", "btnOk"), FileName(DatabaseFile("Espir.mdb")));
+            Handler("mnuFileExit_Click");
+            Settings("Espir").Reload();
+            Settings("Rentetix").Reload();
+            string offered = null;
+
+            using (mdiMainForm next = new mdiMainForm())
+            {
+                Run(() => Show(next), dialog =>
+                {
+                    Control[] controls = Controls(dialog).ToArray();
+                    offered = controls.First(c => c.Name == "cmbDBPath").Text + (controls.First(c => c.Name == "btnOk").Enabled ? " OK" : string.Empty);
+                    Click("btnOk")(dialog);
+                    dialog.Close();
+                });
+                Assert.Equal(TestDatabase.Folder + @"\Espir.mdb OK", offered);
+                Assert.NotNull(next.childOverview);
+            }
         }
 
         [Fact]
@@ -261,6 +314,43 @@ namespace Espir.Tests
             int importedId = Number("SELECT SPIRID FROM Spir WHERE SupplRef = 'REF2'");
             Equipment imported = Assert.Single(new SpirBus().FillCompleteSpir(new Spir { SpirID = importedId }).Equipments);
             Assert.Equal(2, Assert.Single(imported.Spareparts).SpareSpirEquips.NoPartsEquip);
+        }
+
+        /// <summary>
+        /// Tables > Currency Conversion per SPIR asks the currency, the price adjustment and the
+        /// reason, and writes the form of the selected SPIR with its prices converted and adjusted;
+        /// a currency the table does not hold is refused with the message and writes nothing.
+        /// </summary>
+        [Fact]
+        public void CurrencyConversionWritesTheSpirFormWithConvertedPrices()
+        {
+            Spir spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-7", SupplRef = "R7", SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1, OrgCurrency = "USD" });
+            Equipment equipment = new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "1", EquipManuf = 1 };
+            equipment.SpirEquipID = equipment.ParentEquip = new EquipmentBus().GetUniqueEquipmentID();
+            new EquipmentBus().SaveEquipment(equipment);
+            Sparepart part = new SPBus().SaveSparePart(new Sparepart { IsNew = true, SpareDescr = "Bearing", Manufact = "Acme", ManuFactOrderNo = "B-1", Measure = "EA" });
+            new SPBus().SaveSP(new SpareSupplier { IsNew = true, SparePartID = part.SparepartID, CompanyID = 1, Currency = "USD", SupplOrderNumb = "B-1", SupplPrice = 40 },
+                new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 },
+                new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
+            Start();
+            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
+            spirs.SelectedNode = spirs.Nodes[0];
+            string refused = null;
+
+            Worksheet form = ExcelJobTests.Report(() =>
+            {
+                Run(() => Handler("mnuTablesCurrencyConv_Click"), Answer("XXX"), Answer("5"), dialog =>
+                {
+                    refused = Controls(dialog).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                    dialog.Close();
+                });
+                Run(() => Handler("mnuTablesCurrencyConv_Click"), Answer("EUR"), Answer("5"), Answer("Price list 2025"));
+            }, savedFiles);
+
+            Assert.Equal(ESPIRText.InputFieldsAreRequiredOrIncorrect, refused);
+            // 40 USD at the rates of the empty database (USD 1, EUR 0.7808), plus 5 %.
+            Assert.Equal(new object[] { "EUR", "Price list 2025", Math.Round(40 * 0.7808 * 1.05, 2) },
+                new[] { ExcelJobTests.Cell(form, "eur"), ExcelJobTests.Cell(form, "Reason"), ExcelJobTests.Cell(form, "eur", 1) });
         }
 
         [Fact]
