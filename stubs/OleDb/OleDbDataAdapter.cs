@@ -26,10 +26,14 @@ namespace System.Data.OleDb
     public sealed class OleDbCommandBuilder : DbCommandBuilder
     {
         /// <summary>
-        /// The parameters take their types from the values the rows carry.
+        /// The parameters take their types from the values the rows carry. The builder reuses its
+        /// parameters by position when it builds the command again for the columns a row changed,
+        /// so the type an earlier build gave one (Int32 for an is-null test) is cleared here, where
+        /// Jet's builder sets the column's own type.
         /// </summary>
         protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause)
         {
+            parameter.ResetDbType();
         }
 
         /// <summary>

@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Espir_Data;
 using Espir_Properties;
 using ObmeRex;
 using Rentetix;
@@ -15,135 +12,11 @@ using Xunit;
 namespace Espir.Tests
 {
     /// <summary>
-    /// The main window as Main creates it, started on a fresh empty supplier database; its menu jobs
-    /// run through their handlers, and a timer answers the dialogs they open.
+    /// The main window's own jobs: start, data export and import, tools.
     /// </summary>
     [Collection("Database")]
-    public class MainFormTests : IDisposable
+    public class MainFormTests : MainWindowTest
     {
-        private readonly mdiMainForm main;
-        private readonly List<string> unexpected = new List<string>();
-
-        static MainFormTests()
-        {
-            // The jobs show their logs in Notepad, whose stand-in the start command puts on the PATH.
-            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "bin"));
-            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-        }
-
-        public MainFormTests()
-        {
-            TestDatabase.Open();
-            main = new mdiMainForm();
-        }
-
-        public void Dispose()
-        {
-            main.Dispose();
-            Database.CloseConnection();
-        }
-
-        private static string DatabaseFile(string name)
-        {
-            return Path.Combine(TestDatabase.Folder, name);
-        }
-
-        private void Handler(string name)
-        {
-            typeof(mdiMainForm).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Runs the action; each dialog it opens is handed to the next step, an unexpected one is
-        /// closed and its texts kept.
-        /// </summary>
-        private void Run(Action action, params Action<Form>[] steps)
-        {
-            Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
-            HashSet<Form> seen = new HashSet<Form>();
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
-                {
-                    if (queue.Count == 0)
-                    {
-                        unexpected.Add(dialog.Text + ": " + string.Join(" ", Controls(dialog).OfType<Label>().Select(l => l.Text)));
-                    }
-                    Action<Form> step = queue.Count == 0 ? f => f.Close() : queue.Dequeue();
-                    dialog.BeginInvoke(step, dialog);
-                }
-            };
-            timer.Start();
-            action();
-            timer.Dispose();
-            Assert.Empty(unexpected);
-            Assert.Empty(queue);
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in Controls(control))
-                {
-                    yield return child;
-                }
-            }
-        }
-
-        private static Action<Form> Click(params string[] names)
-        {
-            return dialog => Array.ForEach(names, name => ((Button)Controls(dialog).First(c => c.Name == name || c.Text == name)).PerformClick());
-        }
-
-        /// <summary>
-        /// Types the path as file name in a file dialog and accepts it.
-        /// </summary>
-        private static Action<Form> FileName(string path)
-        {
-            return dialog =>
-            {
-                Controls(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                ((Button)dialog.AcceptButton).PerformClick();
-            };
-        }
-
-        /// <summary>
-        /// Lets DbSelect offer the file as the last one used, runs the action that opens DbSelect and
-        /// presses OK there.
-        /// </summary>
-        private void SelectDatabase(string file, Action open)
-        {
-            Type type = typeof(mdiMainForm).Assembly.GetType("Espir.Properties.Settings");
-            object settings = type.GetProperty("Default").GetValue(null);
-            type.GetProperty("LastUsedConnections").SetValue(settings, new StringCollection { file });
-            type.GetProperty("DatabasePath").SetValue(settings, file);
-            Run(open, Click("btnOk"));
-        }
-
-        /// <summary>
-        /// Shows the main window, as Application.Run does; it asks for the database when shown.
-        /// </summary>
-        private void Start()
-        {
-            SelectDatabase(DatabaseFile("Espir.mdb"), () =>
-            {
-                main.Show();
-                for (DateTime end = DateTime.Now.AddSeconds(30); main.childOverview == null && DateTime.Now < end;)
-                {
-                    Application.DoEvents();
-                }
-            });
-        }
-
-        private static int Number(string sql)
-        {
-            Database database = Database.GetInstance();
-            return Convert.ToInt32(database.ExecuteScalar(database.CreateSqlCommand(sql)));
-        }
-
         [Fact]
         public void StartOnTheEmptyDatabaseReachesTheOverview()
         {
