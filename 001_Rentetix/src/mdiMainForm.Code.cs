@@ -504,7 +504,7 @@ namespace Rentetix
         }
 
         /// <summary>
-        /// Renames a code where the spare parts or equipment use it, for each row whose code changed.
+        /// Renames a code where the equipment uses it, for each row whose code changed.
         /// </summary>
         private static void UpdateChangedCodes(DataSet dataSet, string column, Func<string, string, bool> update)
         {
@@ -823,12 +823,7 @@ namespace Rentetix
                     }
                     return table;
                 },
-                dataSet =>
-                {
-                    bus.SaveTypeIndicator(dataSet);
-                    UpdateChangedCodes(dataSet, "Index", bus.TypeIndicatorInSparePartUpdate);
-                },
-                true, "Index", ESPIRText.Code, "Description", ESPIRText.Description);
+                bus.SaveTypeIndicator, true, "Index", ESPIRText.Code, "Description", ESPIRText.Description);
         }
 
         private void mnuTablesOrigManuf_Click(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Espir_Data;
 using Xunit;
 
 namespace Espir.Tests
@@ -37,6 +38,28 @@ namespace Espir.Tests
             });
 
             Assert.Equal(2, Number("SELECT COUNT(*) FROM Currencie WHERE EXCHANGERATE = 1.5"));
+        }
+
+        /// <summary>
+        /// Spare parts point to an indicator by its number, which a new code leaves as it is.
+        /// </summary>
+        [Fact]
+        public void RenamingAnIndicatorLeavesTheSparePartsIndicator()
+        {
+            Database database = Database.GetInstance();
+            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO TypeIndicator ([Index], Description) VALUES ('1', 'Critical')"));
+            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO SparePart (SparePartID, SpareDescr, TypeIndicatorID) VALUES (1, 'Seal', 1)"));
+            Start();
+
+            Run(() => Handler("mnuTablesTypeInd_Click"), dialog =>
+            {
+                Grid(dialog).Rows.Cast<DataGridViewRow>().Single(r => "1".Equals(r.Cells["Index"].Value)).Cells["Index"].Value = "3";
+                Click("&Save")(dialog);
+                dialog.Close();
+            });
+
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM TypeIndicator WHERE [Index] = '3'"));
+            Assert.Equal(1, Number("SELECT TypeIndicatorID FROM SparePart"));
         }
     }
 }
