@@ -648,8 +648,8 @@ namespace Rentetix
             this.addingMode = true;
             this.EditMode(true);
             // Appends a blank row so the name box can bind to an empty cell.
-            this.bindingSource.AddNew();
-            this.TextBoxesDataBind(this.ConfigGrid.SelectedRows[0].Index);
+            object newRow = this.bindingSource.AddNew();
+            this.TextBoxesDataBind(this.bindingSource.IndexOf(newRow));
             // Runs validation immediately so the empty name is flagged right away.
             this.ValidateChildren();
         }

@@ -51,7 +51,7 @@ namespace Espir.Tests
 
         /// <summary>
         /// Runs the action; each dialog it opens is handed to the next step, an unexpected one is
-        /// closed and its texts kept.
+        /// closed and its texts kept, as is a step's exception, which closes its dialog.
         /// </summary>
         protected void Run(Action action, params Action<Form>[] steps)
         {
@@ -67,7 +67,18 @@ namespace Espir.Tests
                         unexpected.Add(dialog.Text + ": " + string.Join(" ", Controls(dialog).OfType<Label>().Select(l => l.Text)));
                     }
                     Action<Form> step = queue.Count == 0 ? f => f.Close() : queue.Dequeue();
-                    dialog.BeginInvoke(step, dialog);
+                    dialog.BeginInvoke(new Action(() =>
+                    {
+                        try
+                        {
+                            step(dialog);
+                        }
+                        catch (Exception e)
+                        {
+                            unexpected.Add(dialog.Text + ": " + e);
+                            dialog.Close();
+                        }
+                    }));
                 }
             };
             timer.Start();

@@ -11,6 +11,12 @@ namespace Espir.Tests
     [Collection("Database")]
     public class TablesTests : MainWindowTest
     {
+        private static void Execute(string sql)
+        {
+            Database database = Database.GetInstance();
+            database.ExecuteNonQuery(database.CreateSqlCommand(sql));
+        }
+
         private static DataGridView Grid(Form dialog)
         {
             return Controls(dialog).OfType<DataGridView>().Single();
@@ -46,9 +52,8 @@ namespace Espir.Tests
         [Fact]
         public void RenamingAnIndicatorLeavesTheSparePartsIndicator()
         {
-            Database database = Database.GetInstance();
-            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO TypeIndicator ([Index], Description) VALUES ('1', 'Critical')"));
-            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO SparePart (SparePartID, SpareDescr, TypeIndicatorID) VALUES (1, 'Seal', 1)"));
+            Execute("INSERT INTO TypeIndicator ([Index], Description) VALUES ('1', 'Critical')");
+            Execute("INSERT INTO SparePart (SparePartID, SpareDescr, TypeIndicatorID) VALUES (1, 'Seal', 1)");
             Start();
 
             Run(() => Handler("mnuTablesTypeInd_Click"), dialog =>
@@ -60,6 +65,26 @@ namespace Espir.Tests
 
             Assert.Equal(1, Number("SELECT COUNT(*) FROM TypeIndicator WHERE [Index] = '3'"));
             Assert.Equal(1, Number("SELECT TypeIndicatorID FROM SparePart"));
+        }
+
+        /// <summary>
+        /// Add in Original Manufacturers offers an empty name for the new row.
+        /// </summary>
+        [Fact]
+        public void AddingAnOriginalManufacturerOffersAnEmptyName()
+        {
+            Execute("INSERT INTO OrigSpareManuf (CompanyName) VALUES ('Acme')");
+            Start();
+            string shown = null;
+
+            Run(() => Handler("mnuTablesOrigManuf_Click"), dialog =>
+            {
+                Click("btnAdd")(dialog);
+                shown = Controls(dialog).Single(c => c.Name == "txtDescription").Text;
+                dialog.Close();
+            });
+
+            Assert.Equal(string.Empty, shown);
         }
     }
 }
