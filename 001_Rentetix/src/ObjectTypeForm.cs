@@ -405,8 +405,9 @@ namespace Rentetix
         private void CancelButtonClicked(object sender, EventArgs e)
         {
             // AllowUserToAddRows is false, so there is no placeholder row, and the last row is the
-            // one AddButtonClicked appended.
-            var lastRowIndex = ObjectTypeGrid.Rows.GetLastRow(DataGridViewElementStates.None);
+            // one AddButtonClicked appended; its type leaves the saved list as well.
+            var lastRowIndex = ObjectTypeGrid.Rows.Count - 1;
+            objectTypes.Remove(ObjectTypeGrid.Rows[lastRowIndex].Tag as ObjectType);
             ObjectTypeGrid.Rows.RemoveAt(lastRowIndex);
             ToggleDeleteButton();
             isDirty = false;
@@ -502,6 +503,10 @@ namespace Rentetix
             {
                 rowObjectType.Type = objectTypeObjectType.ToString();
                 rowObjectType.Text = objectText.ToString();
+                // A new type joins objectTypes here, once it is edited. Save and
+                // ValidateDirtyRecords walk only that collection, not the grid rows.
+                if (rowObjectType.IsNew && !objectTypes.Contains(rowObjectType))
+                    objectTypes.Add(rowObjectType);
             }
 
             SaveButton.Enabled = true;
@@ -518,9 +523,9 @@ namespace Rentetix
         private void ObjectTypeGridRowEnter(object sender, DataGridViewCellEventArgs e)
         {
             // RowEnter also fires during the initial fill, before any row holds its final
-            // selection.
+            // selection. The entered row is taken, since Mono selects it only after RowEnter.
             if (loadingIsFinished)
-                ChangeSelectedObjectType();
+                SelectedObjectType = ObjectTypeGrid.Rows[e.RowIndex].Tag as ObjectType;
         }
 
         private void ChangeSelectedObjectType()
@@ -542,15 +547,6 @@ namespace Rentetix
                 ShowInvalidObjectTypeMessage();
                 e.Cancel = true;
             }
-        }
-
-        private void ObjectTypeGridRowLeave(object sender, DataGridViewCellEventArgs e)
-        {
-            if (SelectedObjectType == null) return;
-            // A new type joins objectTypes only here, once it is both new and edited. Save and
-            // ValidateDirtyRecords walk only that collection, not the grid rows.
-            if (SelectedObjectType.IsDirty && SelectedObjectType.IsNew)
-                objectTypes.Add(SelectedObjectType);
         }
 
         private void ObjectTypeGridCellMouseDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -781,7 +777,6 @@ namespace Rentetix
             ObjectTypeGrid.CellValidating += ObjectTypeGridCellValidating;
             ObjectTypeGrid.CellValueChanged += ObjectTypeGridCellValueChanged;
             ObjectTypeGrid.RowEnter += ObjectTypeGridRowEnter;
-            ObjectTypeGrid.RowLeave += ObjectTypeGridRowLeave;
             ObjectTypeGrid.RowValidating += ObjectTypeGridRowValidating;
             // 
             // ObjectTypeForm

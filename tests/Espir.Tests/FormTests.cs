@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
 using Espir_Properties;
-using Espir_Properties.Objects;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel.Application;
 using ObmeRex;
@@ -17,8 +15,8 @@ using DataSettings = Espir_Data.Properties.Settings;
 namespace Espir.Tests
 {
     /// <summary>
-    /// The dialogs of part 001 that select the database, write the stock proposal and edit the
-    /// object types, shown over a fresh copy of the empty supplier database.
+    /// The dialogs of part 001 that select the database and write the stock proposal, shown over a
+    /// fresh copy of the empty supplier database.
     /// </summary>
     [Collection("Database")]
     public class FormTests : IDisposable
@@ -158,68 +156,6 @@ namespace Espir.Tests
             Assert.Equal(new object[] { "STOCK PROPOSAL", "REQ-1", "PO-7" }, new[] { cell("Title"), cell("RequisitionNo"), cell("PurchaseOrder") });
             Assert.Contains("Seal", ((object[,])sheet.get_Range("datatable", "datatable").get_Resize(1, 20).Value2).Cast<object>());
             Assert.NotNull(Scalar("SELECT Ordered FROM SpirSpare"));
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        /// <summary>
-        /// Runs the action, answering every message box it shows with its last button; returns the
-        /// texts shown.
-        /// </summary>
-        private static List<string> Answering(Action action)
-        {
-            List<string> shown = new List<string>();
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                Form box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box != null)
-                {
-                    Control[] controls = All(box).ToArray();
-                    shown.Add(controls.OfType<Label>().First(l => l.Text.Length > 0).Text);
-                    controls.OfType<Button>().Last().PerformClick();
-                }
-            };
-            timer.Start();
-            action();
-            timer.Stop();
-            return shown;
-        }
-
-        /// <summary>
-        /// An object type added in the table editor and saved is held by the database; one whose
-        /// code is longer than ten characters is refused with the rule's message and not saved.
-        /// </summary>
-        [Theory]
-        [InlineData("PUMP", true)]
-        [InlineData("CENTRIFUGAL", false)]
-        public void ObjectTypeAddedInTheEditorIsSaved(string type, bool valid)
-        {
-            using (ObjectTypeForm form = new ObjectTypeForm(true, true))
-            {
-                form.Show();
-                DataGridView grid = Field<DataGridView>(form, "ObjectTypeGrid");
-                form.AddButton.PerformClick();
-                int row = grid.RowCount - 1;
-                List<string> messages = Answering(() =>
-                {
-                    foreach (string[] cell in new[] { new[] { "ObjType", type }, new[] { "ObjText", "Centrifugal pump" } })
-                    {
-                        grid.CurrentCell = grid[cell[0], row];
-                        grid.BeginEdit(true);
-                        grid.EditingControl.Text = cell[1];
-                    }
-                    grid.CurrentCell = null;
-                    Field<Button>(form, "SaveButton").PerformClick();
-                });
-
-                Assert.Equal(valid ? "Centrifugal pump" : null, Scalar("SELECT ObjText FROM ObjectType WHERE ObjType = @P0", type));
-                Assert.Equal(valid, grid.Rows.Cast<DataGridViewRow>().Any(r => type.Equals(r.Cells["ObjType"].Value) && !((ObjectType)r.Tag).IsNew));
-                Assert.Equal(valid ? new string[0] : new[] { string.Format(ESPIRText.ObjectTypeTooLong, type, Environment.NewLine) }, messages.Distinct());
-            }
         }
     }
 }

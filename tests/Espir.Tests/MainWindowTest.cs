@@ -51,7 +51,7 @@ namespace Espir.Tests
 
         /// <summary>
         /// Runs the action; each dialog it opens is handed to the next step, an unexpected one is
-        /// closed and its texts kept, as is a step's exception, which closes its dialog.
+        /// closed and its texts kept, as is a step's exception, which ends its dialog.
         /// </summary>
         protected void Run(Action action, params Action<Form>[] steps)
         {
@@ -76,7 +76,7 @@ namespace Espir.Tests
                         catch (Exception e)
                         {
                             unexpected.Add(dialog.Text + ": " + e);
-                            dialog.Close();
+                            dialog.Dispose();
                         }
                     }));
                 }

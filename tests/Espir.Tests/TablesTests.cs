@@ -1,6 +1,9 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Espir_Data;
+using Espir_Properties;
+using Rentetix;
 using Xunit;
 
 namespace Espir.Tests
@@ -85,6 +88,82 @@ namespace Espir.Tests
             });
 
             Assert.Equal(string.Empty, shown);
+        }
+
+        /// <summary>
+        /// Types each value into its cell of the row, as a user does.
+        /// </summary>
+        private static void Type(DataGridView grid, int row, params string[] columnValues)
+        {
+            for (int i = 0; i < columnValues.Length; i += 2)
+            {
+                grid.CurrentCell = grid[columnValues[i], row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = columnValues[i + 1];
+            }
+        }
+
+        /// <summary>
+        /// In the Object Type List an added type is saved when Save is pressed straight after
+        /// typing, a cancelled add leaves nothing to save, and Delete removes the clicked row's type.
+        /// </summary>
+        [Fact]
+        public void ObjectTypeListSavesAnAddedTypeAndDeletesTheClickedOne()
+        {
+            Execute("INSERT INTO ObjectType (ObjType, ObjText) VALUES ('FAN', 'Axial fan')");
+            Execute("INSERT INTO ObjectType (ObjType, ObjText) VALUES ('VALVE', 'Gate valve')");
+            Start();
+
+            Run(() => Handler("mnuTablesObjTypeList_Click"), dialog =>
+            {
+                ObjectTypeForm form = (ObjectTypeForm)dialog;
+                DataGridView grid = Grid(dialog);
+                Button save = Controls(dialog).OfType<Button>().Single(b => b.Name == "SaveButton");
+                form.AddButton.PerformClick();
+                Type(grid, 2, "ObjType", "PUMP");
+                grid.EndEdit();
+                save.PerformClick();
+                form.AddButton.PerformClick();
+                Type(grid, 3, "ObjType", "TMP");
+                grid.EndEdit();
+                form.DoCancelButton.PerformClick();
+                save.PerformClick();
+                // The list is sorted by type: FAN, PUMP, VALVE.
+                grid.CurrentCell = grid["ObjType", 2];
+                form.DeleteButton.PerformClick();
+                dialog.Close();
+            });
+
+            Assert.Equal(2, Number("SELECT COUNT(*) FROM ObjectType WHERE ObjType IN ('FAN', 'PUMP')"));
+            Assert.Equal(2, Number("SELECT COUNT(*) FROM ObjectType"));
+        }
+
+        /// <summary>
+        /// An object type code longer than ten characters is refused with the rule's message and
+        /// not saved.
+        /// </summary>
+        [Fact]
+        public void ObjectTypeCodeLongerThanTenCharactersIsRefused()
+        {
+            Start();
+            string shown = null;
+
+            Run(() => Handler("mnuTablesObjTypeList_Click"), dialog =>
+            {
+                DataGridView grid = Grid(dialog);
+                ((ObjectTypeForm)dialog).AddButton.PerformClick();
+                Type(grid, 0, "ObjType", "CENTRIFUGAL");
+                grid.EndEdit();
+                Controls(dialog).OfType<Button>().Single(b => b.Name == "SaveButton").PerformClick();
+                dialog.Close();
+            }, message =>
+            {
+                shown = Controls(message).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                message.Close();
+            }, Click("Yes"));
+
+            Assert.Equal(string.Format(ESPIRText.ObjectTypeTooLong, "CENTRIFUGAL", Environment.NewLine), shown);
+            Assert.Equal(0, Number("SELECT COUNT(*) FROM ObjectType"));
         }
     }
 }
