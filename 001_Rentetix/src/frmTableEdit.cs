@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Espir_Properties;
 
@@ -19,6 +21,7 @@ namespace Rentetix
         private readonly string[] columnHeaders;
         private DataSet dataSet;
         private DataGridView grdTable;
+        private Button cmdAdd;
         private Button cmdSave;
         private Button cmdClose;
 
@@ -45,6 +48,30 @@ namespace Rentetix
             get { return dataSet.Tables[0]; }
         }
 
+        /// <summary>
+        /// Whether Add offers a new row; a table of one row, whose save reads only that row, offers
+        /// none.
+        /// </summary>
+        public bool CanAdd { get; set; } = true;
+
+        /// <summary>
+        /// Lets the user pick the column's value by its text in the values table, e.g. a company
+        /// number by the company's name.
+        /// </summary>
+        public void Lookup(string column, DataTable values, string displayMember, string valueMember)
+        {
+            int index = grdTable.Columns[column].Index;
+            grdTable.Columns.RemoveAt(index);
+            grdTable.Columns.Insert(index, new DataGridViewComboBoxColumn { CellTemplate = new LookupCell(), DataPropertyName = column, DataSource = values, DisplayMember = displayMember, ValueMember = valueMember });
+            grdTable_DataBindingComplete(grdTable, null);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            cmdAdd.Visible = save != null && CanAdd;
+            base.OnLoad(e);
+        }
+
         private void LoadTable()
         {
             DataTable table = load();
@@ -68,6 +95,8 @@ namespace Rentetix
                     column.DisplayIndex = index / 2;
                 }
             }
+            // Mono shares out the width among the shown columns only when it lays out the grid.
+            grdTable.PerformLayout();
         }
 
         /// <summary>
@@ -104,6 +133,19 @@ namespace Rentetix
             return true;
         }
 
+        /// <summary>
+        /// Adds an empty row to the table and starts editing its first shown cell. Mono's grid
+        /// cannot add rows through its own new row.
+        /// </summary>
+        private void cmdAdd_Click(object sender, EventArgs e)
+        {
+            DataRow row = Table.NewRow();
+            Table.Rows.Add(row);
+            grdTable.CurrentCell = grdTable.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem).Row == row).Cells[columnHeaders[0]];
+            grdTable.Focus();
+            grdTable.BeginEdit(true);
+        }
+
         private void cmdSave_Click(object sender, EventArgs e)
         {
             SaveChanges();
@@ -122,6 +164,7 @@ namespace Rentetix
         private void InitializeComponent()
         {
             grdTable = new DataGridView();
+            cmdAdd = new Button();
             cmdSave = new Button();
             cmdClose = new Button();
             FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
@@ -130,10 +173,12 @@ namespace Rentetix
             grdTable.Dock = DockStyle.Fill;
             grdTable.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             grdTable.ReadOnly = save == null;
-            grdTable.AllowUserToAddRows = save != null;
+            grdTable.AllowUserToAddRows = false;
             grdTable.AllowUserToDeleteRows = save != null;
             grdTable.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(grdTable_DataBindingComplete);
 
+            cmdAdd.Text = "&Add";
+            cmdAdd.Click += new EventHandler(cmdAdd_Click);
             cmdSave.Text = "&Save";
             cmdSave.Visible = save != null;
             cmdSave.Click += new EventHandler(cmdSave_Click);
@@ -145,6 +190,7 @@ namespace Rentetix
             buttonPanel.Height = 35;
             buttonPanel.Controls.Add(cmdClose);
             buttonPanel.Controls.Add(cmdSave);
+            buttonPanel.Controls.Add(cmdAdd);
 
             CancelButton = cmdClose;
             ClientSize = new Size(600, 420);
@@ -155,6 +201,38 @@ namespace Rentetix
             StartPosition = FormStartPosition.CenterParent;
             FormClosing += new FormClosingEventHandler(frmTableEdit_FormClosing);
             ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// A combo box cell that shows the text of its value, opens on that text and takes the value
+        /// of the picked text, which Mono's own cell leaves as the raw value, the first text and
+        /// the text.
+        /// </summary>
+        private class LookupCell : DataGridViewComboBoxCell
+        {
+            public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+            {
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                ComboBox box = (ComboBox)DataGridView.EditingControl;
+                box.SelectedIndex = box.FindStringExact((string)initialFormattedValue);
+            }
+
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                DataRow row = Find(ValueMember, value);
+                return row == null ? string.Empty : row[DisplayMember].ToString();
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                DataRow row = Find(DisplayMember, formattedValue);
+                return row == null ? DBNull.Value : row[ValueMember];
+            }
+
+            private DataRow Find(string member, object value)
+            {
+                return ((DataTable)DataSource).Rows.Cast<DataRow>().FirstOrDefault(r => Equals(r[member], value));
+            }
         }
     }
 }

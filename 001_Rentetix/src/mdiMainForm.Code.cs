@@ -482,16 +482,20 @@ namespace Rentetix
         }
 
         /// <summary>
-        /// Saves every changed company row, and deletes the removed ones, through the company bus.
+        /// Saves every changed company row, and deletes the removed ones, through the company bus;
+        /// a company still in use stays and the user is told so.
         /// </summary>
-        private static void SaveCompanies(DataSet dataSet)
+        private void SaveCompanies(DataSet dataSet)
         {
             BaseTablesBus bus = new BaseTablesBus();
             foreach (DataRow row in dataSet.Tables[0].Rows)
             {
                 if (row.RowState == DataRowState.Deleted)
                 {
-                    bus.DeleteCompany(Convert.ToInt32(row["COMPANYID", DataRowVersion.Original]));
+                    if (!bus.DeleteCompany(Convert.ToInt32(row["COMPANYID", DataRowVersion.Original])))
+                    {
+                        ShowMessage("The company '" + row["Name", DataRowVersion.Original] + "' is in use and has not been deleted.", CYMessageBox.CYIcon.Warning);
+                    }
                 }
                 else if (row.RowState != DataRowState.Unchanged)
                 {
@@ -723,7 +727,7 @@ namespace Rentetix
         private void mnuTablesConfiguration_Click(object sender, EventArgs e)
         {
             BaseTablesBus bus = new BaseTablesBus();
-            EditTable(ESPIRText.Table + ": " + mnuTablesConfiguration.Text.Replace("&", string.Empty), bus.getDefaults,
+            ShowForm(new frmTableEdit(ESPIRText.Table + ": " + mnuTablesConfiguration.Text.Replace("&", string.Empty), bus.getDefaults,
                 dataSet =>
                 {
                     DataRow row = dataSet.Tables[0].Rows[0];
@@ -732,7 +736,7 @@ namespace Rentetix
                 },
                 false, "UserDefLabel1", "User defined 1", "UserDefLabel2", "User defined 2", "ArticleMask", "Article number mask",
                 "ProgressControlIndicatorA", "Progress control A", "ProgressControlIndicatorB", "Progress control B",
-                "ProgressControlIndicatorC", "Progress control C");
+                "ProgressControlIndicatorC", "Progress control C") { CanAdd = false });
         }
 
         private void mnuTablesConfigBoM_Click(object sender, EventArgs e)
@@ -751,18 +755,22 @@ namespace Rentetix
         }
 
         /// <summary>
-        /// The supplier company, contact person and currency that new spare parts get.
+        /// The supplier company, contact person and currency that new spare parts get; the company
+        /// is picked by name.
         /// </summary>
         private void mnuTablesDefault_Click(object sender, EventArgs e)
         {
             BaseTablesBus bus = new BaseTablesBus();
-            EditTable(mnuTablesDefault.Text.Replace("&", string.Empty), bus.getDefaults,
+            frmTableEdit form = new frmTableEdit(mnuTablesDefault.Text.Replace("&", string.Empty), bus.getDefaults,
                 dataSet =>
                 {
                     DataRow row = dataSet.Tables[0].Rows[0];
                     bus.UpdateDefaults(Convert.ToInt64(row["SupplierCompany"]), row["FocalPointName"].ToString(), row["Currency"].ToString());
                 },
-                false, "SupplierCompany", "Supplier company", "FocalPointName", "Contact person", "Currency", "Currency");
+                false, "SupplierCompany", "Supplier company", "FocalPointName", "Contact person", "Currency", "Currency") { CanAdd = false };
+            form.Lookup("SupplierCompany", bus.getCompany(), "Name", "COMPANYID");
+            form.Lookup("Currency", bus.GetCurrency(), "ISOCODE", "ISOCODE");
+            ShowForm(form);
         }
 
         private void mnuTablesLogo_Advisor_Click(object sender, EventArgs e)
@@ -834,7 +842,7 @@ namespace Rentetix
         private void mnuTablesSuppManuf_Click(object sender, EventArgs e)
         {
             BaseTablesBus bus = new BaseTablesBus();
-            EditTable(mnuTablesSuppManuf.Text.Replace("&&", "&"), bus.getCompany, SaveCompanies, false,
+            EditTable(mnuTablesSuppManuf.Text.TrimStart('&').Replace("&&", "&"), bus.getCompany, SaveCompanies, false,
                 "Name", ESPIRText.CompanyName, "ADDRESS1", "Address 1", "ADDRESS2", "Address 2", "ADDRESS3", "Address 3",
                 "COUNTRY", "Country", "FOCALPOINT", "Contact person", "Phone", "Phone", "Fax", "Fax", "EMAIL", "E-mail",
                 "SupplierCode", ESPIRText.SupplierCode);

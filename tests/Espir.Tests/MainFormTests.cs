@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,25 +25,6 @@ namespace Espir.Tests
             Assert.Same(main, main.childOverview.MdiParent);
             Assert.Equal(ESPIR_Environment.SupplierDefaultProjectCode, ESPIR_Environment.ProjectCode);
             Assert.True(((ToolStripItem)typeof(mdiMainForm).GetField("mnuData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Available);
-        }
-
-        [Fact]
-        public void TableEditorSavesANewUnitOfMeasure()
-        {
-            Start();
-
-            Run(() => Handler("mnuTablesUoM_Click"), dialog =>
-            {
-                DataTable table = ((frmTableEdit)dialog).Table;
-                DataRow row = table.NewRow();
-                row["MEASURECODE"] = "BOX";
-                row["DESCRIPTION"] = "Box";
-                table.Rows.Add(row);
-                Click("&Save")(dialog);
-                dialog.Close();
-            });
-
-            Assert.Equal(1, Number("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'BOX' AND DESCRIPTION = 'Box'"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Espir_Data;
 using Espir_Properties;
@@ -23,6 +24,19 @@ namespace Espir.Tests
         private static DataGridView Grid(Form dialog)
         {
             return Controls(dialog).OfType<DataGridView>().Single();
+        }
+
+        /// <summary>
+        /// Types each value into its cell of the row, as a user does.
+        /// </summary>
+        private static void Type(DataGridView grid, int row, params string[] columnValues)
+        {
+            for (int i = 0; i < columnValues.Length; i += 2)
+            {
+                grid.CurrentCell = grid[columnValues[i], row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = columnValues[i + 1];
+            }
         }
 
         /// <summary>
@@ -91,19 +105,6 @@ namespace Espir.Tests
         }
 
         /// <summary>
-        /// Types each value into its cell of the row, as a user does.
-        /// </summary>
-        private static void Type(DataGridView grid, int row, params string[] columnValues)
-        {
-            for (int i = 0; i < columnValues.Length; i += 2)
-            {
-                grid.CurrentCell = grid[columnValues[i], row];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = columnValues[i + 1];
-            }
-        }
-
-        /// <summary>
         /// In the Object Type List an added type is saved when Save is pressed straight after
         /// typing, a cancelled add leaves nothing to save, and Delete removes the clicked row's type.
         /// </summary>
@@ -164,6 +165,88 @@ namespace Espir.Tests
 
             Assert.Equal(string.Format(ESPIRText.ObjectTypeTooLong, "CENTRIFUGAL", Environment.NewLine), shown);
             Assert.Equal(0, Number("SELECT COUNT(*) FROM ObjectType"));
+        }
+
+        /// <summary>
+        /// A unit of measure added with Add in the table editor is saved.
+        /// </summary>
+        [Fact]
+        public void TableEditorSavesAnAddedUnitOfMeasure()
+        {
+            Start();
+
+            Run(() => Handler("mnuTablesUoM_Click"), dialog =>
+            {
+                DataGridView grid = Grid(dialog);
+                Click("&Add")(dialog);
+                Type(grid, grid.Rows.Count - 1, "MEASURECODE", "BOX", "DESCRIPTION", "Box");
+                Click("&Save")(dialog);
+                dialog.Close();
+            });
+
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM Measure WHERE MEASURECODE = 'BOX' AND DESCRIPTION = 'Box'"));
+        }
+
+        /// <summary>
+        /// Default Values shows the supplier company by name, takes the company picked by name and
+        /// offers no second row.
+        /// </summary>
+        [Fact]
+        public void DefaultValuesTakeTheCompanyPickedByName()
+        {
+            Execute("INSERT INTO Company (Name) VALUES ('Acme Pumps')");
+            Start();
+            string shown = null;
+
+            Run(() => Handler("mnuTablesDefault_Click"), dialog =>
+            {
+                DataGridView grid = Grid(dialog);
+                DataGridViewCell company = grid.Rows[0].Cells.Cast<DataGridViewCell>().Single(c => c.OwningColumn.DataPropertyName == "SupplierCompany");
+                shown = (string)company.FormattedValue;
+                Assert.False(Controls(dialog).Single(c => c.Text == "&Add").Visible);
+                grid.CurrentCell = company;
+                grid.BeginEdit(true);
+                ComboBox box = (ComboBox)grid.EditingControl;
+                box.SelectedIndex = box.FindStringExact("Acme Pumps");
+                Click("&Save")(dialog);
+                dialog.Close();
+            });
+
+            Assert.Equal("ProjectCompanyName", shown);
+            Assert.Equal(2, Number("SELECT SupplierCompany FROM Defaults"));
+        }
+
+        /// <summary>
+        /// Suppliers & Manufacturers keeps a company in use and says so; the table read again after
+        /// the save holds no changes, so closing asks nothing.
+        /// </summary>
+        [Fact]
+        public void SuppliersAndManufacturersKeepACompanyInUseAndSaySo()
+        {
+            Execute("INSERT INTO Spir (SPIRID, PROJECTCODE, EquipmSuppl) VALUES (1, '###S', 1)");
+            Start();
+            string title = null;
+            string shown = null;
+
+            Run(() => Handler("mnuTablesSuppManuf_Click"), dialog =>
+            {
+                title = dialog.Text;
+                // The Delete key on the selected row.
+                DataGridView grid = Grid(dialog);
+                grid.Rows[0].Selected = true;
+                typeof(DataGridView).GetMethod("ProcessDeleteKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Keys.Delete });
+                Click("&Save")(dialog);
+                Assert.Null(((frmTableEdit)dialog).Table.GetChanges());
+                dialog.Close();
+            }, message =>
+            {
+                shown = Controls(message).OfType<Label>().First(l => l.Text.Length > 0).Text;
+                message.Close();
+            });
+
+            Assert.Equal("Suppliers & Manufacturers", title);
+            Assert.Equal("The company 'ProjectCompanyName' is in use and has not been deleted.", shown);
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM Company WHERE COMPANYID = 1"));
         }
     }
 }

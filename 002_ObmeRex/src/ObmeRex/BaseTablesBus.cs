@@ -312,8 +312,8 @@ namespace ObmeRex
         }
 
         /// <summary>
-        /// This trims the clean name and the display name on the returned copy only. The cached
-        /// Company table keeps its original padding.
+        /// This trims the clean name and the display name on the returned copy only, which keeps
+        /// no changes. The cached Company table keeps its original padding.
         /// </summary>
         private DataTable TrimCompany(DataTable dtCompany)
         {
@@ -322,6 +322,7 @@ namespace ObmeRex
                 dtCompany.Rows[i]["Name"] = dtCompany.Rows[i]["Name"].ToString().Trim();
                 dtCompany.Rows[i]["cleanname"] = dtCompany.Rows[i]["cleanname"].ToString().Trim();
             }
+            dtCompany.AcceptChanges();
             return dtCompany;
         }
 
