@@ -374,7 +374,7 @@ namespace Rentetix
 
             string newCompanyName = this.txtDescription.Text.Trim();
             string supplierCode = this.lblSupplCode.Text;
-            // Non-advisor builds have no add path, so every OK is treated as a rename of the
+            // Non-advisor builds add in adding mode and treat every other OK as a rename of the
             // current company. In advisor builds, OK with neither flag set just closes.
             if (CurrentBuild.IsAdvisorBuild)
             {
@@ -392,6 +392,10 @@ namespace Rentetix
 
                 this.Close();
                 this.Dispose();
+            }
+            else if (this.addingMode)
+            {
+                this.AddOriginalManufacturer(newCompanyName, supplierCode);
             }
             else
             {

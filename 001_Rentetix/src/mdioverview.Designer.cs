@@ -731,7 +731,7 @@ namespace Rentetix
             // 
             // txtBoMTitle
             // 
-            this.txtBoMTitle.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.equipBindingSource, "BoMTitle", true));
+            this.txtBoMTitle.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.equipBindingSource, "BoMTitle", true, System.Windows.Forms.DataSourceUpdateMode.Never));
             this.txtBoMTitle.Location = new System.Drawing.Point(143, 165);
             this.txtBoMTitle.Name = "txtBoMTitle";
             this.txtBoMTitle.ReadOnly = true;

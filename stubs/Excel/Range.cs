@@ -479,7 +479,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 for (int c = column1 - 1; c < column2; c++)
                 {
-                    sheet.Sheet.SetDefaultColumnStyle(c, book.Restyle(sheet.Sheet.GetColumnStyle(c), change, apply));
+                    sheet.Sheet.SetDefaultColumnStyle(c, book.Restyle(sheet.ColumnStyle(c), change, apply));
                 }
             }
             if (entireRows && !entireColumns)

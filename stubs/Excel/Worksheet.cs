@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -208,13 +209,24 @@ namespace Microsoft.Office.Interop.Excel
             if (cell == null && create)
             {
                 cell = line.CreateCell(column - 1);
-                ICellStyle style = line.IsFormatted ? line.RowStyle : Sheet.GetColumnStyle(column - 1);
+                ICellStyle style = line.IsFormatted ? line.RowStyle : ColumnStyle(column - 1);
                 if (style != null)
                 {
                     cell.CellStyle = style;
                 }
             }
             return cell;
+        }
+
+        /// <summary>
+        /// The style of the 0-based column; none where the column has a width but no style, which
+        /// NPOI's own GetColumnStyle fails on.
+        /// </summary>
+        internal ICellStyle ColumnStyle(int column)
+        {
+            XSSFSheet xlsx = Sheet as XSSFSheet;
+            bool styled = xlsx == null || xlsx.GetColumnHelper().GetColumn(column, false)?.style != null;
+            return styled ? Sheet.GetColumnStyle(column) : null;
         }
 
         /// <summary>

@@ -19,6 +19,22 @@ namespace Espir.Tests
     [Collection("Database")]
     public class MainFormTests : MainWindowTest
     {
+        /// <summary>
+        /// Saves a SPIR for each reference, the last one with the equipment that it returns.
+        /// </summary>
+        private static Equipment SaveSpirs(params string[] references)
+        {
+            Spir spir = null;
+            foreach (string reference in references)
+            {
+                spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-" + reference, SupplRef = reference, SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1 });
+            }
+            Equipment equipment = new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "1", EquipManuf = 1 };
+            equipment.SpirEquipID = equipment.ParentEquip = new EquipmentBus().GetUniqueEquipmentID();
+            new EquipmentBus().SaveEquipment(equipment);
+            return equipment;
+        }
+
         [Fact]
         public void StartOnTheEmptyDatabaseReachesTheOverview()
         {
@@ -108,19 +124,12 @@ namespace Espir.Tests
         [Fact]
         public void SupplierSpirsExportedAsXmlAreImportedIntoASecondEmptyDatabase()
         {
-            Spir spir = null;
-            foreach (string reference in new[] { "REF1", "REF2" })
-            {
-                // The second SPIR gets an equipment with a spare part.
-                spir = new SpirBus().SaveSpir(new Spir { IsNew = true, ProjectCode = "###S", PurchaseOrder = "PO-" + reference, SupplRef = reference, SpirDescrip = "Pump station", EquipmSuppl = 1, UserCode = 1 });
-            }
-            Equipment equipment = new Equipment { IsNew = true, SpirID = spir.SpirID, EquipModel = "P-101", EquipType = "Pump", NumberUnits = "1", EquipManuf = 1 };
-            equipment.SpirEquipID = equipment.ParentEquip = new EquipmentBus().GetUniqueEquipmentID();
-            new EquipmentBus().SaveEquipment(equipment);
+            // The second SPIR gets an equipment with a spare part.
+            Equipment equipment = SaveSpirs("REF1", "REF2");
             Sparepart part = new SPBus().SaveSparePart(new Sparepart { IsNew = true, SpareDescr = "Seal", Manufact = "Acme", ManuFactOrderNo = "S-1", Measure = "EA" });
             new SPBus().SaveSP(new SpareSupplier { IsNew = true, SparePartID = part.SparepartID, CompanyID = 1, Currency = "USD", SupplOrderNumb = "S-1" },
                 new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 },
-                new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
+                new SpareAdvice { IsNew = true, SpirID = equipment.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
             string path = DatabaseFile("spirs.xml");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Espir.mdb"), DatabaseFile("Second.mdb"));
             Start();
@@ -171,6 +180,44 @@ namespace Espir.Tests
             // 40 USD at the rates of the empty database (USD 1, EUR 0.7808), plus 5 %.
             Assert.Equal(new object[] { "EUR", "Price list 2025", Math.Round(40 * 0.7808 * 1.05, 2) },
                 new[] { ExcelJobTests.Cell(form, "eur"), ExcelJobTests.Cell(form, "Reason"), ExcelJobTests.Cell(form, "eur", 1) });
+        }
+
+        /// <summary>
+        /// File > Exit closes the main window after the overview has shown an equipment and then
+        /// another SPIR.
+        /// </summary>
+        [Fact]
+        public void ExitAfterAnEquipmentWasShownClosesTheMainWindow()
+        {
+            SaveSpirs("REF2", "REF1");
+            Start();
+            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
+            TreeNode shown = spirs.Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("REF1"));
+            shown.Expand();
+            spirs.SelectedNode = shown.Nodes[0];
+            spirs.SelectedNode = spirs.Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("REF2"));
+
+            Run(() => Handler("mnuFileExit_Click"));
+
+            Assert.True(main.IsDisposed);
+        }
+
+        /// <summary>
+        /// Reports > Progress Control Tracking of a SPIR that has no progress yet writes the workbook
+        /// with its header row.
+        /// </summary>
+        [Fact]
+        public void ProgressControlTrackingOfANewSpirWritesTheHeaderRow()
+        {
+            SaveSpirs("REF1");
+            Start();
+            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
+            spirs.SelectedNode = spirs.Nodes[0];
+
+            string book = ExcelJobTests.Saved(string.Empty, () => Run(() => Handler("mnuReportsPorgressControlTracking_Click")), savedFiles);
+
+            Worksheet sheet = (Worksheet)new Microsoft.Office.Interop.Excel.Application().Workbooks.Open(book).ActiveSheet;
+            Assert.Equal(new object[] { "LineNumber", "spirID", "Progress" }, ((object[,])sheet.get_Range("A1", "C1").Value2).Cast<object>());
         }
 
         [Fact]

@@ -27,6 +27,9 @@ namespace Espir.Tests
             // The jobs show their logs in Notepad, whose stand-in the start command puts on the PATH.
             string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "bin"));
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            // Mono's file dialogs open in the folder they used last, kept for the user; the tests'
+            // dialogs start without it, as a folder removed since would stop them at a message.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClass").Invoke(null, new object[] { "FileDialog" });
         }
 
         protected MainWindowTest()
@@ -54,15 +57,23 @@ namespace Espir.Tests
 
         /// <summary>
         /// Runs the action; each dialog it opens is handed to the next step, an unexpected one is
-        /// closed and its texts kept, as is a step's exception, which ends its dialog.
+        /// closed and its texts kept, as is a step's exception, which ends its dialog, and a dialog
+        /// still open ten seconds after its step, which is ended too.
         /// </summary>
         protected void Run(Action action, params Action<Form>[] steps)
         {
             Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
             HashSet<Form> seen = new HashSet<Form>();
+            Dictionary<Form, DateTime> stepped = new Dictionary<Form, DateTime>();
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
+                foreach (Form stuck in stepped.Where(s => s.Key.Visible && s.Value < DateTime.Now).Select(s => s.Key).ToList())
+                {
+                    unexpected.Add(stuck.Text + ": still open after its step");
+                    stepped.Remove(stuck);
+                    stuck.Dispose();
+                }
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
                 {
                     if (queue.Count == 0)
@@ -81,6 +92,7 @@ namespace Espir.Tests
                             unexpected.Add(dialog.Text + ": " + e);
                             dialog.Dispose();
                         }
+                        stepped[dialog] = DateTime.Now.AddSeconds(10);
                     }));
                 }
             };

@@ -85,10 +85,11 @@ namespace Espir.Tests
         }
 
         /// <summary>
-        /// Add in Original Manufacturers offers an empty name for the new row.
+        /// Add in Original Manufacturers offers an empty name for the new row, and OK saves the name
+        /// typed there.
         /// </summary>
         [Fact]
-        public void AddingAnOriginalManufacturerOffersAnEmptyName()
+        public void AddingAnOriginalManufacturerOffersAnEmptyNameAndSavesIt()
         {
             Execute("INSERT INTO OrigSpareManuf (CompanyName) VALUES ('Acme')");
             Start();
@@ -97,11 +98,15 @@ namespace Espir.Tests
             Run(() => Handler("mnuTablesOrigManuf_Click"), dialog =>
             {
                 Click("btnAdd")(dialog);
-                shown = Controls(dialog).Single(c => c.Name == "txtDescription").Text;
+                Control name = Controls(dialog).Single(c => c.Name == "txtDescription");
+                shown = name.Text;
+                name.Text = "Flowserve";
+                Click("CmdOk")(dialog);
                 dialog.Close();
             });
 
             Assert.Equal(string.Empty, shown);
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM OrigSpareManuf WHERE CompanyName = 'Flowserve'"));
         }
 
         /// <summary>
