@@ -20,6 +20,14 @@ namespace Espir.Tests
     public class MainFormTests : MainWindowTest
     {
         /// <summary>
+        /// The overview's tree of SPIRs.
+        /// </summary>
+        private TreeView Spirs
+        {
+            get { return (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview); }
+        }
+
+        /// <summary>
         /// Saves a SPIR for each reference, the last one with the equipment that it returns.
         /// </summary>
         private static Equipment SaveSpirs(params string[] references)
@@ -162,8 +170,7 @@ namespace Espir.Tests
                 new SpareSpirEquip { IsNew = true, SpirEquipID = equipment.SpirEquipID, SparePartID = part.SparepartID, NoPartsEquip = 2 },
                 new SpareAdvice { IsNew = true, SpirID = spir.SpirID, SparePartID = part.SparepartID, SPIRItemNo = "1" }, false);
             Start();
-            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
-            spirs.SelectedNode = spirs.Nodes[0];
+            Spirs.SelectedNode = Spirs.Nodes[0];
             string refused = null;
 
             Worksheet form = ExcelJobTests.Report(() =>
@@ -191,7 +198,7 @@ namespace Espir.Tests
         {
             SaveSpirs("REF2", "REF1");
             Start();
-            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
+            TreeView spirs = Spirs;
             TreeNode shown = spirs.Nodes.Cast<TreeNode>().Single(node => node.Text.StartsWith("REF1"));
             shown.Expand();
             spirs.SelectedNode = shown.Nodes[0];
@@ -211,8 +218,7 @@ namespace Espir.Tests
         {
             SaveSpirs("REF1");
             Start();
-            TreeView spirs = (TreeView)typeof(mdiOverview).GetField("SpirTreeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.childOverview);
-            spirs.SelectedNode = spirs.Nodes[0];
+            Spirs.SelectedNode = Spirs.Nodes[0];
 
             string book = ExcelJobTests.Saved(string.Empty, () => Run(() => Handler("mnuReportsPorgressControlTracking_Click")), savedFiles);
 
