@@ -69,9 +69,11 @@ namespace Rentetix.Components
                         Clipboard.SetDataObject(this.SelectedText, true);                        
                         break;
                 }
-                // Every Ctrl keypress is suppressed, not only the copy keys, so Ctrl+V and the
-                // other Ctrl shortcuts produce no character input.
-                keyEventArgs.SuppressKeyPress = true;
+                // Only the copy keys are suppressed; other Ctrl shortcuts keep their default handling.
+                if (keyEventArgs.KeyCode == Keys.C || keyEventArgs.KeyCode == Keys.Insert)
+                {
+                    keyEventArgs.SuppressKeyPress = true;
+                }
             }
         }
     }
