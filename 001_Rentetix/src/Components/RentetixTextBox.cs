@@ -73,8 +73,10 @@ namespace Rentetix.Components
                     break;
                 case Keys.W:
                     break;
+                default:
+                    return;
             }
-            // Every Control combination is swallowed here, including ones with no case above, so
+            // Control combinations with a case above are swallowed here, so
             // no KeyPress reaches the text.
             keyEventArgs.SuppressKeyPress = true;
         }
