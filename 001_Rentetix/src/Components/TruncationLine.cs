@@ -39,29 +39,30 @@ namespace Rentetix.Components
 		
 		public void Draw()
 		{
-			Graphics g = this.control.CreateGraphics();
-			Pen pen = new Pen(this.brush);
-			
-			int offset = this.CalculateThresholdOffset();
-			offset += this.LeftOffset;
-			
-			int height = this.control.Height;
-			
-			g.DrawLine(pen, offset, 0, offset, height);
+			using (Graphics g = this.control.CreateGraphics())
+			using (Pen pen = new Pen(this.brush)) {
+				int offset = this.CalculateThresholdOffset();
+				offset += this.LeftOffset;
+				
+				int height = this.control.Height;
+				
+				g.DrawLine(pen, offset, 0, offset, height);
+			}
 		}
 		
 		private int CalculateThresholdOffset()
 		{
-			Graphics g = this.control.CreateGraphics();
-			// A null Font uses the control's font.
-			Font font = this.Font ?? this.control.Font;
-			
-			this.CreateSampleText();
-			SizeF sz = g.MeasureString(this.sampleText, font);
-			
-			float offset = sz.Width;
-			// Floored to whole pixels: 412.7 becomes 412.
-			return (int)Math.Floor(offset);
+			using (Graphics g = this.control.CreateGraphics()) {
+				// A null Font uses the control's font.
+				Font font = this.Font ?? this.control.Font;
+				
+				this.CreateSampleText();
+				SizeF sz = g.MeasureString(this.sampleText, font);
+				
+				float offset = sz.Width;
+				// Floored to whole pixels: 412.7 becomes 412.
+				return (int)Math.Floor(offset);
+			}
 		}
 		
 		private void CreateSampleText()
