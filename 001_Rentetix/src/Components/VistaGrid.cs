@@ -433,6 +433,9 @@ namespace Rentetix.Components
             startPoint = new Point(e.CellBounds.Right - 1, e.CellBounds.Top);
             endPoint = new Point(e.CellBounds.Right - 1, e.CellBounds.Bottom);
             e.Graphics.DrawLine(gridLinePen, startPoint, endPoint);
+            gridLinePen.Dispose();
+            gridBrush.Dispose();
+            backgroundBrush.Dispose();
             e.CellStyle.SelectionForeColor = Color.Black;
             e.PaintContent(e.CellBounds);
         }
@@ -469,6 +472,8 @@ namespace Rentetix.Components
             // Draw the header background and text.
             e.Graphics.FillRectangle(brushBottom, rectBottom);
             e.Graphics.FillRectangle(brushTop, rectTop);
+            brushBottom.Dispose();
+            brushTop.Dispose();
 
             Point mouseCursorPosition = PointToClient(Cursor.Position);
 
@@ -483,14 +488,17 @@ namespace Rentetix.Components
                                                   LinearGradientMode.ForwardDiagonal);
 
                 e.Graphics.FillRectangle(mouseOverBrush, e.CellBounds);
+                mouseOverBrush.Dispose();
 
                 var sortPen = new Pen(Color.Orange, 2);
                 e.Graphics.DrawLine(sortPen, e.CellBounds.Left, e.CellBounds.Bottom - 2, e.CellBounds.Right - 1, e.CellBounds.Bottom - 2);
+                sortPen.Dispose();
             }
 
-            var gridLinePen = new Pen(new SolidBrush(Color.FromArgb(59, 97, 156)));
+            var gridLinePen = new Pen(Color.FromArgb(59, 97, 156));
             e.Graphics.DrawLine(gridLinePen, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right - 1, e.CellBounds.Bottom - 1);
             e.Graphics.DrawLine(gridLinePen, e.CellBounds.Right - 1, e.CellBounds.Top, e.CellBounds.Right - 1, e.CellBounds.Bottom);
+            gridLinePen.Dispose();
             e.PaintContent(e.CellBounds);
         }
 
@@ -567,9 +575,12 @@ namespace Rentetix.Components
 
                 case Keys.B:
                     break;
+
+                default:
+                    return;
             }
 
-            // Suppress the Windows beep
+            // Suppress the Windows beep of the keys handled above
             keyEventArgs.SuppressKeyPress = true;
         }
 
@@ -612,6 +623,7 @@ namespace Rentetix.Components
             // The editing control shares the grid's menu, so Copy and Select All are also offered
             // during edits.
             e.Control.ContextMenuStrip = this.contextMenuStrip;
+            base.OnEditingControlShowing(e);
         }
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
