@@ -65,7 +65,7 @@ namespace Rentetix
 		bool SaveChanges()
 		{
 			// Refuses to save while segment 1 has no type. No message is shown in that case.
-			if (((SAPMMDescriptionSegmentTypes)Segment1TypeComboBox.SelectedValue).Equals(SAPMMDescriptionSegmentTypes.None))
+			if (Segment1TypeComboBox.SelectedValue == null || ((SAPMMDescriptionSegmentTypes)Segment1TypeComboBox.SelectedValue).Equals(SAPMMDescriptionSegmentTypes.None))
 			{
 				return false;
 			}
@@ -376,7 +376,7 @@ namespace Rentetix
 			switch ((Segment)segmentComboBox.Tag)
 			{
 				case Segment.Segment2:
-					return (SAPMMDescriptionSegmentTypes)Segment1TypeComboBox.SelectedValue != SAPMMDescriptionSegmentTypes.None;
+					return Segment1TypeComboBox.SelectedValue != null && (SAPMMDescriptionSegmentTypes)Segment1TypeComboBox.SelectedValue != SAPMMDescriptionSegmentTypes.None;
 				case Segment.Segment3:
 					return (SAPMMDescriptionSegmentTypes)Segment2TypeComboBox.SelectedValue != SAPMMDescriptionSegmentTypes.None;
 				case Segment.Segment4:
