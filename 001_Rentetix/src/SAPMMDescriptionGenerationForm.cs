@@ -136,10 +136,9 @@ namespace Rentetix
                 var textBox = sender as TextBox;
                 if (textBox.Tag is Segments)
                 {
-                    // For segment boxes, dataHasChanged follows the validity of the text. Invalid
-                    // characters leave it false, so ToggleButtons keeps Save disabled until the
-                    // text is corrected.
-                    dataHasChanged = TextBoxTextIsValid(textBox);
+                    // For segment boxes, dataHasChanged is set only when the text is valid, so
+                    // invalid characters do not set it.
+                    dataHasChanged |= TextBoxTextIsValid(textBox);
                 }
                 else
                 {
@@ -574,6 +573,7 @@ namespace Rentetix
             if (proceedToClear)
                 ClearSAPMMDescriptions();
 
+            PopulateSegmentTextBoxes();
             ToggleButtons();
         }
 
@@ -840,6 +840,7 @@ namespace Rentetix
             }
 
             PopulateSegmentTextBoxes();
+            ToggleButtons();
         }
 
         private void Resync()
