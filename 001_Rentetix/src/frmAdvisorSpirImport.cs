@@ -73,9 +73,9 @@ namespace Rentetix
 
         private void FillComboBoxes()
         {
-            cbAutoMerge.DataSource = GetAutoMergeComboboxItems();
             cbAutoMerge.DisplayMember = "Key";
             cbAutoMerge.ValueMember = "Value";
+            cbAutoMerge.DataSource = GetAutoMergeComboboxItems();
 
             // Changing the selection raises cbAutoMerge_SelectedIndexChanged. That makes the
             // recode checkbox follow the starting scope.
@@ -137,7 +137,7 @@ namespace Rentetix
             try
             {
                 var fileinfo = new System.IO.FileInfo(path);
-                isXmlFile = fileinfo.Extension == ".xml";
+                isXmlFile = fileinfo.Extension.ToLower() == ".xml";
 
                 // Re-enabled in ImportAdvisorSpir_RunWorkerCompleted, or in the catch below if
                 // setup fails.
