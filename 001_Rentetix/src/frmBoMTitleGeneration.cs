@@ -119,9 +119,9 @@ namespace Rentetix
 				var textbox = sender as TextBox;
 				if (textbox.Tag is Segments)
 				{
-					// For segment boxes the changed flag follows the character check, so text with
-					// disallowed characters leaves it false.
-					dataHasChanged = SegmentTextBoxTextIsValid (textbox);
+					// For segment boxes the changed flag is set only when the character check
+					// passes, so text with disallowed characters does not set it.
+					dataHasChanged |= SegmentTextBoxTextIsValid (textbox);
 				} else 
 				{
 					dataHasChanged = true;
@@ -491,6 +491,7 @@ namespace Rentetix
             }
             if (canRegenerateBBoMTitle)
                 RegenerateBoMTitles();
+            PopulateSegmentTextBoxes();
             ToggleButtons();
         }
 
@@ -519,6 +520,7 @@ namespace Rentetix
             }
             if (canClearBBoMTitle)
                 ClearBoMTitles();
+            PopulateSegmentTextBoxes();
             ToggleButtons();
         }
 
