@@ -363,8 +363,9 @@ namespace Rentetix
             var comboBox = sender as ComboBox;
             if (comboBox != null)
             {
-                if (dgvEquipments.CurrentCell.ColumnIndex == objectTypeColumn.Index ||
-                    dgvEquipments.CurrentCell.ColumnIndex == objectTextColumn.Index)
+                if (comboBox.SelectedIndex >= 0 &&
+                    (dgvEquipments.CurrentCell.ColumnIndex == objectTypeColumn.Index ||
+                    dgvEquipments.CurrentCell.ColumnIndex == objectTextColumn.Index))
                 {
                     dgvEquipments[ObjectTypeColumnText, dgvEquipments.CurrentCell.RowIndex].Value =
                         objectTypeColumn.Items[comboBox.SelectedIndex];
@@ -431,6 +432,7 @@ namespace Rentetix
             }
             else if (currentColumnIndex == objectTypeColumn.Index ||
                 currentColumnIndex == objectTextColumn.Index ||
+                currentColumnIndex == plantUnitCodeColumn.Index ||
                 currentColumnIndex == penaltyCostColumn.Index)
             {
                 // Clearing the flag lets the next editing control get its handler attached.
@@ -449,6 +451,8 @@ namespace Rentetix
         /// </summary>
         private void dgvEquipments_CellLeave(object sender, DataGridViewCellEventArgs e)
         {
+            dgvEquipments.CommitEdit(DataGridViewDataErrorContexts.Commit);
+
             var value = dgvEquipments[DescriptionColumnText, e.RowIndex].FormattedValue;
             var value2 = dgvEquipments[ModelOrTypeNoColumnText, e.RowIndex].FormattedValue;
 
@@ -457,7 +461,7 @@ namespace Rentetix
                 foreach (DataGridViewRow row in dgvEquipments.Rows)
                 {
                     if (row.Cells[DescriptionColumnText].Value.ToString() == value.ToString() &&
-                        row.Cells[ModelOrTypeNoColumnText].Value.ToString() == value2.ToString())
+                        Convert.ToString(row.Cells[ModelOrTypeNoColumnText].Value) == value2.ToString())
                     {
                         row.Cells[e.ColumnIndex].Value = dgvEquipments[e.ColumnIndex, e.RowIndex].FormattedValue;
                     }
