@@ -54,8 +54,8 @@ namespace Rentetix {
         #region " Constructor "
 
         /// <summary>
-        /// A null SET_ID starts a new set with every flag false. Any other value loads that set for
-        /// editing.
+        /// A null SET_ID starts a new set with every flag false except SPIRItemNo. Any other value
+        /// loads that set for editing.
         /// </summary>
         public frmExportSpKeuze_Supplier(frmExportSpKeuzes frmExpKeuzes, int? SET_ID) {
             ObmeRex.BaseTablesBus bus = new ObmeRex.BaseTablesBus();
@@ -96,14 +96,15 @@ namespace Rentetix {
                 // returned for -1 has no rows.
                 this.exportSet.Rows.Add(this.exportSet.NewRow());
 
-                // Every Boolean column starts false, so each bound checkbox reads a bool and not
-                // DBNull. This also covers columns that have no checkbox, so the saved set never
-                // holds null flags.
+                // Every Boolean column except SPIRItemNo, which is always on, starts false, so each
+                // bound checkbox reads a bool and not DBNull. This also covers columns that have no
+                // checkbox, so the saved set never holds null flags.
                 foreach (DataColumn x in this.exportSet.Columns) {
                     if (x.DataType == Type.GetType("System.Boolean")) {
                         this.exportSet.Rows[ 0][x] = false;
                     }
                 }
+                this.exportSet.Rows[0]["SPIRItemNo"] = true;
 
                 this.SetBoxes();
             }
