@@ -211,6 +211,11 @@ namespace Rentetix
                 return;
             }
 
+            if (this.fullSpirList == null)
+            {
+                return;
+            }
+
             foreach (Spir spir in this.fullSpirList)
             {
                 // The string built below must match the format in FillDataGrid exactly, or
