@@ -218,6 +218,7 @@ namespace Rentetix
                 blnAdd = false;
             }
 
+            blnAdd = false;
             blnEdit = false;
             editName = String.Empty;
 
@@ -352,6 +353,8 @@ namespace Rentetix
                     string projCode = RolesGrid.SelectedRows[0].Cells["ProjCode"].Value.ToString();
                     frmPassword frm = new frmPassword("Read Only", projCode, userCode);
                     frm.ShowDialog();
+                    blnEdit = false;
+                    DisableValidation(Controls);
                     return;
                 }
                 else
