@@ -85,15 +85,15 @@ namespace Espir_Properties
             foreach (var spirId in stringSpirid)
             {
                 var commandText = new StringBuilder();
-                commandText.Append("SELECT COUNT(SparePart.SparePartID) AS NumberOfUniqueSpares");
-                commandText.Append(" FROM SparePart");
+                commandText.Append("SELECT COUNT(*) AS NumberOfUniqueSpares");
+                commandText.Append(" FROM (SELECT DISTINCT SparePart.SparePartID, SpareSuppl.SupplSPIRID FROM SparePart");
                 commandText.Append(" INNER JOIN SpareSuppl On SparePart.SparePartID = SpareSuppl.SparePartID ");
-                // Counts the spare-supplier rows joined to this SPIR. A part linked twice is
-                // counted twice.
-                commandText.AppendFormat(" WHERE SpareSuppl.SupplSPIRID = {0}", spirId);
+                // Counts the distinct spare parts joined to this SPIR (Access has no COUNT(DISTINCT)).
+                // A part linked twice is counted once.
+                commandText.AppendFormat(" WHERE SpareSuppl.SupplSPIRID = {0}) AS UniqueSpares", spirId);
                 // Grouping on the single filtered id gives at most one row. A SPIR without spares
                 // gives no row, which shows as an empty entry rather than 0.
-                commandText.Append(" GROUP BY SpareSuppl.SupplSPIRID");
+                commandText.Append(" GROUP BY UniqueSpares.SupplSPIRID");
 
                 var cmd = this.database.CreateSqlCommand(commandText.ToString());
                 using (var reader = this.database.ExecuteReader(cmd))
