@@ -1851,10 +1851,9 @@ namespace ObmeRex
                         arrList.Add(userRolesToCheck.Rows[index]["SequenceNo"]);
                     }
                 }
-                // This check runs on every pass of the loop, not just the last one. Whenever the
-                // table's last row has the requested role, that row's SequenceNo is added on each
-                // iteration, so arrList can gain extra entries and its low/high pairs can shift.
-                if (Role == userRolesToCheck.Rows[userRolesToCheck.Rows.Count - 1]["Role"].ToString())//in case role is last role
+                // This check runs only on the last pass of the loop. When the table's last row has
+                // the requested role, that row's SequenceNo closes the final run.
+                if (index == userRolesToCheck.Rows.Count - 1 && Role == userRolesToCheck.Rows[userRolesToCheck.Rows.Count - 1]["Role"].ToString())//in case role is last role
                 {
                     startrangeid = false;
                     arrList.Add(userRolesToCheck.Rows[userRolesToCheck.Rows.Count - 1]["SequenceNo"]);
@@ -2000,7 +1999,7 @@ namespace ObmeRex
                 }
                 else
                 {
-                    // A failed save still returns true. The related tables and caches are updated
+                    // A failed save returns false. The related tables and caches are updated
                     // only after a successful save.
                     if (baseTables.SaveAbbrevSuppl(changes))
                     {
@@ -2012,8 +2011,9 @@ namespace ObmeRex
                             // next read picks up the new supplier codes.
                             BaseTables.ClearAbbreviatedSupplierAndCompanyCache();
                         }
+                        return true;
                     }
-                    return true;
+                    return false;
                 }
             }
             return true;
@@ -2146,8 +2146,9 @@ namespace ObmeRex
                     if (baseTables.SaveObjectType(changes))
                     {
                         baseTables.UpdateObjectTypeOfEquipment(backupChanges);
+                        return true;
                     }
-                    return true;
+                    return false;
                 }
             }
             return true;
