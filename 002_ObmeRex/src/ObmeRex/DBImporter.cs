@@ -220,6 +220,16 @@ namespace ObmeRex
                 if (fromIndex < line.Length && line[fromIndex] == ',')
                 {
                     fromIndex++;
+                    int restIndex = fromIndex;
+                    while (restIndex < line.Length && line[restIndex] <= ' ')
+                    {
+                        restIndex++;
+                    }
+                    if (restIndex == line.Length)
+                    {
+                        //Separator ends the line, so the last field is empty
+                        split.Add(string.Empty);
+                    }
                 }
                 //Remove whitespace after separator
                 while (fromIndex < line.Length && line[fromIndex] <= ' ')
@@ -931,7 +941,7 @@ namespace ObmeRex
             foreach (DataRow row in rows)
             {
                 entryCurrent++;
-                if (lstFoundFields.Count > counter && row[identityColumnNumber].ToString() == lstFoundFields[counter])
+                if (lstFoundFields.BinarySearch(row[identityColumnNumber].ToString()) >= 0)
                 {
                     counter++;
                 }
