@@ -192,8 +192,8 @@ namespace ObmeRex
                 foreach (Equipment CheckThis in MyEquipment.SubEquipment)
                 {
                     // A sub-equipment with its own error returns 2. A result of 2 from a deeper
-                    // level does not match 1 here and so is not passed up.
-                    if (CheckEquipmentTags(CheckThis) == 1)
+                    // level is passed up as 2 as well.
+                    if (CheckEquipmentTags(CheckThis) != 0)
                     {
                         return 2;
                     }
