@@ -383,6 +383,7 @@ namespace ObmeRex
                 }
             }
 
+            if (TargetEquipment != null) TargetAncestorEquipmentList.Remove(TargetEquipment);
             return NewEquipment.SpirEquipID;
         }
 
@@ -404,7 +405,7 @@ namespace ObmeRex
                 if (CurrentBuild.IsAdvisorBuild && SourceEquipment.SpirID != TargetEquipment.SpirID)
                 {
                     if (sparesMap != null && sparesMap.ContainsKey(spare.SpareParts.SparepartID) &&
-                        !copiedOld.Contains(spare.SpareParts.SparepartID))
+                        !copiedOld.Contains(sparesMap[spare.SpareParts.SparepartID]))
                     {
                         sparepartId = sparesMap[spare.SpareParts.SparepartID];
                     }
@@ -420,7 +421,7 @@ namespace ObmeRex
                         }
                         if (sparesMap != null)
                         {
-                            sparesMap.Add(spare.SpareParts.SparepartID, sparepartId);
+                            sparesMap[spare.SpareParts.SparepartID] = sparepartId;
                         }
                     }
                     copiedOld.Add(sparepartId);
