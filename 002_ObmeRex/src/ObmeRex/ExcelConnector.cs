@@ -76,7 +76,7 @@ namespace ObmeRex
                     {
                         // Revision is cut down to one decimal, then shown as text with one decimal
                         // place.
-                        range.Value2 = BOFunctions.Floor(Convert.ToDouble(data.attributes[n]), 1).ToString("N1");
+                        range.Value2 = BOFunctions.Floor(Convert.ToDouble(data.attributes[n].Replace(",", "."), CultureInfo.InvariantCulture), 1).ToString("N1");
                     }
                     else
                     {
@@ -101,7 +101,7 @@ namespace ObmeRex
                         {
                             // Invariant culture is used so a stored value with '.' parses the same
                             // on any regional setting.
-                            range.Value2 = BOFunctions.Floor(Convert.ToDouble(data.attributes[n], CultureInfo.InvariantCulture), 1).ToString("N1", CultureInfo.InvariantCulture);
+                            range.Value2 = BOFunctions.Floor(Convert.ToDouble(data.attributes[n].Replace(",", "."), CultureInfo.InvariantCulture), 1).ToString("N1", CultureInfo.InvariantCulture);
                         }
                         else if (n == "eur")
                         {
@@ -1018,9 +1018,9 @@ namespace ObmeRex
 
                 lastRow = (dt.Rows.Count + 1).ToString();
                 // Builds a column letter from the column count: 3 gives "@C", and replacing '@'
-                // with a space then trimming leaves "C"; 28 gives "AB". A count that is a multiple
-                // of 26 yields '@' as the second letter, and more than 702 columns goes past "ZZ".
-                lastColumn = Convert.ToChar(dt.Columns.Count / 26 + 64).ToString() + Convert.ToChar(dt.Columns.Count % 26 + 64);
+                // with a space then trimming leaves "C"; 28 gives "AB". More than 702 columns goes
+                // past "ZZ".
+                lastColumn = Convert.ToChar((dt.Columns.Count - 1) / 26 + 64).ToString() + Convert.ToChar((dt.Columns.Count - 1) % 26 + 65);
                 lastColumn = lastColumn.Replace(Convert.ToChar(64), Convert.ToChar(32)).Trim();
                 lastCell = lastColumn + lastRow;
 
@@ -1082,7 +1082,7 @@ namespace ObmeRex
                 Worksheet oSheet;
 
                 lastRow = (dt.Rows.Count + 1).ToString();
-                lastColumn = Convert.ToChar(dt.Columns.Count / 26 + 64).ToString() + Convert.ToChar(dt.Columns.Count % 26 + 64);
+                lastColumn = Convert.ToChar((dt.Columns.Count - 1) / 26 + 64).ToString() + Convert.ToChar((dt.Columns.Count - 1) % 26 + 65);
                 lastColumn = lastColumn.Replace(Convert.ToChar(64), Convert.ToChar(32)).Trim();
                 lastCell = lastColumn + lastRow;
 
@@ -1147,7 +1147,7 @@ namespace ObmeRex
                 Worksheet oSheet;
 
                 lastRow = (dt.Rows.Count + 1).ToString();
-                lastColumn = Convert.ToChar(dt.Columns.Count / 26 + 64).ToString() + Convert.ToChar(dt.Columns.Count % 26 + 64);
+                lastColumn = Convert.ToChar((dt.Columns.Count - 1) / 26 + 64).ToString() + Convert.ToChar((dt.Columns.Count - 1) % 26 + 65);
                 lastColumn = lastColumn.Replace(Convert.ToChar(64), Convert.ToChar(32)).Trim();
                 lastCell = lastColumn + lastRow;
 
