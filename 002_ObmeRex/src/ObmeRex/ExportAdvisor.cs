@@ -111,7 +111,7 @@ namespace ObmeRex
             // CheckIntOnZeros indexes it for those names without checking that the key exists.
             DicMandatoryFields.Add("companyid", "Equipment Manufacturer");
             DicMandatoryFields.Add("measure", "Unit of Measure");
-            DicMandatoryFields.Add("typeIndicator", "Spare Part Indicator");
+            DicMandatoryFields.Add("typeindicator", "Spare Part Indicator");
             DicMandatoryFields.Add("material", "Material");
             DicMandatoryFields.Add("advartno", "Article Number");
             DicMandatoryFields.Add("supplcom", "Supplier Comm Advice");
@@ -335,7 +335,7 @@ namespace ObmeRex
                     // written into the export.
                     this.ExportSpir = spirBus.getFullSpir(spirid);
 
-                    double lr = Convert.ToDouble(ExportSpir.LastRevision, CultureInfo.InvariantCulture);
+                    double lr = Convert.ToDouble(ExportSpir.LastRevision.Replace(",", "."), CultureInfo.InvariantCulture);
                     ExportSpir.LastRevision = Convert.ToString(lr + 0.1, CultureInfo.InvariantCulture);
                     try
                     {
@@ -619,7 +619,7 @@ namespace ObmeRex
 
             if (ExportSpir.SubmitDateSuppl.HasValue)
             {
-                Submitdatesuppl = String.Format("{0:yyyy'/'MM'/'dd}", DateTime.Now);
+                Submitdatesuppl = String.Format("{0:yyyy'/'MM'/'dd}", ExportSpir.SubmitDateSuppl.Value);
             }
 
             int spiridsuppl1 = ExportSpir.SpirIDSuppl;
@@ -837,6 +837,7 @@ namespace ObmeRex
                     rec0030[10] = ParentEquipID;
 
                     // Flags are exported as -1 for true.
+                    booCheckfieldSE = 0;
                     if (equipment.CheckField)
                     {
                         booCheckfieldSE = -1;
@@ -900,6 +901,7 @@ namespace ObmeRex
                         dtAbbrevSuppl.DefaultView.RowFilter = String.Empty;
                     }
 
+                    BulkIndicator = 0;
                     if (equipment.BulkIndicator)
                     {
                         BulkIndicator = -1;
@@ -965,6 +967,7 @@ namespace ObmeRex
                                 rec0030[26] = PosNo;
                             }
 
+                            CheckfieldSSE = 0;
                             if (splistunit.SpareSpirEquips.CheckField)
                             {
                                 CheckfieldSSE = -1;
@@ -1107,6 +1110,7 @@ namespace ObmeRex
                                 rec0030[65] = OrderQty;
                             }
 
+                            Status = 0;
                             if (splistunit.SpareAdvices.Status)
                             {
                                 Status = -1;
@@ -1588,7 +1592,7 @@ namespace ObmeRex
                     {
                         this.ExportSpir = spirBus.getFullSpir(spirid);
 
-                        double lr = Convert.ToDouble(ExportSpir.LastRevision, CultureInfo.InvariantCulture);
+                        double lr = Convert.ToDouble(ExportSpir.LastRevision.Replace(",", "."), CultureInfo.InvariantCulture);
                         ExportSpir.LastRevision = Convert.ToString(lr + 0.1, CultureInfo.InvariantCulture);
                         try
                         {
