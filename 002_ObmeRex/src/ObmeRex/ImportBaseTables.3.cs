@@ -363,6 +363,7 @@ namespace ObmeRex
                 if (CurrentBuild.IsAdvisorBuild && advArtNo.Length > 18)
                 {
                     AddToActiveLog(": is not inserted. Advisor article number too long (max 18): " + advArtNo);
+                    write_to_log = true;
                 }
 
                 if (supplier.Length > 16)
@@ -422,10 +423,10 @@ namespace ObmeRex
                     // Duplicates are checked across the whole sheet table, not only among rows
                     // already processed. So every copy of a repeated value is rejected, including
                     // the first one.
-                    string checkduplicate = manufact;
+                    string checkduplicate = manufactNumb;
                     if (checkduplicate != string.Empty)
                     {
-                        if (BOFunctions.CheckDuplicateRows(testTable, "origmanufpartno", checkduplicate) && !write_to_log)
+                        if (testTable.Select("[origmanufpartno] = '" + checkduplicate.Replace("'", "''") + "'").Length > 1 && !write_to_log)
                         {
                             ActiveLog.LogMessage("The excel file contains Original Manufacturer Part No.  & testArray2(q) &  more then once.");
                             errorMessage = "The Original Manufacturer Part No. in row :" + excelRow +
@@ -441,8 +442,8 @@ namespace ObmeRex
                             write_to_log = true;
                         }
                     }
-                    checkduplicate = string.Empty;
-                    if (BOFunctions.CheckDuplicateRows(testTable, "equipmanpartno", checkduplicate))
+                    checkduplicate = orderno;
+                    if (testTable.Select("[equipmanpartno] = '" + checkduplicate.Replace("'", "''") + "'").Length > 1)
                     {
                         errorMessage = "The Equip Man Part No. in row :" + excelRow +
                                    " of the excel form contains a duplicate part number." + Environment.NewLine +
