@@ -798,8 +798,8 @@ namespace ObmeRex
 						xlsDataRow["EquipMoTy"]=equipModTy;
 						xlsDataRow["SerialID"]=serialId;
 						xlsDataRow["SupplierSerNo"]=supplSerialNr;
-						xlsDataRow["TagNo"]=(tagnumber.Length>30)?tagnumber.Trim().Substring(0,30):tagnumber.Trim();
-						xlsDataRow["FuncLoc"]=(funcLoc.Length>40)?funcLoc.Trim().Substring(0,40):funcLoc.Trim();
+						xlsDataRow["TagNo"]=(tagnumber.Trim().Length>30)?tagnumber.Trim().Substring(0,30):tagnumber.Trim();
+						xlsDataRow["FuncLoc"]=(funcLoc.Trim().Length>40)?funcLoc.Trim().Substring(0,40):funcLoc.Trim();
 						xlsDataRow["ParentTag"]=parentTag;
 						xlsDataRow["EqBulkItem"]=eqBulkItem;
 						xlsDataRow["PlantName"]=plantName;
