@@ -179,7 +179,7 @@ namespace ObmeRex
 					sheet1.Cells[row, 33] = spinfo[ sparepartinfo.Columns[32].ColumnName].ToString();
 					sheet1.Cells[row, 34] = spinfo[ sparepartinfo.Columns[33].ColumnName].ToString();
 					sheet1.Cells[row, 35] = spinfo[ sparepartinfo.Columns[34].ColumnName].ToString();
-					sheet1.Cells[row, 36] = sheet1.Cells[row, 35] = totalSparePartsInDatabase.ToString();
+					sheet1.Cells[row, 36] = totalSparePartsInDatabase.ToString();
 					sheet1.Cells[row, 37] = spinfo[ sparepartinfo.Columns[36].ColumnName].ToString();
 					row++;
 				}
