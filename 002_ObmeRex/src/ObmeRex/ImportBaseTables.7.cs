@@ -109,7 +109,9 @@ namespace ObmeRex
                     ActiveLog.LogMessage("The file contains spare part information of multiple spirs. The file will not be imported.");
                     return ActiveLog.LogFileLocation;
                 }
-                DataRow[] sel = dtUserSpirs.Select("SPIRID = " + sSpirId_Check);
+                if (!int.TryParse(sSpirId_Check, out tempSpirID))
+                    continue;
+                DataRow[] sel = dtUserSpirs.Select("SPIRID = " + tempSpirID);
               
              
                 if (sel.Length == 0)
@@ -278,6 +280,8 @@ namespace ObmeRex
                 }
                 else if (mUserRole == 4) // Advisor
                 {
+                    bAdvisorMinSpaStockQ = true;
+                    bAdvisorEmSpaStockQ = true;
                     if (String.IsNullOrEmpty(strMinimalStock))
                     {
                         tempMinimalStock = null;
