@@ -370,19 +370,19 @@ namespace ObmeRex
                 bool error = false;
                 // Each of the three advices must parse as an int. A text such as "5 pcs" is logged
                 // and the row is marked as failed.
-                if (!int.TryParse(strSupCom, out recCom))
+                if (strSupCom != string.Empty && !int.TryParse(strSupCom, out recCom))
                 {
                     this.ActiveLog.LogMessage("is not inserted. Supplier commission advice is not a number: " + strSupCom);
                     strSupCom = string.Empty;
                     error = true;
                 }
-                if (!int.TryParse(strSupInit, out recInit))
+                if (strSupInit != string.Empty && !int.TryParse(strSupInit, out recInit))
                 {
                     this.ActiveLog.LogMessage("is not inserted. Supplier initial advice is not a number: " + strSupInit);
                     strSupInit = string.Empty;
                     error = true;
                 }
-                if (!int.TryParse(strSupNorm, out recNorm))
+                if (strSupNorm != string.Empty && !int.TryParse(strSupNorm, out recNorm))
                 {
                     this.ActiveLog.LogMessage("is not inserted. Supplier normal operation advice is not a number: " + strSupNorm);
                     strSupNorm = string.Empty;
@@ -578,9 +578,9 @@ namespace ObmeRex
             {
                 for (c = 1; c <= xlsRange.Columns.Count; c++)
                 {
-                    xlsCurrency = (string)((Microsoft.Office.Interop.Excel.Range)xlsRange.Cells[r, c]).Value2;
+                    xlsCurrency = Convert.ToString(((Microsoft.Office.Interop.Excel.Range)xlsRange.Cells[r, c]).Value2);
 
-                    MessageBox.Show(xlsCurrency);
+                    System.Diagnostics.Debug.WriteLine(xlsCurrency);
                 }
             }
 
@@ -588,7 +588,7 @@ namespace ObmeRex
 
             try
             {
-                if (myValues.GetValue(0, 1) == null)
+                if (myValues.GetValue(1, 1) == null)
                 {
                     DecisionEventArgs d = new DecisionEventArgs("Import Currency exchange rate", "Wrong or corrupt file or header format.", DecisionEventArgs.CYButtons.OK);
                     RaiseDecisionEvent(d);
@@ -620,7 +620,7 @@ namespace ObmeRex
             xlsTable.Columns.Add("ExcelRow", typeof(int));
 
             bool allnull = false;
-            int i = 0; //Startrow-1 of record    
+            int i = 2; //Startrow of record    
             int r2 = 0;
             int m = myValues.GetLength(0);
             string strISOCODE, strDESCRIPTION, strEXCHANGERATE, strCURRENCYDATE;
@@ -638,15 +638,15 @@ namespace ObmeRex
                     else
                         allnull = true;
                     if (myValues.GetValue(i, 2) != null)
-                        strDESCRIPTION = myValues.GetValue(i, 6).ToString();
+                        strDESCRIPTION = myValues.GetValue(i, 2).ToString();
                     else
                         allnull = true;
                     if (myValues.GetValue(i, 3) != null)
-                        strEXCHANGERATE = myValues.GetValue(i, 7).ToString();
+                        strEXCHANGERATE = myValues.GetValue(i, 3).ToString();
                     else
                         allnull = true;
                     if (myValues.GetValue(i, 4) != null)
-                        strCURRENCYDATE = myValues.GetValue(i, 11).ToString();
+                        strCURRENCYDATE = myValues.GetValue(i, 4).ToString();
 
 
                     System.Data.DataRow newRow = xlsTable.NewRow();
@@ -661,7 +661,7 @@ namespace ObmeRex
                         xlsTable.Rows.Add(newRow);
 
                     r2++;
-                    i = 0 + r2;
+                    i = 2 + r2;
                 }
 
             }
