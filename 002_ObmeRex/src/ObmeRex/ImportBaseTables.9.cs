@@ -411,12 +411,12 @@ namespace ObmeRex
                         strcurrency = rangeValueStringCurrencyExchangerates.GetValue(r, 2).ToString();
                         
                         // The fourth spreadsheet column is read as an OLE Automation date serial,
-                        // so it must hold a numeric Excel date; an empty cell converts to 0 and
-                        // yields 30 Dec 1899, and text that is not a number throws out of this
-                        // method.
+                        // so it must hold a numeric Excel date; an empty cell or a sheet without a
+                        // fourth column converts to 0 and yields 30 Dec 1899, and text that is not
+                        // a number throws out of this method.
                         iExchangerate = System.Convert.ToDouble(rangeValueStringCurrencyExchangerates.GetValue(r, 3));
                        
-                        dDate = DateTime.FromOADate(System.Convert.ToDouble(rangeValueStringCurrencyExchangerates.GetValue(r, 4)));
+                        dDate = DateTime.FromOADate(System.Convert.ToDouble(rangeValueStringCurrencyExchangerates.GetUpperBound(1) >= 4 ? rangeValueStringCurrencyExchangerates.GetValue(r, 4) : null));
  
                        //Copieer de uitgelezen waardes naar de desbetreffende kolom
                         drCurrencyExchangerates["swiftcode"] = strSwift;
