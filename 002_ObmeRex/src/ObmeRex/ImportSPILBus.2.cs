@@ -404,7 +404,7 @@ namespace ObmeRex
             else
             {
                 // Check EquipmentTelephone for error
-                theRegex = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*");
+                theRegex = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$");
                 if (!theRegex.IsMatch(pRow[MandatoryHeaderNamesList[1]["cmbEquipTelephoneNumber"]].ToString().Trim()))
                 {
                     theMsg = "Equipment manufacturer phone number is not valid in column: '" + MandatoryHeaderNamesList[1]["cmbEquipTelephoneNumber"] + "'. " +
@@ -554,7 +554,7 @@ namespace ObmeRex
                 else
                 {
                     // Chec SupplierTelephone for error
-                    theRegex = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*");
+                    theRegex = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$");
                     if (!theRegex.IsMatch(pRow[MandatoryHeaderNamesList[2]["cmbSPTelephoneNumber"]].ToString().Trim()))
                     {
                         theMsg = "Spare part supplier phone number is not valid in column '" + MandatoryHeaderNamesList[2]["cmbSPTelephoneNumber"] + "'. " +
