@@ -161,7 +161,7 @@ namespace ObmeRex
                     // characters. Without cutoff, UniqueStringSmurfer is used, which the log
                     // message describes as truncating and hashing, to keep distinct long values
                     // apart.
-                    ret = theString.Trim().Substring(0, pMaxLength);
+                    ret = theString.Trim().Substring(0, Math.Min(theString.Trim().Length, pMaxLength));
                     Message = objectType + " data input value for '" + objectDescription + "' in column '" + pColumnName + "' is too long " +
                               "and will be truncated to the first " + pMaxLength.ToString() + " characters. Replacing original input value '" + theString + "' by '" + ret + "'.";
                     writeToLog(objectType, SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, pRowNumberWithError, "Warning1150", Message);
@@ -318,7 +318,7 @@ namespace ObmeRex
                                 {
                                     case "Ok":
                                         // An empty or over-long entry is refused with a message,
-                                        // but the loop continues because of the existence check
+                                        // and the loop continues because of the empty check
                                         // below, so the user is asked again.
                                         if (poDecision.TextBoxText.Trim() == String.Empty)
                                         {
@@ -359,7 +359,7 @@ namespace ObmeRex
                                 // Repeat the whole question while the entered number also exists
                                 // in this project. The loop ends only on a free number, an
                                 // overwrite choice or an abort.
-                                loopit = !spirBus.PoNumberAlreadyExist(theNewPoNumber, ESPIR_Environment.ProjectCode, -1);
+                                loopit = theNewPoNumber == String.Empty || !spirBus.PoNumberAlreadyExist(theNewPoNumber, ESPIR_Environment.ProjectCode, -1);
                                 if (!loopit)
                                 {
                                     pSpirInfoInSPIL.newSpirPoNumber = theNewPoNumber;
@@ -695,7 +695,7 @@ namespace ObmeRex
             List<string> columnheadernamesinfile = new List<string>();
             // The Excel range array is 1-based, so row 1 is the header row and the columns start
             // at index 1. Empty header cells are skipped.
-            for (int j = 1; j < spilColumnNames.Length; j++)
+            for (int j = 1; j <= spilColumnNames.GetUpperBound(1); j++)
             {
                 if (((object[,])spilColumnNames)[1, j] != null && ((object[,])spilColumnNames)[1, j].ToString() != String.Empty)
                 {
@@ -746,7 +746,7 @@ namespace ObmeRex
             bool singleMissing = true;
             System.Array spilColumnNames = ExcelScanSPILColumnNames(path);
             List<string> columnheadernamesinfile = new List<string>();
-            for (int j = 1; j < spilColumnNames.Length; j++)
+            for (int j = 1; j <= spilColumnNames.GetUpperBound(1); j++)
             {
                 if (((object[,])spilColumnNames)[1, j] != null && ((object[,])spilColumnNames)[1, j].ToString() != String.Empty)
                 {
