@@ -15,10 +15,9 @@ namespace ObmeRex
     {
         #region private members
         /// <summary>
-        /// Anchored only at the start, so a value passes as long as some leading part matches;
-        /// trailing text is not rejected.
+        /// Anchored at both ends, so the whole value must match.
         /// </summary>
-        private Regex phoneNumberValidation = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*");
+        private Regex phoneNumberValidation = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$");
         /// <summary>
         /// Also anchored only at the start: the address must begin with a name, an at sign and at
         /// least one dotted domain part, and anything after that is ignored.
@@ -260,10 +259,9 @@ namespace ObmeRex
             bool blnAllPresent = true;
             for (int i = 0; i < MandatorySpirInfo.Length; i++)
             {
-                // LIKE with wildcards on both sides does substring matching, so a key that is part
-                // of a longer combobox name can match that row. Only the first matching row is
+                // The key must equal the combobox name exactly. Only the first matching row is
                 // used.
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + MandatorySpirInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + MandatorySpirInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     MandatoryHeaderNames.Add(MandatorySpirInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -287,7 +285,7 @@ namespace ObmeRex
             }
             for (int i = 0; i < OptionalSpirInfo.Length; i++)
             {
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + OptionalSpirInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + OptionalSpirInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     OptionalHeaderNames.Add(OptionalSpirInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -305,7 +303,7 @@ namespace ObmeRex
             bool blnAllPresent = true;
             for (int i = 0; i < MandatoryEquipmentInfo.Length; i++)
             {
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + MandatoryEquipmentInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + MandatoryEquipmentInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     MandatoryHeaderNames.Add(MandatoryEquipmentInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -325,7 +323,7 @@ namespace ObmeRex
             }
             for (int i = 0; i < OptionalEquipmentInfo.Length; i++)
             {
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + OptionalEquipmentInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + OptionalEquipmentInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     OptionalHeaderNames.Add(OptionalEquipmentInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -344,7 +342,7 @@ namespace ObmeRex
             bool blnAllPresent = true;
             for (int i = 0; i < MandatorySparePartInfo.Length; i++)
             {
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + MandatorySparePartInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + MandatorySparePartInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     MandatoryHeaderNames.Add(MandatorySparePartInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -364,7 +362,7 @@ namespace ObmeRex
             }
             for (int i = 0; i < OptionalSparePartInfo.Length; i++)
             {
-                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName LIKE '%" + OptionalSparePartInfo[i] + "%'");
+                DataRow[] headerRow = dtDBSPILColumns.Select("ComboboxName = '" + OptionalSparePartInfo[i] + "'");
                 if (headerRow.Length > 0)
                 {
                     OptionalHeaderNames.Add(OptionalSparePartInfo[i], headerRow[0]["ColumnName"].ToString());
@@ -613,15 +611,17 @@ namespace ObmeRex
 
             DataTable schemaTable = new DataTable();
             DataRow newRow;
+            List<int> excelColumns = new List<int>();
 
             //adding mandatory columns to the datatable
             for (int i = 1; i < iColCount + 1; i++)
             {
-                // Empty header cells are skipped, so data cells are read by position. A blank
-                // header in the middle moves every later column one to the left.
+                // Empty header cells are skipped. The Excel column of each kept header is
+                // recorded, so its data cells are read from that same column.
                 if (((object[,])excelArray)[1, i] != null && ((object[,])excelArray)[1, i].ToString() != string.Empty)
                 {
                     schemaTable.Columns.Add(((object[,])excelArray)[1, i].ToString());
+                    excelColumns.Add(i);
                 }
             }
             //adding technical column to store excel row number
@@ -641,9 +641,9 @@ namespace ObmeRex
                 // The final column is ExcelRowNumber, so it is left out here and filled below.
                 for (int col = 0; col < schemaTable.Columns.Count - 1; col++)
                 {
-                    if (((object[,])excelArray)[iRow + 2, col + 1] != null)
+                    if (((object[,])excelArray)[iRow + 2, excelColumns[col]] != null)
                     {
-                        newRow[col] = BOFunctions.ReplaceExtendedAnsi(((object[,])excelArray)[iRow + 2, col + 1].ToString());
+                        newRow[col] = BOFunctions.ReplaceExtendedAnsi(((object[,])excelArray)[iRow + 2, excelColumns[col]].ToString());
                     }
                     else
                     {
@@ -793,18 +793,18 @@ namespace ObmeRex
             int outerindex;
             for (outerindex = 0; outerindex < schemaTable.Rows.Count; outerindex++)
             {
-                if (dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim() + "'").Length > 0)
+                if (dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim().Replace("'", "''") + "'").Length > 0)
                 {
                     strContent = schemaTable.Rows[outerindex][0].ToString().Trim();
-                    DataRow[] drs = dsDomain.Tables[0].Select("ColumnName = '" + strContent + "'");
+                    DataRow[] drs = dsDomain.Tables[0].Select("ColumnName = '" + strContent.Replace("'", "''") + "'");
                     int index = dsDomain.Tables[0].Rows.IndexOf(drs[0]);
                     // Writes back the trimmed header value, so a later save can overwrite the
                     // stored spelling with the file's.
                     dsDomain.Tables[0].Rows[index]["ColumnName"] = strContent;
                     DataRow dr = dsTarget.Tables[0].NewRow();
-                    dr["ProjectCode"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim() + "'")[0]["ProjectCode"].ToString();
-                    dr["ComboboxName"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim() + "'")[0]["ComboboxName"].ToString();
-                    dr["ColumnName"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim() + "'")[0]["ColumnName"].ToString();
+                    dr["ProjectCode"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim().Replace("'", "''") + "'")[0]["ProjectCode"].ToString();
+                    dr["ComboboxName"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim().Replace("'", "''") + "'")[0]["ComboboxName"].ToString();
+                    dr["ColumnName"] = dsDomain.Tables[0].Select("ColumnName = '" + schemaTable.Rows[outerindex][0].ToString().Trim().Replace("'", "''") + "'")[0]["ColumnName"].ToString();
                     dsTarget.Tables[0].Rows.Add(dr);
                     m++;
                 }
@@ -832,14 +832,14 @@ namespace ObmeRex
             dsResult = (DataSet)dsDomain.Copy();
             foreach (DataRow drd in dsResult.Tables[0].Rows)
             {
-                if (dsTarget.Tables[0].Select("ColumnName = '" + drd["ColumnName"] + "'").Length == 0)
+                if (dsTarget.Tables[0].Select("ColumnName = '" + drd["ColumnName"].ToString().Replace("'", "''") + "'").Length == 0)
                 {
                     if (!drd["ComboboxName"].ToString().Equals("txtProjectName") && !drd["ComboboxName"].ToString().Equals("txtCompany"))
                     {
                         DataRow RowToRemove;
                         if (drd["ColumnName"].ToString() != string.Empty)
                         {
-                            RowToRemove = dsDomain.Tables[0].Select("ColumnName = '" + drd["ColumnName"] + "'")[0];
+                            RowToRemove = dsDomain.Tables[0].Select("ColumnName = '" + drd["ColumnName"].ToString().Replace("'", "''") + "'")[0];
                         }
                         else
                         {
