@@ -432,6 +432,7 @@ namespace ObmeRex
 			// The company and project come from the SPIL column configuration, not from the
 			// spreadsheet. Either one being empty stops the import before any data is read.
 			DataRow[] dr = dtDBSPILColumns.Select("ComboboxName LIKE '%txtCompany%'");
+			Company = string.Empty;
 			if (dr.Length != 0)
 			{
 				Company = dtDBSPILColumns.Select("ComboboxName LIKE '%txtCompany%'")[0]["ColumnName"].ToString().Trim();
@@ -449,9 +450,10 @@ namespace ObmeRex
 			}
 
 			dr = dtDBSPILColumns.Select("ComboboxName LIKE '%txtProjectName%'");
+			Project = string.Empty;
 			if (dr.Length != 0)
 			{
-				Project = dtDBSPILColumns.Select("ComboboxName LIKE '%txtProjectName%'")[0]["ColumnName"].ToString();
+				Project = dtDBSPILColumns.Select("ComboboxName LIKE '%txtProjectName%'")[0]["ColumnName"].ToString().Trim();
 			}
 			if (Project == string.Empty)
 			{
@@ -856,7 +858,7 @@ namespace ObmeRex
 			}
 			else
 			{
-				var validatePhoneNumber = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*");
+				var validatePhoneNumber = new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$");
 				if (!validatePhoneNumber.IsMatch(pRow[MandatoryHeaderNamesList[(int)HeaderNamesIndex.SPIR - 1]["cmbSPIRTelephoneNumber"]].ToString().Trim()))
 				{
 					entryvalue = "Equipment supplier phone number is not valid in column '" + MandatoryHeaderNamesList[(int)HeaderNamesIndex.SPIR - 1]["cmbSPIRTelephoneNumber"] + "'. SPIR: '" + spirPO + " - " + spirDecr + "' will not be imported.";
