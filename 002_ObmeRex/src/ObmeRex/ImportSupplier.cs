@@ -192,6 +192,8 @@ namespace ObmeRex
                 {
                     ErrorMessage = err.Message;
                     error = true;
+                    AddToActiveLog("ERROR OCCURRED: " + err.Message);
+                    mySPIR = null;
                 }
 
                 if (mySPIR != null)
@@ -204,9 +206,9 @@ namespace ObmeRex
 
                 AddToActiveLog("End of file");
 
-                // On failure the message holds the exception text, or stays empty when the save
-                // returned false.
-                if (!Success)
+                // When the save returned false without an exception the message stays empty. An
+                // exception is reported in the error branch below.
+                if (!Success && !error)
                 {
                     message = ErrorMessage;
                 }
@@ -390,10 +392,12 @@ namespace ObmeRex
                 eSPIR.ProjectCode = Project_Code;
                 eSPIR.UserCode = UserCode;
                 currentspir++;
+                bool failed = false;
                 
                 try
                 {
                     ProcessBusinessObjectsSupplierXML(eSPIR, null, NumberOfPaths);
+                    if (SupplSpir == null) break;
                     sparePartBus.AutoCodeEmptyArticleNumbers(eSPIR.SpirID, eSPIR.ProjectCode);
 
                     string DescrPL = baseTableBus.getUserDescr(eSPIR.ProjectCode, UserCode, eSPIR.SpirID, false);
@@ -405,10 +409,11 @@ namespace ObmeRex
                 catch (Exception err)
                 {
                     AddToActiveLog("ERROR OCCURRED: " + err.Message);
+                    failed = true;
                 }
 
-                // No history record is written once the user has aborted.
-                if ((eSPIR != null) && (!Cancel))
+                // No history record is written once the user has aborted or the SPIR failed.
+                if ((eSPIR != null) && (!Cancel) && (!failed))
                 {
                     baseTableBus.InsertHistSpir(DateTime.Now, importXML.StrRemarks, eSPIR.LastRevision,
                                                 eSPIR.StrIsocode, eSPIR.DblExchangerate, eSPIR.StrProjectname, eSPIR.StrOperating,
@@ -1029,7 +1034,7 @@ namespace ObmeRex
                     SupplSpir.IsNew = true;
                     // SPIR, equipment and spare part objects in the file carry the exporter's
                     // company id. It is resolved through ExpCompany to a local id. A missing row
-                    // makes dr[0] throw, and the catch below logs a general error.
+                    // makes dr[0] throw, and the catch below logs a general error and rethrows.
                     DataRow[] dr = importXML.ExpCompany.Select("COMPANYID='" + SupplSpir.EquipmSuppl + "'");
                     SupplSpir.EquipmSuppl = ProcessCompanyBuffered(dr[0]["NAME"].ToString(), dr[0]["ADDRESS1"].ToString(), dr[0]["ADDRESS2"].ToString(),
                                             dr[0]["ADDRESS3"].ToString(), dr[0]["Fax"].ToString(), dr[0]["FOCALPOINT"].ToString(), dr[0]["COUNTRY"].ToString(),
@@ -1167,7 +1172,11 @@ namespace ObmeRex
             }
             catch
             {
-                AddToActiveLog("ERROR: there was a problem importing SPIR.");
+                if (Imp_object_Parent == null)
+                {
+                    AddToActiveLog("ERROR: there was a problem importing SPIR.");
+                }
+                throw;
             }
         }
 
@@ -1259,7 +1268,7 @@ namespace ObmeRex
         {
             // The duplicate lookup uses the cleaned supplier order number, the company, the SPIR
             // and the SPIR item number.
-            DataTable dt = spBus.SparePartSupplierCheck(supplierSparePart.SpareSupplier.SupplOrderNumbClean, supplierSparePart.SpareSupplier.CompanyID, spirId, Convert.ToInt32(supplierSparePart.SpareAdvices.SPIRItemNo));
+            DataTable dt = spBus.SparePartSupplierCheck(supplierSparePart.SpareSupplier.SupplOrderNumbClean, supplierSparePart.SpareSupplier.CompanyID, spirId, string.IsNullOrEmpty(supplierSparePart.SpareAdvices.SPIRItemNo) ? 0 : Convert.ToInt32(supplierSparePart.SpareAdvices.SPIRItemNo));
             bool duplicate = false;
             int SAPItemCount;
 
