@@ -332,7 +332,7 @@ namespace ObmeRex
                 string ty = row["Description"].ToString();
                 string ep = row["EPCArtNo"].ToString();
                 row["SupplOrderNumb"] = System.DBNull.Value;
-                row["Description"] = null;
+                row["Description"] = System.DBNull.Value;
                 row["EPCArtNo"] = System.DBNull.Value;
                 rowNew = row;
                 reportDataSet.datatable.ImportRow(rowNew);
