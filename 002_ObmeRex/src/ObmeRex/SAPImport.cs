@@ -63,7 +63,7 @@ namespace ObmeRex
             {
                 deaDecisionEventArg = new DecisionEventArgs("File not found", "File " + fileName + " does not exist.", DecisionEventArgs.CYButtons.OK);
                 RaiseDecisionEvent(deaDecisionEventArg);
-                return ActiveLog.LogFileLocation;
+                return ActiveLog?.LogFileLocation;
             }
 
             // The batch size is rebuilt on each call because the field is shared with the delete
