@@ -1482,6 +1482,10 @@ namespace ObmeRex
             dt4DoubleArtNos.Columns.Add("Warning");
             dt4DoubleArtNos.Columns.Add("Editable");
 
+            if (!dt4DoubleArtNos.Columns.Contains("MinimalStock"))
+            {
+                dt4DoubleArtNos.Columns.Add("MinimalStock");
+            }
             dt4DoubleArtNos.Columns["MinimalStock"].ColumnName = "tempMinimalStock";
             dt4DoubleArtNos.Columns.Add("MinimalStock");
             dt4DoubleArtNos.Columns["MinimalStock"].DataType = Type.GetType("System.String");
