@@ -144,8 +144,8 @@ namespace ObmeRex
         #region Helpers
         private static void MergeAndWriteLine(IList<object> separatedMainbulkLine, IDictionary<long, BulkExtension> bulkExtensionDictionary, StreamWriter streamWriter)
         {
-            // If the dictionary is empty or any input is missing, the line is not written at all.
-            if (separatedMainbulkLine == null || separatedMainbulkLine.Count == 0 || bulkExtensionDictionary == null || bulkExtensionDictionary.Count == 0 || streamWriter == null)
+            // If the line or the writer is missing, the line is not written at all.
+            if (separatedMainbulkLine == null || separatedMainbulkLine.Count == 0 || streamWriter == null)
             {
                 return;
             }
@@ -155,7 +155,7 @@ namespace ObmeRex
             if (long.TryParse(separatedMainbulkLine[0].ToString(), out artno))
             {
                 BulkExtension be;
-                if (bulkExtensionDictionary.TryGetValue(artno, out be))
+                if (bulkExtensionDictionary != null && bulkExtensionDictionary.TryGetValue(artno, out be))
                 {
                     numPlants = be.Plants.Count;
                 }
