@@ -61,9 +61,9 @@ namespace Rentetix.Loggers
                         // If IO Exception occurs then try writing logfile in temp dir. 
 
                         string s = DateTime.Now.ToLocalTime() + ", " + Premessagestring + text;
-                        // The whole line, date and prefix included, goes through string.Format, so
-                        // a brace in them or in the text breaks the format or throws.
-                        s = string.Format(s, args);
+                        // When arguments are given, the whole line, date and prefix included, goes through
+                        // string.Format, so a brace in them or in the text breaks the format or throws.
+                        if (args != null && args.Length > 0) s = string.Format(s, args);
                         wrtr.WriteLine(s);
                     }
                 }
@@ -93,7 +93,7 @@ namespace Rentetix.Loggers
                         using (var wrtr = new StreamWriter(m_strFileName, true))
                         {
                             string s = DateTime.Now.ToLocalTime() + ", " + Premessagestring + text;
-                            s = string.Format(s, args);
+                            if (args != null && args.Length > 0) s = string.Format(s, args);
                             wrtr.WriteLine(s);
                         }
                 }
