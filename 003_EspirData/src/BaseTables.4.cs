@@ -42,7 +42,7 @@ namespace Espir_Data
         {
             string query = "SELECT LocalAdmins.AdminName FROM (LocalAdmins INNER JOIN RegionLocalAdmins ON LocalAdmins.ID = RegionLocalAdmins.AdminCode) INNER JOIN Region ON RegionLocalAdmins.RegionCode = Region.RegionCode WHERE RegionLocalAdmins.RegionCode = @regionCode";
             object adminName = database.ExecuteScalar(database.CreateSqlCommand(query, database.CreateParameter("@regionCode", regionCode)));
-            return adminName.ToString();
+            return adminName == null ? string.Empty : adminName.ToString();
         }
 
         public DataSet GetLocalAdministrators()
@@ -713,7 +713,7 @@ namespace Espir_Data
                 for (int i = 0; i < arList.Count; i += 2)
                 {
                     a_value = Convert.ToInt32(arList[i]);
-                    b_value = Convert.ToInt32(arList[i + 1]);
+                    b_value = i + 1 < arList.Count ? Convert.ToInt32(arList[i + 1]) : int.MaxValue;
                     dr = dt.Select("UserCode = '" + userCode + "' AND SequenceNo > '" + a_value + "' AND SequenceNo < '" + b_value + "'");
                     if (dr.Length > 0)
                     {
