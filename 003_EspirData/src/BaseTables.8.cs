@@ -299,13 +299,13 @@ namespace Espir_Data
 
         public void SaveFileDate(string filename, DateTime date, int regionCode)
         {
-            string cmdText = string.Format("UPDATE {0} SET UPLOADDATE = @UPLOADDATE, RegionCode = @RegionCode WHERE FILENAME = @FILENAME", VersionCheckName);
+            string cmdText = string.Format("UPDATE {0} SET UPLOADDATE = @UPLOADDATE WHERE FILENAME = @FILENAME AND RegionCode = @RegionCode", VersionCheckName);
 
             var param = new List<DbParameter>
                             {
                                 database.CreateParameter("@UPLOADDATE", date),
-                                database.CreateParameter("@RegionCode", regionCode),
                                 database.CreateParameter("@FILENAME", filename),
+                                database.CreateParameter("@RegionCode", regionCode),
                             };
 
             DbCommand cmd = database.CreateSqlCommand(cmdText, param.ToArray());
@@ -333,7 +333,7 @@ namespace Espir_Data
         {
             var query =
                 "SELECT RegionName, WERKS, COUNT(MATNR) AS MatCount, MAX(UPLOADDATE) AS LoadDate, SAPLocations.RegionCode " +
-                "FROM ((SAPLocations INNER JOIN Region ON SAPLocations.RegionCode = Region.RegionCode) LEFT JOIN VersionCheck ON SAPLocations.RegionCode = VersionCheck.RegionCode)";
+                "FROM ((SAPLocations INNER JOIN Region ON SAPLocations.RegionCode = Region.RegionCode) LEFT JOIN (SELECT RegionCode, MAX(UPLOADDATE) AS UPLOADDATE FROM VersionCheck GROUP BY RegionCode) AS VersionCheck ON SAPLocations.RegionCode = VersionCheck.RegionCode)";
 
             if (regionCode > 1)
             {
