@@ -89,10 +89,13 @@ namespace Espir_Data
             {
                 //This statement is to check if the database already contains new version table. 
                 //If the table does not exist, it will fall to the old one.
-                DbCommand cmdSelect = CreateSqlCommand("SELECT dbVersion  FROM Defaults_dbVersion");
-                // Convert.ToInt32 turns a null or DBNull result into 0, so an empty version table
-                // falls through to the older Defaults table below.
-                currentVersion = Convert.ToInt32(database.ExecuteScalar(cmdSelect));
+                if (TableExists("Defaults_dbVersion"))
+                {
+                    DbCommand cmdSelect = CreateSqlCommand("SELECT dbVersion  FROM Defaults_dbVersion");
+                    // Convert.ToInt32 turns a null or DBNull result into 0, so an empty version table
+                    // falls through to the older Defaults table below.
+                    currentVersion = Convert.ToInt32(database.ExecuteScalar(cmdSelect));
+                }
 
                 // The newer Defaults_dbVersion table is tried first. Only when it yields nothing
                 // is the version taken from the Defaults table.
@@ -979,12 +982,12 @@ namespace Espir_Data
         /// <returns>A DataSet filled as if it was done with LoadDataSet</returns>
         public DataSet ExecuteDataSet(CommittableTransaction Trans, DbCommand cmd)
         {
-            // This command is bound to the enlisted connection here. LoadDataSet then binds it
-            // again to a pooled connection, and the query runs on that one.
+            // This command is bound to the enlisted connection here, and the query runs on that
+            // one.
             DbConnection dbConnection = dbManager.GetEnlistedConnection(Trans);
             DataSet ds = new DataSet();
             PrepareCommand(cmd, dbConnection);
-            LoadDataSet(cmd, ds, "Table");
+            DoLoadDataSet(cmd, ds, new string[] { "Table" });
             return ds;
         }
 
@@ -1200,15 +1203,14 @@ namespace Espir_Data
             List<DbParameter> parameters = new List<DbParameter>();
             // On Access, @@IDENTITY returns the last identity created on the connection, so it
             // must run on the transaction's connection right after the insert. On SQL Server,
-            // IDENT_CURRENT returns the last identity for the named table in any session.
+            // @@IDENTITY is likewise read on the enlisted connection of the transaction.
             if (IsMsAccess)
             {
                 sql = "SELECT @@IDENTITY AS [ID]";
             }
             else
             {
-                sql = "SELECT IDENT_CURRENT(@TableName) AS [ID]";
-                parameters.Add(CreateParameter("@TableName", tableName));
+                sql = "SELECT @@IDENTITY AS [ID]";
             }
 
             DbCommand cmd = CreateSqlCommand(sql, parameters);
