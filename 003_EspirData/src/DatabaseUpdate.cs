@@ -388,8 +388,12 @@ namespace Espir_Data
             string tableName = "Defaults_dbVersion";
             string query = "SELECT dbVersion FROM Defaults_dbVersion";
             // Convert.ToInt32 turns a null scalar into 0, so 0 stands for "no version row readable
-            // here" and triggers the fallback below.
-            int DBVersion = Convert.ToInt32(database.ExecuteScalar(database.CreateSqlCommand(query)));
+            // here" and triggers the fallback below, as does a missing table.
+            int DBVersion = 0;
+            if (TableExists(tableName))
+            {
+                DBVersion = Convert.ToInt32(database.ExecuteScalar(database.CreateSqlCommand(query)));
+            }
             // Defaults_dbVersion doesn't exist yet
             if (DBVersion == 0)
             {
@@ -1031,55 +1035,55 @@ namespace Espir_Data
                 // description, rate and date. The conversion in CurrencyUpdate2 then uses equal
                 // old and new rates, so prices keep their amounts and only the code changes.
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('ARS', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("ARP")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("ARP")].Row)));
             }
             // Insert BGN 
             if ((dvCurrencie.Find("BGN") == -1) && (dvCurrencie.Find("BGL") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('BGN', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("BGL")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("BGL")].Row)));
             }
             // Insert BRL 
             if ((dvCurrencie.Find("BRL") == -1) && (dvCurrencie.Find("BRR") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('BRL', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("BRR")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("BRR")].Row)));
             }
             // Insert CSD 
             if ((dvCurrencie.Find("CSD") == -1) && (dvCurrencie.Find("YUN") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('CSD', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("YUN")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("YUN")].Row)));
             }
             // Insert CZK 
             if ((dvCurrencie.Find("CZK") == -1) && (dvCurrencie.Find("CSK") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('CZK', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("CSK")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("CSK")].Row)));
             }
             // Insert MXN 
             if ((dvCurrencie.Find("MXN") == -1) && (dvCurrencie.Find("MXP") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('MXN', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("MXP")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("MXP")].Row)));
             }
             // Insert PLN 
             if ((dvCurrencie.Find("PLN") == -1) && (dvCurrencie.Find("PLZ") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('PLN', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("PLZ")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("PLZ")].Row)));
             }
             // Insert RON 
             if ((dvCurrencie.Find("RON") == -1) && (dvCurrencie.Find("ROL") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('RON', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("ROL")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("ROL")].Row)));
             }
             // Insert RUB 
             if ((dvCurrencie.Find("RUB") == -1) && (dvCurrencie.Find("RUR") != -1))
             {
                 query = "INSERT INTO Currencie (ISOCODE, DESCRIPTION, EXCHANGERATE, CURRENCYDATE) VALUES ('RUB', @Description, @ExchangeRate, @CurrencyDate)";
-                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dtCurrencie.Rows[dvCurrencie.Find("RUR")])));
+                database.ExecuteNonQuery(database.CreateSqlCommand(query, CreateCurrencyParameters(dvCurrencie[dvCurrencie.Find("RUR")].Row)));
             }
 
             //Update Currencies first time for Country based currencies
@@ -1501,6 +1505,9 @@ namespace Espir_Data
                 query = "ALTER TABLE Progress ADD COLUMN ReadOnlyLine bit";
                 database.ExecuteNonQuery(database.CreateSqlCommand(query));
 
+                query = "UPDATE Progress SET [Usergroup] = 'Standardiser' WHERE [Usergroup] = 'Standardisor'";
+                database.ExecuteNonQuery(database.CreateSqlCommand(query));
+
                 // Any user group not among the eight known role names is blanked. The list must
                 // stay in line with the role names the rest of the upgrade writes.
                 query = "UPDATE Progress SET Usergroup = '' WHERE USERGROUP <> @USERGROUP1 AND USERGROUP <> @USERGROUP2 AND USERGROUP <> @USERGROUP3 AND USERGROUP <> @USERGROUP4 AND USERGROUP <> @USERGROUP5 AND USERGROUP <> @USERGROUP6 AND USERGROUP <> @USERGROUP7 AND USERGROUP <> @USERGROUP8";
@@ -1607,7 +1614,7 @@ namespace Espir_Data
                 }
                 if (!ColumnExists("UserRoles", "UserID"))
                 {
-                    query = "ALTER TABLE UserRoles ADD COLUMN UserID text DEFAULT ";
+                    query = "ALTER TABLE UserRoles ADD COLUMN UserID text";
                     database.ExecuteNonQuery(database.CreateSqlCommand(query));
                 }
             }
@@ -1620,7 +1627,7 @@ namespace Espir_Data
                 }
                 if (!ColumnExists("Region", "UserID"))
                 {
-                    query = "ALTER TABLE Region ADD COLUMN UserID text DEFAULT ";
+                    query = "ALTER TABLE Region ADD COLUMN UserID text";
                     database.ExecuteNonQuery(database.CreateSqlCommand(query));
                 }
             }
@@ -3535,7 +3542,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ATS");
                         if (Indx != -1)
                         {
@@ -3548,7 +3555,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("BEF");
                         if (Indx != -1)
                         {
@@ -3561,7 +3568,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("DEM");
                         if (Indx != -1)
                         {
@@ -3574,7 +3581,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ESP");
                         if (Indx != -1)
                         {
@@ -3587,7 +3594,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("FIM");
                         if (Indx != -1)
                         {
@@ -3600,7 +3607,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("FRF");
                         if (Indx != -1)
                         {
@@ -3613,7 +3620,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("GRD");
                         if (Indx != -1)
                         {
@@ -3626,7 +3633,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("IEP");
                         if (Indx != -1)
                         {
@@ -3639,7 +3646,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ITL");
                         if (Indx != -1)
                         {
@@ -3652,7 +3659,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("LUF");
                         if (Indx != -1)
                         {
@@ -3665,7 +3672,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("NLG");
                         if (Indx != -1)
                         {
@@ -3678,7 +3685,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("PTE");
                         if (Indx != -1)
                         {
@@ -3691,7 +3698,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dCurrencyExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dCurrencyExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ZRN");
                         if (Indx != -1)
                         {
@@ -3719,7 +3726,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ARP");
                         if (Indx != -1)
                         {
@@ -3732,7 +3739,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("BGL");
                         if (Indx != -1)
                         {
@@ -3745,7 +3752,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("BRR");
                         if (Indx != -1)
                         {
@@ -3758,7 +3765,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("YUN");
                         if (Indx != -1)
                         {
@@ -3771,7 +3778,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("CSK");
                         if (Indx != -1)
                         {
@@ -3784,7 +3791,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("MXP");
                         if (Indx != -1)
                         {
@@ -3797,7 +3804,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("PLZ");
                         if (Indx != -1)
                         {
@@ -3810,7 +3817,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("ROL");
                         if (Indx != -1)
                         {
@@ -3823,7 +3830,7 @@ namespace Espir_Data
                     Indx = dv.Find(query);
                     if (Indx > -1)
                     {
-                        dIsoCodeExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]);
+                        dIsoCodeExRate = Convert.ToDouble(dv[Indx]["exchangerate"]);
                         Indx = dv.Find("RUR");
                         if (Indx != -1)
                         {
@@ -3854,7 +3861,7 @@ namespace Espir_Data
             DataSet dsTemp;
             string query;
             int Indx = dv.Find(isoCode), qualryValue;
-            Double o_ExRate = Convert.ToDouble(dt.Rows[Indx]["exchangerate"]), spPrice, spPartPrice, t_SpPrice;
+            Double o_ExRate = Convert.ToDouble(dv[Indx]["exchangerate"]), spPrice, spPartPrice, t_SpPrice;
             if (TableExists("defaults") && ColumnExists("Defaults", "[Currency]"))
             {
                 query = "UPDATE Defaults SET [Currency] = '" + newIso + "' WHERE [Currency] = '" + isoCode + "'";
@@ -4313,18 +4320,18 @@ namespace Espir_Data
                                 CopyRecord = true;
                             }
                             Indx = dvIndTable.Find(RecordNo);
-                            if (Indx >= 0 && (dtProgIndTable.Rows[Indx][j].ToString() != string.Empty))
+                            if (Indx >= 0 && (dvIndTable[Indx][j].ToString() != string.Empty))
                             {
                                 dr[0] = j - 1;
                                 dr[1] = RecordNo;
                                 CopyRecord = true;
                             }
                             Indx = dvDate.Find(RecordNo);
-                            if (Indx >= 0 && (dtProgTableDate.Rows[Indx][j].ToString() != string.Empty))
+                            if (Indx >= 0 && (dvDate[Indx][j].ToString() != string.Empty))
                             {
                                 dr[0] = j - 1;
                                 dr[1] = RecordNo;
-                                dr[4] = dtProgTableDate.Rows[Indx][j];
+                                dr[4] = dvDate[Indx][j];
                                 CopyRecord = true;
                             }
                             if (CopyRecord)
