@@ -113,7 +113,7 @@ namespace Espir_Data {
 
     /// <summary>
     /// Takes the single idle connection if there is one, or else opens a new one. The new
-    /// connection is tracked in the life list before Open, so it is tracked even when Open throws.
+    /// connection is tracked in the life list before Open, and is disposed (which untracks it) when setup throws.
     /// </summary>
     public DbConnection GetConnection() {
       DbConnection conn = null;
@@ -133,10 +133,15 @@ namespace Espir_Data {
           DbConnectionLife dbLife = new DbConnectionLife {DbConnection = conn, CreationTime = DateTime.Now};
           lock (connectionLifeList) connectionLifeList.Add(dbLife);
 
-          conn.ConnectionString = dbConnectionString;
+          try {
+            conn.ConnectionString = dbConnectionString;
 
-          conn.Open();
-          if (isApplicationRole) ConnectApplicationRole(conn);
+            conn.Open();
+            if (isApplicationRole) ConnectApplicationRole(conn);
+          } catch {
+            conn.Dispose();
+            throw;
+          }
         }
       } catch (System.Data.SqlClient.SqlException exception) {
         ExceptionLogger.LogException(exception);
@@ -230,6 +235,7 @@ namespace Espir_Data {
     /// first loop is enumerating the same list.
     /// </summary>
     public void CleanUpConnectionsLists() {
+      lock (connectionLifeList) {
       foreach (DbConnectionLife dbLife in connectionLifeList) {
         if (DateTime.Now - dbLife.CreationTime >= maxLifetime) {
           deletableConnectionsList.Add(dbLife.DbConnection);
@@ -249,6 +255,7 @@ namespace Espir_Data {
         if (!conlLife.Equals(new DbConnectionLife()))
           connectionLifeList.Remove(conlLife);
       }
+      } // lock end
     }
 
     /// <summary>
@@ -358,8 +365,9 @@ namespace Espir_Data {
       lock (initializedTransactions) {
         for (int i = 0; i < initializedTransactions.Count; i++) {
           if (transaction == initializedTransactions[i].Transaction) {
-            ReturnConnection(initializedTransactions[i].Connection);
+            DbConnection connection = initializedTransactions[i].Connection;
             initializedTransactions.RemoveAt(i);
+            ReturnConnection(connection);
             return;
           }
         }
@@ -391,7 +399,7 @@ namespace Espir_Data {
               break;
           }
       } // lock end
-      ReturnConnection(conn, true);
+      ReturnConnection(conn, false);
     }
 
     /// <summary>
@@ -404,7 +412,7 @@ namespace Espir_Data {
         return;
 
       Stopwatch stopWatch = Stopwatch.StartNew();
-      while (connectionLifeList.Count > MaxNrLifeConnections|| storedReaderList.Count > 1 && stopWatch.ElapsedMilliseconds < 3000) {}
+      while ((connectionLifeList.Count > MaxNrLifeConnections || storedReaderList.Count > 1) && stopWatch.ElapsedMilliseconds < 3000) {}
       long time = stopWatch.ElapsedMilliseconds;
       stopWatch.Stop();
     }
