@@ -63,7 +63,7 @@ namespace Espir_Data
 						{
 							equipmentUnitsLists2.Add(equipUnit);
 						}
-						else if (equipUnit.TAGNumber.Length >= 2)
+						else if (equipUnit.TAGNumber != null && equipUnit.TAGNumber.Length >= 2)
 						{
 							equipmentUnitsLists.Add(equipUnit);
 						}
@@ -313,8 +313,8 @@ namespace Espir_Data
 			if (EQ.ParentEquip != EQ.SpirEquipID)
 			{
 				// Integer division: with 7 units and 2 parents each parent keeps 3, and one unit
-				// is dropped. An empty ParentUnitList throws DivideByZeroException here.
-				long numberOfUnits = NumberOfUnits / (long)ParentUnitList.Count;
+				// is dropped. An empty ParentUnitList gives no units per parent.
+				long numberOfUnits = ParentUnitList.Count == 0 ? 0 : NumberOfUnits / (long)ParentUnitList.Count;
 				foreach (EquipUnit equipmentUnitsList1 in ParentUnitList)
 				{
 					while ((long)dataSet.Tables[0].Select(string.Concat("Parentid = ", equipmentUnitsList1.SerialID)).Length > numberOfUnits)
