@@ -1212,6 +1212,7 @@ namespace Espir_Data
 			// from the nearest parent up to the root.
 			while (equipment.ParentEquip != equipment.SpirEquipID)
 			{
+				bool parentRead = false;
 				DbParameter[] parameters = new DbParameter[2];
 				parameters[0] = database.CreateParameter("@SpirID", equipment.SpirID);
 				parameters[1] = database.CreateParameter("@EquipID", equipment.ParentEquip);
@@ -1224,10 +1225,16 @@ namespace Espir_Data
 						{
 							equipment = FillEquipment(drEquipList);
 							eList.Add(equipment);
+							parentRead = true;
 						}
 					}
 
 					database.CloseAndDispose(drEquipList);
+				}
+
+				if (!parentRead)
+				{
+					break;
 				}
 			}
 
