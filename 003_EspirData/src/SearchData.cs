@@ -303,8 +303,13 @@ namespace Espir_Data
 
 				strAND = " AND";
 			}
-			// Unlike the spir search, this query always runs. With no criteria it becomes "WHERE
-			// ()", so at least one equipment field must be filled in for the SQL to be valid.
+			// As in the spir search, with no criteria the query is not run and FindResults is an
+			// empty table.
+			if (strAND == string.Empty)
+			{
+				Input.FindResults = new System.Data.DataTable();
+				return Input;
+			}
 			strSQL += ")";
 
 			// Add for user.
@@ -447,8 +452,13 @@ namespace Espir_Data
 				strAND = " AND";
 			}
 
-			// As in the equipment search, with no criteria the SQL ends in "WHERE ( )" and the
-			// query fails.
+			// As in the equipment search, with no criteria the query is not run and FindResults
+			// is an empty table.
+			if (strAND == string.Empty)
+			{
+				Input.FindResults = new System.Data.DataTable();
+				return Input;
+			}
 			strSQL += ")";
 
 
