@@ -268,6 +268,7 @@ namespace Espir_Data
                 // command is recreated to belong to it.
                 if (cookie == null)
                 {
+                    sqlConnection.Dispose();
                     sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, name, password));
                     sqlCommand = sqlConnection.CreateCommand();
                 }
@@ -313,6 +314,7 @@ namespace Espir_Data
                 cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, name, password);
                 if (cookie == null)
                 {
+                    sqlConnection.Dispose();
                     sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, name, password));
                     sqlCommand = sqlConnection.CreateCommand();
                 }
@@ -359,6 +361,7 @@ namespace Espir_Data
                 cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, name, password);
                 if (cookie == null)
                 {
+                    sqlConnection.Dispose();
                     sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, name, password));
                     sqlCommand = sqlConnection.CreateCommand();
                 }
@@ -406,6 +409,7 @@ namespace Espir_Data
                 cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, name, password);
                 if (cookie == null)
                 {
+                    sqlConnection.Dispose();
                     sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, name, password));
                     sqlCommand = sqlConnection.CreateCommand();
                 }
@@ -457,6 +461,7 @@ namespace Espir_Data
             cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, loginName, password);
             if (cookie == null)
             {
+                sqlConnection.Dispose();
                 sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, loginName, password));
                 sqlCommand = sqlConnection.CreateCommand();
             }
@@ -590,6 +595,7 @@ namespace Espir_Data
 
                 if (cookie == null)
                 {
+                    sqlConnection.Dispose();
                     sqlConnection = new SqlConnection(ConvertToSQLConnection(connectionString, name, password));
                     sqlCommand = sqlConnection.CreateCommand();
                 }
@@ -671,20 +677,28 @@ namespace Espir_Data
         public static bool IsApplicationRole(string connectionString, string loginName, string password)
         {
             // Success is shown by getting a cookie, and the role is unset again at once. The
-            // connection is opened by ConnectApplicationRole and is not closed here.
+            // connection is opened by ConnectApplicationRole and is closed before returning.
             byte[] cookie = null;
             SqlConnection sqlConnection = new SqlConnection(connectionString);
             SqlCommand sqlComand = sqlConnection.CreateCommand();
 
-            cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, loginName, password);
-
-            if (cookie != null)
+            try
             {
-                SecureLogonData.DisconnectApplicationRole(sqlConnection, cookie);
-                return true;
-            }
+                cookie = SecureLogonData.ConnectApplicationRole(sqlConnection, loginName, password);
 
-            return false;
+                if (cookie != null)
+                {
+                    SecureLogonData.DisconnectApplicationRole(sqlConnection, cookie);
+                    return true;
+                }
+
+                return false;
+            }
+            finally
+            {
+                sqlComand.Dispose();
+                sqlConnection.Dispose();
+            }
         }
         #endregion
 
