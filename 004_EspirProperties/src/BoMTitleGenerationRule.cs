@@ -152,9 +152,8 @@ namespace Espir_Properties
         {
             AllCapitals = bomTitleGenerationRule.allCapitals;
             Type = bomTitleGenerationRule.Type;
-            // This assigns the field directly, so an IsEditable change alone does not mark the
-            // rule dirty and Save will skip it.
-            isEditable = bomTitleGenerationRule.IsEditable;
+            // This assigns through the property, so an IsEditable change marks the rule dirty.
+            IsEditable = bomTitleGenerationRule.IsEditable;
             TruncateToLength = bomTitleGenerationRule.TruncateToLength;
         }
 
