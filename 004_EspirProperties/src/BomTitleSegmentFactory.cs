@@ -37,9 +37,8 @@ namespace Espir_Properties
                     reader.Read();
                     if (reader.HasRows)
                     {
-                        // Ordinal 0 is SegmentRuleId, not SegmentType, so the segment type is
-                        // built from the rule id value.
-                        result = CreateSegment((BoMTitleSegmentTypes)reader.GetInt32(0));
+                        // The segment type is read from the joined SegmentType column.
+                        result = CreateSegment((BoMTitleSegmentTypes)reader.GetInt32(reader.GetOrdinal("SegmentType")));
                         result.Id = segmentId;
 
                         if (!reader.IsDBNull(reader.GetOrdinal("RawValue"))) result.OriginalValue = reader.GetString(reader.GetOrdinal("RawValue"));
