@@ -11,8 +11,8 @@ namespace Espir_Properties
     {
 
         /// <summary>
-        /// If the equipment id is not found, OriginalValue is left as it was. GetString throws when
-        /// EquipType is NULL.
+        /// If the equipment id is not found, OriginalValue is left as it was. A NULL EquipType gives
+        /// an empty OriginalValue.
         /// </summary>
         public override void LoadOriginalData(IDatabase database, double equipmentId)
         {
@@ -32,7 +32,8 @@ namespace Espir_Properties
 
                 reader.Read();
 
-                OriginalValue = reader.GetString(reader.GetOrdinal("EquipType"));
+                var ordinal = reader.GetOrdinal("EquipType");
+                OriginalValue = reader.IsDBNull(ordinal) ? string.Empty : reader.GetString(ordinal);
                 database.CloseAndDispose(reader);
             }
         }
