@@ -5,11 +5,17 @@ using System.Runtime.Serialization;
 namespace Espir_Properties
 {
     /// <summary>
-    /// Details are built into a local StringBuilder that is then thrown away, so Message stays the
-    /// base message.
+    /// Details are built into a local StringBuilder that is then stored, so Message includes the
+    /// base message and the details.
     /// </summary>
     public class IllegalSpirMovementException : Exception
     {
+        private string _detailedMessage;
+
+        public override string Message
+        {
+            get { return _detailedMessage ?? base.Message; }
+        }
         public IllegalSpirMovementException(string projectCode, int nrAffectedRecords)
         {
             SetMessage(projectCode, nrAffectedRecords);
@@ -48,6 +54,7 @@ namespace Espir_Properties
             message.AppendLine(string.Format("Project code: {0};", projectCode));
             message.AppendLine(string.Format("Nr. of affected records: {0};", nrAffectedRecords));
             message.Append(Environment.StackTrace);
+            _detailedMessage = message.ToString();
         }
     }
 }
