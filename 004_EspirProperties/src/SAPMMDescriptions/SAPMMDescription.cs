@@ -149,7 +149,10 @@ namespace Espir_Properties.SAPMMDescriptions {
         [XmlIgnore]
         public string EditedDescription {
             get { return this.editedDescription; }
-            set { this.editedDescription = value; }
+            set {
+                this.editedDescription = value;
+                this.isDirty = true;
+            }
         }
 
         /// <summary>
@@ -510,10 +513,9 @@ namespace Espir_Properties.SAPMMDescriptions {
             // Save the description data
             StringBuilder descriptionDataCommand = new StringBuilder();
             descriptionDataCommand.Append("UPDATE SpirSpare SET");
-            descriptionDataCommand.Append(" sparepartdescr = @SpareDescr,");
-            // If Segment1 is null but a later segment is not, the SQL gets a leading comma after
-            // the description's comma; the segment columns assume Segment1 is present.
-            if (this.Segment1 != null) { descriptionDataCommand.Append(" Segment1Id = @Segment1Id"); }
+            descriptionDataCommand.Append(" sparepartdescr = @SpareDescr");
+            // Each segment column adds its own leading comma, so any segment may be absent.
+            if (this.Segment1 != null) { descriptionDataCommand.Append(", Segment1Id = @Segment1Id"); }
             if (this.Segment2 != null) { descriptionDataCommand.Append(", Segment2Id = @Segment2Id"); }
             if (this.Segment3 != null) { descriptionDataCommand.Append(", Segment3Id = @Segment3Id"); }
             if (this.Segment4 != null) { descriptionDataCommand.Append(", Segment4Id = @Segment4Id"); }
