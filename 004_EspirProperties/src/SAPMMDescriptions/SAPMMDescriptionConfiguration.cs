@@ -190,11 +190,11 @@ namespace Espir_Properties.SAPMMDescriptions
 		/// </summary>
 		public static void Reset()
 		{
-			// Reset swaps in a fresh instance whose AllowedCharacters and segment rules are null,
-			// unlike the one made at type load.
+			// Reset swaps in a fresh instance whose segment rules are null, like the one made at
+			// type load.
 			lock (instance)
 			{
-				instance = new SAPMMDescriptionConfiguration();
+				instance = new SAPMMDescriptionConfiguration { AllowedCharacters = new SAPBigRulesCharacters() };
 			}
 		}
 
