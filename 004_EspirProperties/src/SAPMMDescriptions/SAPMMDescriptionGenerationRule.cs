@@ -206,9 +206,8 @@ namespace Espir_Properties.SAPMMDescriptions
         {
             AllCapitals = generationRule.allCapitals;
             Type = generationRule.Type;
-            // Sets the field directly, so a change to IsEditable alone does not mark the rule
-            // dirty.
-            isEditable = generationRule.IsEditable;
+            // Uses the property, so a change to IsEditable alone marks the rule dirty.
+            IsEditable = generationRule.IsEditable;
             TruncateToLength = generationRule.TruncateToLength;
         }
 
