@@ -185,10 +185,10 @@ namespace Espir_Properties
                     while (reader.Read())
                     {
                         // The last column, PROJECTCODE, is skipped and never becomes an attribute.
-                        // GetString throws on a NULL value.
+                        // A NULL value becomes an empty string.
                         for (int i = 0; i < reader.FieldCount - 1; i++)
                         {
-                            attributesForStockProposalReport.Add(reader.GetName(i), reader.GetString(i));
+                            attributesForStockProposalReport.Add(reader.GetName(i), reader.IsDBNull(i) ? string.Empty : reader.GetString(i));
                         }
                     }
                 }
