@@ -38,9 +38,8 @@ namespace Espir_Properties
 
                 reader.Read();
 
-                // GetString throws if Company.Name is NULL, because there is no IsDBNull check
-                // here, unlike the object type segment.
-                OriginalValue = reader.GetString(reader.GetOrdinal("Name")).Trim();
+                int ordinal = reader.GetOrdinal("Name");
+                OriginalValue = reader.IsDBNull(ordinal) ? string.Empty : reader.GetString(ordinal).Trim();
 
                 database.CloseAndDispose(reader);
             }
