@@ -204,15 +204,15 @@ namespace ObmeRex
 
         /// <summary>
         /// Validates the manufacturer block of one row. Mandatory fields are checked and shortened
-        /// to the listed lengths. Phone, fax and email must also match a pattern, which is tested
-        /// from the start of the value.
+        /// to the listed lengths. Phone, fax and email must also match a pattern over the whole
+        /// value.
         /// </summary>
         private void CheckEquipmentManufacturerInformation(ref CompanyInformation equipmentManufacturerInfo, string objectType, string description, DataRow batchRow, DataColumnCollection columns, ref LogSummary logSummary, int rowNumber)
         {
             equipmentManufacturerInfo.Name = CheckMandatoryString(equipmentManufacturerInfo.Name, 30, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPName"], objectType, description, true, ref logSummary);
             equipmentManufacturerInfo.Address1 = CheckMandatoryString(equipmentManufacturerInfo.Address1, 33, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPAddress"], objectType, description, true, ref logSummary);
             equipmentManufacturerInfo.Country = CheckMandatoryString(equipmentManufacturerInfo.Country, 20, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPCountry"], objectType, description, true, ref logSummary);
-            equipmentManufacturerInfo.Phone = CheckMandatoryString(equipmentManufacturerInfo.Phone, 25, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPTelephoneNumber"], objectType, description, true, ref logSummary, new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*"));
+            equipmentManufacturerInfo.Phone = CheckMandatoryString(equipmentManufacturerInfo.Phone, 25, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPTelephoneNumber"], objectType, description, true, ref logSummary, new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$"));
             equipmentManufacturerInfo.FocalPoint = CheckMandatoryString(equipmentManufacturerInfo.FocalPoint, 20, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPContactPerson"], mSParePartLogValue, description, true, ref logSummary);
             equipmentManufacturerInfo.Email = CheckMandatoryString(equipmentManufacturerInfo.Email, 50, 0, rowNumber, MandatoryHeaderNamesList[(int)KeyWords.SparePart]["cmbSPEmail"], objectType, description, true, ref logSummary, new Regex(@"^[\w-\.]+@([\w-]+\.)+[\w-]{2,4}"));
             if (OptionalHeaderNamesList[(int)KeyWords.SparePart].ContainsKey("cmbSPAddress2") && columns.Contains(OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPAddress2"].ToString().Trim()))
@@ -225,7 +225,7 @@ namespace ObmeRex
             }
             if (OptionalHeaderNamesList[(int)KeyWords.SparePart].ContainsKey("cmbSPFaxNumber") && columns.Contains(OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPFaxNumber"].ToString().Trim()))
             {
-                equipmentManufacturerInfo.Fax = CheckOptionalString(batchRow[OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPFaxNumber"]].ToString().Trim(), 25, rowNumber, OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPFaxNumber"].ToString(), objectType, description, ref logSummary, new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*"));
+                equipmentManufacturerInfo.Fax = CheckOptionalString(batchRow[OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPFaxNumber"]].ToString().Trim(), 25, rowNumber, OptionalHeaderNamesList[(int)KeyWords.SparePart]["cmbSPFaxNumber"].ToString(), objectType, description, ref logSummary, new Regex(@"^(\(?\+?[0-9]*\)?)?[0-9_\- \(\)]*$"));
             }
         }
 
@@ -388,7 +388,7 @@ namespace ObmeRex
             // imported.
             if (returnString.Length > pMaxLength)
             {
-                returnString = returnString.Trim().Substring(0, pMaxLength);
+                returnString = returnString.Trim().Substring(0, Math.Min(returnString.Trim().Length, pMaxLength));
                 theMessage = "Input value in column '" + pColumnName + "' is too long. Only the first " + pMaxLength + " characters of " + objectType + " data for '" + objectDescription + "' will be imported.";
                 writeToLog(objectType, SpilSpir.PurchaseOrder, SpilSpir.SpirDescrip, pRowNumberWithError, "Warning1150", theMessage);
                 generalInfoLogSummary.NumberOfWarnings += 1;
