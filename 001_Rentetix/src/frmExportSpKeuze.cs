@@ -131,8 +131,8 @@ namespace Rentetix
 				exportBinding.DataSource = exportSet;
 				exportSet.Rows.Add(exportSet.NewRow());
 				// Boolean columns are set to false so each bound checkbox starts unchecked rather
-				// than receiving DBNull. The bindings in SetBoxes have formatting turned off, so
-				// they do no null conversion.
+				// than receiving DBNull; SPIRItemNo, which is always on, is set to true. The
+				// bindings in SetBoxes have formatting turned off, so they do no null conversion.
 				foreach (DataColumn dc in exportSet.Columns)
 				{
 					if (dc.DataType == Type.GetType("System.Boolean"))
@@ -141,6 +141,7 @@ namespace Rentetix
 					}
 					
 				}
+				exportSet.Rows[0]["SPIRItemNo"] = true;
 				SetBoxes();
 			}
 			#endregion
