@@ -246,6 +246,10 @@ internal class BulkCYMessageBox : Form {
         g.FillRectangle(brushRect2, rect3);
 
         g.DrawRectangle(pen, rect3);
+        brushRect1.Dispose();
+        brushRect2.Dispose();
+        brushRect3.Dispose();
+        pen.Dispose();
     }
     private void InitializeComponent() {
         this.SuspendLayout();
