@@ -93,9 +93,10 @@ namespace Espir.Tests
         /// <summary>
         /// Imports a supplier SPIL workbook: one SPIR with one pump and one spare part. Its headers
         /// are mapped to the importer's fields in the SPIL configuration, as the user maps them in
-        /// Tables > SPIL Configuration; the company and project name are set there too.
+        /// Tables > SPIL Configuration; the company and project name are set there too. A blank
+        /// column can be put before the third header.
         /// </summary>
-        private void ImportSpil()
+        private void ImportSpil(bool blankColumn = false)
         {
             var fields = new Dictionary<string, string>
             {
@@ -111,10 +112,11 @@ namespace Espir.Tests
                 { "cmbSPTelephoneNumber", "+31 10 1234567" }, { "cmbSPContactPerson", "J. Smith" }, { "cmbSPEmail", "sales@acme.com" },
                 { "cmbOrgPartNo", "AB-12" }, { "cmbOrgManufName", "Seals Inc" }
             };
-            var cells = new object[2, fields.Count];
+            var cells = new object[2, fields.Count + (blankColumn ? 1 : 0)];
             int column = 0;
             foreach (KeyValuePair<string, string> field in fields)
             {
+                column += blankColumn && column == 2 ? 1 : 0;
                 cells[0, column] = field.Key;
                 cells[1, column++] = field.Value;
             }
@@ -157,12 +159,15 @@ namespace Espir.Tests
 
         /// <summary>
         /// The SPIL workbook becomes a SPIR with its equipment, units and spare part, and the SPIR
-        /// form written from SupDraw.xlt shows them.
+        /// form written from SupDraw.xlt shows them. A column without a header is left out, and the
+        /// values after it stay under their own headers.
         /// </summary>
-        [Fact]
-        public void SpilWorkbookIsImportedAndItsSpirFormExported()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SpilWorkbookIsImportedAndItsSpirFormExported(bool blankColumn)
         {
-            ImportSpil();
+            ImportSpil(blankColumn);
 
             var spirBus = new SpirBus();
             Spir spir = spirBus.FillCompleteSpir(spirBus.getFullSpir((int)Scalar("SELECT SPIRID FROM Spir")));
