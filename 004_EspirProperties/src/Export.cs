@@ -50,7 +50,7 @@ namespace Espir_Properties
         }
 
         [XmlIgnore()]
-        public bool HasVersionSet
+        public bool HasNoVersionSet
         {
             get
             {

@@ -1815,7 +1815,7 @@ namespace ObmeRex
             // Files that have a version set but report BoolAdvisor false are checked once more by
             // scanning the raw text. If the text shows the flag is true, the file is rewritten and
             // deserialized again.
-            if (importXML.HasVersionSet)
+            if (importXML.HasNoVersionSet)
             {
                 if (importXML.BoolAdvisor == false)
                 {
@@ -2099,7 +2099,7 @@ namespace ObmeRex
             }
 
             
-            if (importXML.HasVersionSet)
+            if (importXML.HasNoVersionSet)
             {	
                 if (importXML.BoolAdvisor == false)
                 {

@@ -287,7 +287,7 @@ namespace ObmeRex
             }
 
             // Check if version corresponds with the importfile version.
-            if (importXML.HasVersionSet)
+            if (importXML.HasNoVersionSet)
             {
                 if (!importXML.BoolAdvisor)
                 {
