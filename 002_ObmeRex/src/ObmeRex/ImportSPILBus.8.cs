@@ -359,7 +359,7 @@ namespace ObmeRex
                                 // Repeat the whole question while the entered number also exists
                                 // in this project. The loop ends only on a free number, an
                                 // overwrite choice or an abort.
-                                loopit = theNewPoNumber == String.Empty || !spirBus.PoNumberAlreadyExist(theNewPoNumber, ESPIR_Environment.ProjectCode, -1);
+                                loopit = theNewPoNumber == String.Empty || !spirBus.PoNumberIsUnique(theNewPoNumber, ESPIR_Environment.ProjectCode, -1);
                                 if (!loopit)
                                 {
                                     pSpirInfoInSPIL.newSpirPoNumber = theNewPoNumber;

@@ -97,7 +97,7 @@ namespace ObmeRex
             return spirData.PurchaseOrderUnique(spir.PurchaseOrder, spir.ProjectCode, spir.SpirID, spir.IsNew);
         }
 
-        public bool PoNumberAlreadyExist(string purchaseOrder, string projectCode, int SpirID=-1)
+        public bool PoNumberIsUnique(string purchaseOrder, string projectCode, int SpirID=-1)
         {
             // A negative SpirID marks a record that is not stored yet, so the default of -1 treats
             // the purchase order as belonging to a new SPIR.
