@@ -91,6 +91,31 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// The spare parts list (data from row 5) adds each row as a spare part with its supplier; a
+        /// row without an Equip Man Part No. is left out, and so is every row whose number repeats.
+        /// </summary>
+        [Fact]
+        public void SparePartsListRowsWithTheirOwnPartNumbersAreImported()
+        {
+            Func<string, string, string, object[]> part = (description, original, supplier) => new object[]
+                { description, "Seals Inc", original, null, "EA", null, null, null, supplier, "USD", "12.5", "Acme Pumps", null, null, "3", null, "Steel" };
+            object[][] rows = { part("Mechanical seal", "AB-12", "S-1"), part("Bearing", "AB-13", "S-2"), part("Gasket", "AB-14", null),
+                part("O-ring", "AB-15", "S-9"), part("Shaft sleeve", "AB-16", "S-9") };
+            var cells = new object[4 + rows.Length, rows[0].Length];
+            cells[1, 0] = "description";
+            for (int r = 0; r < rows.Length; r++)
+            {
+                for (int c = 0; c < rows[r].Length; c++) cells[4 + r, c] = rows[r][c];
+            }
+
+            Listen(new ImportBaseTables()).importSparePartsList(WriteWorkbook("spareparts.xlsx", cells));
+
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SparePart WHERE SpareDescr IN ('Mechanical seal', 'Bearing')")));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SparePart")));
+            Assert.Equal(2, messages.Count(m => m.Contains("contains a duplicate part number")));
+        }
+
+        /// <summary>
         /// Imports a supplier SPIL workbook: one SPIR with one pump and one spare part. Its headers
         /// are mapped to the importer's fields in the SPIL configuration, as the user maps them in
         /// Tables > SPIL Configuration; the company and project name are set there too. A blank
