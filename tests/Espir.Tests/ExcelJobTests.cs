@@ -271,6 +271,39 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// The SPIR's spare part information, written with the fields of an export set, comes back
+        /// unchanged: the row without supplier advices is updated, and the exported emergency
+        /// stock is the part's own, not the project total.
+        /// </summary>
+        [Fact]
+        public void SparePartInformationIsExportedAndImportedAgain()
+        {
+            ImportSpil();
+            database.ExecuteNonQuery(database.CreateSqlCommand("UPDATE SparePart SET EmergencyStock = 5"));
+            // A new set with every field ticked, as saved in Data > Export Spare Part Information.
+            var bus = new BaseTablesBus();
+            DataTable sets = bus.GetExportSpSets(-1);
+            DataRow set = sets.NewRow();
+            foreach (DataColumn field in sets.Columns.Cast<DataColumn>().Where(c => c.DataType == typeof(bool)))
+            {
+                set[field] = true;
+            }
+            set["Name"] = "All";
+            sets.Rows.Add(set);
+            bus.SaveExportSpSets(sets);
+            int spirId = (int)Scalar("SELECT SPIRID FROM Spir"), setId = (int)Scalar("SELECT SET_ID FROM ExportSpSets");
+
+            string book = Saved(string.Empty, () => Listen(new ImportBaseTables()).ExportSparePartInformationSuppl(spirId, setId), savedFiles);
+            var sheet = (Worksheet)new Application().Workbooks.Open(book).ActiveSheet;
+            Assert.Equal(new object[] { "Mechanical seal", null, 5.0 }, new[] { Cell(sheet, "G3"), Cell(sheet, "AA3"), Cell(sheet, "AI3") });
+            Listen(new ImportBaseTables()).ImportSparePartInformation_Suppl(book);
+            savedFiles.Add(book + ".log");
+
+            Assert.Contains("Rows updated:  1", messages.Last());
+            Assert.Equal(new object[] { "Mechanical seal", 5 }, new[] { Scalar("SELECT SpareDescr FROM SparePart"), Scalar("SELECT EmergencyStock FROM SparePart") });
+        }
+
+        /// <summary>
         /// A SAP plant location workbook becomes the program's upload file: a version and date line,
         /// the column header, and the rows with the material number padded to 18 digits. (The
         /// upload itself is advisor-only: the supplier build refuses its region parameter.)
