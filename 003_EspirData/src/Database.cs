@@ -1199,21 +1199,9 @@ namespace Espir_Data
         /// <returns></returns>
         public int GetLatestIdentity(ITransaction trans, string tableName)
         {            
-            string sql;
-            List<DbParameter> parameters = new List<DbParameter>();
-            // On Access, @@IDENTITY returns the last identity created on the connection, so it
-            // must run on the transaction's connection right after the insert. On SQL Server,
-            // @@IDENTITY is likewise read on the enlisted connection of the transaction.
-            if (IsMsAccess)
-            {
-                sql = "SELECT @@IDENTITY AS [ID]";
-            }
-            else
-            {
-                sql = "SELECT @@IDENTITY AS [ID]";
-            }
-
-            DbCommand cmd = CreateSqlCommand(sql, parameters);
+            // On Access and on SQL Server, @@IDENTITY returns the last identity created on the
+            // connection, so it runs on the transaction's connection right after the insert.
+            DbCommand cmd = CreateSqlCommand("SELECT @@IDENTITY AS [ID]");
             // Convert.ToInt32 gives 0 when the query returns null or DBNull.
             return Convert.ToInt32(ExecuteScalar(trans, cmd));
         }
