@@ -119,9 +119,10 @@ namespace Espir.Tests
         /// Imports a supplier SPIL workbook: one SPIR with one pump and one spare part. Its headers
         /// are mapped to the importer's fields in the SPIL configuration, as the user maps them in
         /// Tables > SPIL Configuration; the company and project name are set there too. A blank
-        /// column can be put before the third header.
+        /// column can be put before the third header. Parts (supplier part number, description,
+        /// original part number) replace the one spare part, a row each.
         /// </summary>
-        private void ImportSpil(bool blankColumn = false)
+        private void ImportSpil(bool blankColumn = false, params string[][] parts)
         {
             var fields = new Dictionary<string, string>
             {
@@ -137,13 +138,18 @@ namespace Espir.Tests
                 { "cmbSPTelephoneNumber", "+31 10 1234567" }, { "cmbSPContactPerson", "J. Smith" }, { "cmbSPEmail", "sales@acme.com" },
                 { "cmbOrgPartNo", "AB-12" }, { "cmbOrgManufName", "Seals Inc" }
             };
-            var cells = new object[2, fields.Count + (blankColumn ? 1 : 0)];
+            var cells = new object[1 + Math.Max(1, parts.Length), fields.Count + (blankColumn ? 1 : 0)];
             int column = 0;
             foreach (KeyValuePair<string, string> field in fields)
             {
                 column += blankColumn && column == 2 ? 1 : 0;
                 cells[0, column] = field.Key;
-                cells[1, column++] = field.Value;
+                int part = Array.IndexOf(new[] { "cmbEqPartNo", "cmbPartDescr", "cmbOrgPartNo" }, field.Key);
+                for (int row = 1; row < cells.GetLength(0); row++)
+                {
+                    cells[row, column] = parts.Length == 0 || part < 0 ? field.Value : parts[row - 1][part];
+                }
+                column++;
             }
             string path = WriteWorkbook("spil.xlsx", cells);
             var bus = new BaseTablesBus();
@@ -213,6 +219,26 @@ namespace Espir.Tests
             Assert.Equal(new object[] { "OILTOPIA", "PO-1001", "Acme Pumps", "USD" }, new[] { Cell(form, "PROJECTNAME"), Cell(form, "PurchaseOrder"), Cell(form, "Name"), Cell(form, "eur") });
             Assert.Equal(new object[] { "Centrifugal pump", "P-101", 1.0 }, new[] { Cell(form, "_des1"), Cell(form, "_mod1"), Cell(form, "_no1") });
             Assert.Equal(new object[] { 2.0, "Mechanical seal", 12.5, "D-1/1", "Seals Inc" }, new[] { Cell(form, "_nr1", 1), Cell(form, "des", 1), Cell(form, "eur", 1), Cell(form, "pos", 2), Cell(form, "_man2", 2) });
+        }
+
+        /// <summary>
+        /// A row whose original part also stands under an earlier supplier part number is dropped,
+        /// and drops its SPIR at once, even where it sorts first by its own number; the next row
+        /// with its number, of another original part, is not dropped with it.
+        /// </summary>
+        [Theory]
+        [InlineData("Seal again", "S-5|Seal|AB-12", "S-1|Seal again|AB-12")]
+        [InlineData("Seal again|Gasket again", "S-5|Seal|AB-12", "S-1|Seal again|AB-12", "S-1|Bearing|AB-77", "S-2|Gasket|AB-20",
+            "S-3|Gasket again|AB-20", "S-3|Sleeve|AB-99")]
+        public void SpilRowsOfARepeatedOriginalPartAreDroppedWithTheirSpirAlone(string dropped, params string[] parts)
+        {
+            ImportSpil(false, parts.Select(p => p.Split('|')).ToArray());
+
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SparePart")));
+            string log = File.ReadAllText(Path.Combine(TestDatabase.Folder, "spil.xlsx.log"));
+            Assert.Contains("contains errors and could not be imported, subsequent the whole SPIR is not imported", log);
+            Assert.Equal(dropped.Split('|'), System.Text.RegularExpressions.Regex.Matches(log, "description '(.*?)' will be dropped")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
         }
 
         /// <summary>

@@ -194,8 +194,8 @@ namespace ObmeRex
         /// Finds cases where one supplier part number stands for different original manufacturer
         /// parts within the file. Rows already flagged by the previous check are passed over. A row
         /// is dropped when it shares a supplier part number with its neighbour but differs in
-        /// supplier name, manufacturer name or manufacturer part number. The first row in the
-        /// sorted order is kept. Returns null when a required column mapping is absent.
+        /// supplier name, manufacturer name or manufacturer part number. Of the rows that share a
+        /// number, the first one in the sorted order that the previous check kept is kept. Returns null when a required column mapping is absent.
         /// </summary>
         private DataTable CheckDuplicatePartNumbersAcrossSPILFile(DataTable impxls)
         {
@@ -235,7 +235,12 @@ namespace ObmeRex
 
             String nextOrgManufName = String.Empty;
             String nextOrgManufPartNo = String.Empty;
-            tempTable.Rows[0]["dropSparePart"] = false;
+            // A first row dropped by the previous check stays dropped; a blank baseline number
+            // matches no row, so the next row starts the comparison.
+            if (Equals(tempTable.Rows[0]["dropSparePart"], true))
+                sparePartNumber = String.Empty;
+            else
+                tempTable.Rows[0]["dropSparePart"] = false;
 
             for (int rowIndex = 1; rowIndex < tempTable.Rows.Count; rowIndex++)
             {
@@ -244,12 +249,8 @@ namespace ObmeRex
                 TypeCode dropTypeCode = Type.GetTypeCode(tempTable.Rows[rowIndex]["dropSparePart"].GetType());
                 if (tempTable.Rows[rowIndex]["dropSparePart"] != null && dropTypeCode == TypeCode.Boolean && Convert.ToBoolean(tempTable.Rows[rowIndex]["dropSparePart"]) == true)
                 {
-                    // A row dropped earlier is not checked again. The supplier baseline moves on
-                    // to it, while the manufacturer baseline is taken from the previous row.
-                    sparePartName = tempTable.Rows[rowIndex][MandatoryHeaderNamesList[(int)SPILOptions.spilSparePart]["cmbSPName"]].ToString().Trim();
-                    sparePartNumber = tempTable.Rows[rowIndex][MandatoryHeaderNamesList[(int)SPILOptions.spilSparePart]["cmbEqPartNo"]].ToString().Trim();
-                    orgManufName = tempTable.Rows[leadingRowIndex][OptionalHeaderNamesList[(int)SPILOptions.spilSparePart]["cmbOrgManufName"]].ToString().Trim();
-                    orgPartNo = tempTable.Rows[leadingRowIndex][OptionalHeaderNamesList[(int)SPILOptions.spilSparePart]["cmbOrgPartNo"]].ToString().Trim();
+                    // A row dropped earlier is not checked again, and the baseline stays on the
+                    // last row that is kept.
                 }
                 else
                 {
