@@ -53,7 +53,7 @@ namespace Espir_Data
 			string strRef = string.Empty;
 
 			strSQL = "SELECT Spir.PurchaseOrder, Spir.SPIRDescrip, SpareSuppl.Currency " +
-					 "From Spir, SpareSuppl WHERE SpareSuppl.Currency = @Currency " +
+					 "From Spir, SpareSuppl WHERE Spir.SPIRID = SpareSuppl.SupplSPIRID AND SpareSuppl.Currency = @Currency " +
 					 "ORDER BY Spir.PurchaseOrder, Spir.SPIRDescrip"
 			;
 			DbParameter[] paramscc2 = new DbParameter[1];
