@@ -1071,14 +1071,12 @@ namespace Espir_Data
 
             using (DbDataReader dbReader = database.ExecuteReader(database.CreateSqlCommand(SQLString, parameters)))
             {
-                 // Returns true if the role code appears anywhere in the project. It does not
-                 // check only the first row.
-                 while (dbReader.Read())
+                 // Only the first row, the lowest sequence number of the project, counts.
+                 if (dbReader.Read())
                  {
                      if (UserRoleID == dbReader[0].ToString())
                      {
                          FirstRole = true;
-                         break;
                      }
                  }
                 database.CloseAndDispose(dbReader);

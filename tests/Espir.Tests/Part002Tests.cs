@@ -287,6 +287,19 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// The project's first role is the role of its lowest sequence number, not any role it has.
+        /// </summary>
+        [Fact]
+        public void FirstRoleIsTheRoleOfTheLowestSequenceNumber()
+        {
+            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO Roles (RoleCode, RoleDescr) VALUES (2, 'EPC Contractor')"));
+            database.ExecuteNonQuery(database.CreateSqlCommand("INSERT INTO UserRoles (ProjCode, Role, UserName, SequenceNo) VALUES ('###S', 'EPC Contractor', 'Jan', 1)"));
+            var bus = new BaseTablesBus();
+
+            Assert.Equal(new[] { true, false }, new[] { bus.CheckFirstRole("2", "###S"), bus.CheckFirstRole("-1", "###S") });
+        }
+
+        /// <summary>
         /// The project's users exported to XML, with one user added, are imported into the project:
         /// the new user is saved, and the seeded supplier user, who has no password, is logged as
         /// invalid and left as it is.
