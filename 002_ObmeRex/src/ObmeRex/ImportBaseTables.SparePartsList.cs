@@ -587,8 +587,8 @@ namespace ObmeRex
                 progressEvent.Status1 = i + 1;
                 RaiseProgressEvent(progressEvent);
 
-                // ImportSave catches all of its own exceptions, so a failed save is still counted
-                // in strRowsRead.
+                // ImportSave catches and logs all of its own exceptions, so a failed save is still
+                // counted in strRowsRead.
                 ImportSave(currentSP);
 
                 strRowsRead++;
@@ -1004,8 +1004,9 @@ namespace ObmeRex
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                AddToActiveLog("The spare part could not be saved: " + ex.Message);
             }
         }
     }
