@@ -148,6 +148,23 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// The SPIR's equipment with its sub-equipment lists each parent before its nested items,
+        /// at every depth.
+        /// </summary>
+        [Fact]
+        public void SubEquipmentFollowsItsParentAtEveryDepth()
+        {
+            Spir spir = SaveSpir();
+            Equipment parent = SaveEquipment(spir, "P-101", null, "P-101A");
+            foreach (string model in new[] { "M-101", "C-101", "B-101" })
+            {
+                parent = SaveEquipment(spir, model, parent, model + "A");
+            }
+
+            Assert.Equal(new[] { "P-101", "M-101", "C-101", "B-101" }, new SpirBus().GetAllEquipments(spir, true).Select(e => e.EquipModel));
+        }
+
+        /// <summary>
         /// Copying a SPIR asks for a description, a new purchase order and a supplier reference,
         /// and copies the equipment tree with its spare parts.
         /// </summary>

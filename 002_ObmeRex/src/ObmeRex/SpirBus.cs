@@ -619,6 +619,7 @@ namespace ObmeRex
                 {
                     List<Equipment> subEquipmentList = new List<Equipment>();
                     GetSubEquipments(equipment, subEquipmentList);
+                    subEquipmentList.Reverse();
                     foreach (Equipment equip in subEquipmentList)
                     {
                         equip.IsSubEquipment = true;
@@ -632,9 +633,8 @@ namespace ObmeRex
         private void GetSubEquipments(Equipment equipment, 
             List<Equipment> subEquipmentList)
         {
-            // Recurses depth-first and appends nested items before their parent. Reverse is
-            // applied to the whole shared list at every recursion level, not only to the items
-            // added at that level, so the final order depends on the nesting depth.
+            // Recurses depth-first and appends nested items before their parent; the caller
+            // reverses the whole list once, so that each parent comes before its nested items.
             equipment.SubEquipment = equipmentBus.GetSubEquipment(equipment.SpirEquipID);
             foreach (Equipment subEq in equipment.SubEquipment)
             {
@@ -647,7 +647,6 @@ namespace ObmeRex
                 subEq.IsSubEquipment = true;
                 subEquipmentList.Add(subEq);
             }
-            subEquipmentList.Reverse();
         }
 
         #endregion Spir
