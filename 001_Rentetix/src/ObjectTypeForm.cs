@@ -773,7 +773,7 @@ namespace Rentetix
             ObjectTypeGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             ObjectTypeGrid.Size = new Size(504, 350);
             ObjectTypeGrid.TabIndex = 20;
-            ObjectTypeGrid.CellContentClick += ObjectTypeGridCellMouseDoubleClick;
+            ObjectTypeGrid.CellDoubleClick += ObjectTypeGridCellMouseDoubleClick;
             ObjectTypeGrid.CellValidating += ObjectTypeGridCellValidating;
             ObjectTypeGrid.CellValueChanged += ObjectTypeGridCellValueChanged;
             ObjectTypeGrid.RowEnter += ObjectTypeGridRowEnter;

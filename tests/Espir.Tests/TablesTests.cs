@@ -145,6 +145,33 @@ namespace Espir.Tests
         }
 
         /// <summary>
+        /// Where a type is picked from the list, a click on a row's text leaves the list open and a
+        /// double click picks the row's type.
+        /// </summary>
+        [Fact]
+        public void ObjectTypeIsPickedByADoubleClickNotByAClick()
+        {
+            Execute("INSERT INTO ObjectType (ObjType, ObjText) VALUES ('FAN', 'Axial fan')");
+            Start();
+            DialogResult afterClick = DialogResult.OK;
+
+            using (var picker = new ObjectTypeForm(false, true))
+            {
+                Run(() => picker.ShowDialog(), dialog =>
+                {
+                    Action<string> raise = name => typeof(DataGridView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(Grid(dialog), new object[] { new DataGridViewCellEventArgs(1, 0) });
+                    raise("OnCellContentClick");
+                    afterClick = dialog.DialogResult;
+                    raise("OnCellDoubleClick");
+                });
+
+                Assert.Equal(new[] { DialogResult.None, DialogResult.OK }, new[] { afterClick, picker.DialogResult });
+                Assert.Equal("FAN", picker.SelectedObjectType.Type);
+            }
+        }
+
+        /// <summary>
         /// An object type code longer than ten characters is refused with the rule's message and
         /// not saved.
         /// </summary>
