@@ -14,7 +14,8 @@ internal class BulkCYMessageBox : Form {
     private static extern bool MessageBeep(uint type);
 
     /// <summary>
-    /// Set only by the OK and Cancel handlers and returned once ShowDialog returns.
+    /// Set by the OK and Cancel handlers and returned once ShowDialog returns; each box starts at
+    /// Cancel, the answer when it is closed another way.
     /// </summary>
     private static string Button_id;
     private static IntPtr[] largeIcon;
@@ -40,6 +41,7 @@ internal class BulkCYMessageBox : Form {
     /// change both together.
     /// </summary>
     private static void BuildMessageBox(string title) {
+        Button_id = "Cancel";
         newMessageBox = new CYMessageBox();
         newMessageBox.Text = title;
         newMessageBox.MinimumSize = new Size(600, 200);
@@ -76,7 +78,7 @@ internal class BulkCYMessageBox : Form {
         gvDecisionData.Dock = DockStyle.Fill;
         gvDecisionData.AutoSize = true;
         gvDecisionData.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-        gvDecisionData.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.Fill);
+        gvDecisionData.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         gvDecisionData.AllowUserToAddRows = false;
         gvDecisionData.AllowUserToDeleteRows = false;
         gvDecisionData.AllowUserToOrderColumns = false;
@@ -135,6 +137,10 @@ internal class BulkCYMessageBox : Form {
 
     public static string Show(string Message) {
         BuildMessageBox("");
+        // The message takes the place of the grid, beside the icon.
+        Control pBottom = gvDecisionData.Parent;
+        pBottom.Controls.Remove(gvDecisionData);
+        pBottom.Controls.Add(frmMessage);
         frmMessage.Text = Message;
         ShowOKButton();
         newMessageBox.ShowDialog();

@@ -108,6 +108,7 @@ namespace Espir.Tests
 
         /// <summary>
         /// An import's many questions (a manufacturer code already there) come in one box; OK answers them.
+        /// The next box, closed without a button, answers Cancel.
         /// </summary>
         [Fact]
         public void ManyQuestionsBoxShowsTheQuestionsAndAnswersOk()
@@ -117,16 +118,17 @@ namespace Espir.Tests
             questions.Columns.Add("Update", typeof(bool));
             questions.Rows.Add("Do you want to update the full supplier name of supplier M001?", false);
             DecisionEventArgs decision = new DecisionEventArgs("Import Abbreviated Suppliers", true, questions);
+            DecisionEventArgs closed = new DecisionEventArgs("Import Abbreviated Suppliers", true, questions);
             int shown = 0;
 
-            Run(() => main.ShowUserDecisions(decision), dialog =>
+            Run(() => { main.ShowUserDecisions(decision); main.ShowUserDecisions(closed); }, dialog =>
             {
                 shown = Controls(dialog).OfType<DataGridView>().Single().Rows.Count;
                 Click("OK")(dialog);
-            });
+            }, dialog => dialog.Close());
 
             Assert.Equal(1, shown);
-            Assert.Equal("Ok", decision.Answer);
+            Assert.Equal(new object[] { "Ok", "Cancel" }, new[] { decision.Answer, closed.Answer });
         }
 
         [Fact]
