@@ -27,8 +27,8 @@ namespace Rentetix
         private string msaccessdb = string.Empty; //The full database name and extension
         private string msaccesspath = string.Empty; //The full path without filename
         
-        private string username = "<sql-login>";
-        private string password = "<sql-password>";
+        private string username = Settings.Default.SqlUserName;
+        private string password = Settings.Default.SqlPassword;
 
         /// <summary>
         /// The main form is used to hide its content and re-enable its open button whenever this
