@@ -44,7 +44,8 @@ namespace Rentetix
         private static void BuildMessageBox(string title)
         {
             // A new form is created on every call because Show disposes it once a handler has
-            // closed it.
+            // closed it. Each prompt starts at Cancel, the answer when it is closed another way.
+            Button_id = "Cancel";
             newMessageBox = new InputMessageBox();
             
             
@@ -149,8 +150,8 @@ namespace Rentetix
 
         /// <summary>
         /// Blocks until a button is pressed. Answer is "Ok" or "Cancel", and NewTextBoxText is the
-        /// trimmed input after OK. Closing the form any other way leaves both static values as the
-        /// last prompt set them, which can be null on the first call.
+        /// trimmed input after OK. Closing the form any other way answers Cancel and leaves the text
+        /// as the last prompt set it, which can be null on the first call.
         /// </summary>
         public static void Show(string Message, string Title, string TextBoxText, out string Answer, out string NewTextBoxText)
         {

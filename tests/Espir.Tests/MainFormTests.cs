@@ -85,6 +85,7 @@ namespace Espir.Tests
 
         /// <summary>
         /// The two input boxes take the unit to replace and its replacement; both spare parts get it.
+        /// Where the second box is closed without a button, nothing is replaced.
         /// </summary>
         [Fact]
         public void UnitOfMeasureUpdateReplacesTheUnitOnTheSpareParts()
@@ -96,6 +97,7 @@ namespace Espir.Tests
             Start();
             string shown = null;
 
+            Run(() => Handler("mnuTablesUoMUpdate_Click"), Input("EA"), dialog => dialog.Close());
             Run(() => Handler("mnuTablesUoMUpdate_Click"), Input("EA"), Input("KIT"), dialog =>
             {
                 shown = Controls(dialog).OfType<Label>().First(l => l.Text.Length > 0).Text;
