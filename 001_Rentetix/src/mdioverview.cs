@@ -1392,6 +1392,7 @@ namespace Rentetix
                     Equipment equipment = (Equipment)equipBindingSource.Current;
                     equipment.ObjectType = form.SelectedObjectType.Type;
                     equipment.ObjectTypeAndText = form.SelectedObjectType.Type + " - " + form.SelectedObjectType.Text;
+                    equipBindingSource.ResetBindings(false);
                 }
             }
         }
