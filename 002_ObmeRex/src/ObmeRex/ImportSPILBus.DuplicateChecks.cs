@@ -195,7 +195,8 @@ namespace ObmeRex
         /// parts within the file. Rows already flagged by the previous check are passed over. A row
         /// is dropped when it shares a supplier part number with its neighbour but differs in
         /// supplier name, manufacturer name or manufacturer part number. Of the rows that share a
-        /// number, the first one in the sorted order that the previous check kept is kept. Returns null when a required column mapping is absent.
+        /// number, the first one in the sorted order that the previous check kept is kept. Returns
+        /// null when a required column mapping is absent.
         /// </summary>
         private DataTable CheckDuplicatePartNumbersAcrossSPILFile(DataTable impxls)
         {
